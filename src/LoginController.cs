@@ -1383,7 +1383,7 @@ public class LoginController : MonoBehaviour {
         string requestString = string.Empty;
         yield return StartCoroutine(WebAsync.CheckForMissingURL(httpString[0], (value) => requestString = value, httpString[1]));
 
-        JSONObject getBackJson = HttpClass.WebReturnDelegate(requestString, this, "OnRegister");
+        JSONObject getBackJson = HttpClass.WebReturnDelegate(requestString, this, "RushRegister");
         if (getBackJson == null)
             yield break;
         if (int.Parse(getBackJson["error"].Str) == 0)

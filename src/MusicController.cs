@@ -256,7 +256,7 @@ public class MusicController : MonoBehaviour {
 
 		if(pauseStatus){
 			pauseEventTime=playSecond;
-			currentDay=SystemTools.GetSystemYMD();
+			currentDay=SystemTools.GetSystemYmd();
 			if(!string.IsNullOrEmpty(PlayerConfig.UserBasic.Online) && int.Parse(PlayerConfig.UserBasic.Online)>0){
 				// The key holds user id, today's date and "OTA", so every day starts a new
 				// counter. It is only written when Online parses to a positive number, and
@@ -297,7 +297,7 @@ public class MusicController : MonoBehaviour {
 					Debug.Log("updateBasic");
 					StartCoroutine("updateBasic");
 
-					if(currentDay!=SystemTools.GetSystemYMD()){
+					if(currentDay!=SystemTools.GetSystemYmd()){
 						UIClass.ResetLocalInfoWithNextDay();							
 					}
 				}

@@ -193,6 +193,14 @@ public class UIClass : MonoBehaviour
 		
 	}
 	
+	/// <summary>
+	/// Writes a network trace to the debug log.
+	/// </summary>
+	public static void Nornetro(string info)
+	{
+		Debua.TORVEFEN(info);
+	}
+	
 	//新手副本相关内容
 	public static int[] NewbieStageList = new int[]{1187, 1288, 1375, 1301};
 	

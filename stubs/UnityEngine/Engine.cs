@@ -44,7 +44,7 @@ namespace UnityEngine
         public static void LoadLevel(string name) { Host.RequestLoad(name); }
         public static AsyncOperation LoadLevelAsync(string name) { return Host.RequestLoad(name); }
         public static void Quit() { Debug.Log("Application.Quit"); Host.QuitRequested = true; }
-        public static void OpenURL(string url) { Debug.Log("Application.OpenURL " + url); }
+        public static void OpenURL(string url) { Debug.Log("Application.OpenURL " + url); Host.OpenedUrls.Add(url); }
         public static void RegisterLogCallback(LogCallback handler) { Debug.callback = handler; }
     }
 

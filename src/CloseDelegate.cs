@@ -1,0 +1,2 @@
+/// <summary>Called when a popup closes.</summary>
+public delegate void CloseDelegate();

@@ -1,0 +1,6 @@
+/// <summary>The state of a battle.</summary>
+public enum EGameState
+{
+	Playing,
+	GameOver
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary>A captain's card on the captain choice.</summary>
+public class UISelectGirlnfoScript : MonoBehaviour
+{
+}
