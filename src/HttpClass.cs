@@ -4,7 +4,9 @@ using Boomlagoon.JSON;
 /// <summary>
 /// Builds the game's requests and reads their answers. A request that gets no answer, or one
 /// that is not JSON, shows the network-error alert, whose button restarts the named coroutine of
-/// the caller; answers that carry an error code go back to the caller, who decides.
+/// the caller. An answer's error code is kept in UIClass.ErrorCode: 1, a refusal, goes back to
+/// the caller, who decides; above 1 the player's session is gone, and the server-error alert
+/// takes the player back to the Login scene (MusicController.ServerError).
 /// </summary>
 public class HttpClass
 {
@@ -34,6 +36,12 @@ public class HttpClass
 			int code;
 			if (error.Type == JSONValueType.Number) UIClass.ErrorCode = (int)error.Number;
 			else if (int.TryParse(error.Str, out code)) UIClass.ErrorCode = code;
+			if (UIClass.ErrorCode > 1)
+			{
+				string msg = json.GetString("msg");
+				AlertController.ErrorBtn(string.IsNullOrEmpty(msg) ? ChineseConfig.AlertNetWorkError[UIClass.LanguangType][0] : msg, MusicController.Instance.ServerError);
+				return null;
+			}
 		}
 		return json;
 	}

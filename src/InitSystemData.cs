@@ -353,8 +353,8 @@ public class InitSystemData : MonoBehaviour {
             SystemConfig.ComposeTable.Clear();
             return;
         }
-        // The duplicate check looks at d[0], but the row is stored under frag_id in d[1].
-        if (!SystemConfig.ComposeTable.ContainsKey(json[0].Str))
+        // Rows are stored under frag_id (d[1]); a repeated fragment is skipped.
+        if (!SystemConfig.ComposeTable.ContainsKey(json[1].Str))
         {
             SystemStruct.Compose compose = new SystemStruct.Compose();
             compose.item_id = json[0].Str;

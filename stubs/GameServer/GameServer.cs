@@ -15,11 +15,12 @@ public class GameServer
 {
     public class Request
     {
+        public string Method;
         public string Path;
         public string Body;
         public Dictionary<string, string> Fields;
         public string this[string field] { get { string v; return Fields.TryGetValue(field, out v) ? v : null; } }
-        public override string ToString() { return Path + " " + Body; }
+        public override string ToString() { return Method + " " + Path + " " + Body; }
     }
 
     readonly HttpListener listener = new HttpListener();
@@ -71,18 +72,18 @@ public class GameServer
         try
         {
             string path = context.Request.Url.AbsolutePath.Trim('/');
+            string body;
+            using (StreamReader reader = new StreamReader(context.Request.InputStream, Encoding.UTF8))
+                body = reader.ReadToEnd();
+            Request request = new Request { Method = context.Request.HttpMethod, Path = "/" + path, Body = body, Fields = ParseForm(body) };
+            lock (requests) requests.Add(request);
             byte[] answer;
-            if (context.Request.HttpMethod == "GET")
+            if (request.Method == "GET")
             {
                 answer = new byte[0];
             }
             else
             {
-                string body;
-                using (StreamReader reader = new StreamReader(context.Request.InputStream, Encoding.UTF8))
-                    body = reader.ReadToEnd();
-                Request request = new Request { Path = "/" + path, Body = body, Fields = ParseForm(body) };
-                lock (requests) requests.Add(request);
                 string file = Find(path, request["act"]);
                 if (file == null)
                 {
