@@ -115,9 +115,7 @@ public class StartGameTests : GameTest
     [Fact]
     public void BackAtLoginAfterAServerErrorStartingAgainSkipsTheDownloads()
     {
-        ToWelcome();
-        Host.Click("btnGameStart");
-        Until(InMain, 30);
+        EnterMain();
 
         // the session is gone: the next answer says so
         Answer("user/basic.json", "{\"error\":\"2\",\"msg\":\"Your session has ended\"}");

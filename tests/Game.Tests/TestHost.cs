@@ -126,6 +126,16 @@ public abstract class GameTest : HostTest
         Assert.True(Host.RunUntil(condition, seconds), "the game did not get there in " + seconds + " s");
     }
 
+    /// <summary>Logs in through the channel SDK, starts the game and waits for the Main scene's top bar.</summary>
+    protected void EnterMain()
+    {
+        BasicConfig.Platform = "android";
+        Host.LoadScene("Login");
+        Until(() => Shows("UIWelcome(Clone)"));
+        Host.Click("btnGameStart");
+        Until(() => Application.loadedLevelName == "Main" && Shows("lblcoin") && Text("lblcoin").Length > 0, 30);
+    }
+
     protected static bool Shows(string name) { return Host.Find(name) != null; }
 
     protected static string Text(string name) { return Host.Find(name).GetComponent<UILabel>().text; }
