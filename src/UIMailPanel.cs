@@ -38,9 +38,9 @@ public class UIMailPanel : MonoBehaviour {
 			int count = 0;
 			foreach (GameObject maiack in maillist)
 			{
-				// Counts mail whose IsRead is not "2"; the claim-all request is sent only when at
-				// least one exists.
-				if (maiack.GetComponent<MailItem>().mi.IsRead != "2")//存在未领取附件的邮件
+				// Counts mail with attachments (Type "2") whose IsRead is not "2"; the claim-all
+				// request is sent only when at least one exists.
+				if (maiack.GetComponent<MailItem>().mi.Type == "2" && maiack.GetComponent<MailItem>().mi.IsRead != "2")//存在未领取附件的邮件
 				{
 					count+=1;
 				}
@@ -70,7 +70,7 @@ public class UIMailPanel : MonoBehaviour {
 			int count = 0;
 			foreach (GameObject maiack in maillist)
 			{
-				if (maiack.GetComponent<MailItem>().mi.IsRead != "2")//存在未领取附件的邮件
+				if (maiack.GetComponent<MailItem>().mi.Type == "2" && maiack.GetComponent<MailItem>().mi.IsRead != "2")//存在未领取附件的邮件
 				{
 					//count只记录未领取的附件
 					count+=1;
