@@ -237,6 +237,7 @@ public class LotteryController : MonoBehaviour {
 		{
 			// From here until CanCleTK or a new lock reset, every draw button ignores taps.
 			actionEvent = false;
+			useTicket=false;
 			if (pt.gameObject.name=="1w")
 			{
 				lotteryTime="1";
@@ -284,6 +285,7 @@ public class LotteryController : MonoBehaviour {
 		{
 			lotteryType="1";
 			actionEvent = false;
+			useTicket=false;
 			if (pt.gameObject.name=="1dimond")
 			{
 				lotteryTime="1";
@@ -387,6 +389,7 @@ public class LotteryController : MonoBehaviour {
 		MusicCtrl.PlayEffect ("button");
 		if (actionEvent && (Input.touchCount < 2)) {
 			actionEvent = false;
+			useTicket=false;
 			if (pt.gameObject.name=="1dimond")
 			{
 				lotteryTime="1";
@@ -562,15 +565,16 @@ public class LotteryController : MonoBehaviour {
 			if (LotteryPricesRebate[1]!="1")
 			{
 				// Worked example: a rebate of "0.8" shows "20%off", and a ten-draw base price of
-				// 2800 becomes 2240 in LotteryPrices[6].
-				LotteryPrices[4].text =((1f-float.Parse(LotteryPricesRebate[1]))*100f).ToString()+"%off";
-				LotteryPrices[6].text = (float.Parse(LotteryPrices[1].text)*float.Parse(LotteryPricesRebate[1]))+string.Empty;
+				// 2800 becomes 2240 in LotteryPrices[6]. "G7": a float printed to seven digits, as
+				// Unity's runtime did (not 19.999998).
+				LotteryPrices[4].text =((1f-float.Parse(LotteryPricesRebate[1]))*100f).ToString("G7")+"%off";
+				LotteryPrices[6].text = (float.Parse(LotteryPrices[1].text)*float.Parse(LotteryPricesRebate[1])).ToString("G7");
 				LotteryPricesRebateShow[0].SetActive(true);
 			}
 			if (LotteryPricesRebate[2]!="1")
 			{
-				LotteryPrices[5].text =((1f-float.Parse(LotteryPricesRebate[2]))*100f).ToString()+"%off";
-				LotteryPrices[7].text = (float.Parse(LotteryPrices[3].text)*float.Parse(LotteryPricesRebate[2]))+string.Empty;
+				LotteryPrices[5].text =((1f-float.Parse(LotteryPricesRebate[2]))*100f).ToString("G7")+"%off";
+				LotteryPrices[7].text = (float.Parse(LotteryPrices[3].text)*float.Parse(LotteryPricesRebate[2])).ToString("G7");
 				LotteryPricesRebateShow[1].SetActive(true);
 			}
 		}
@@ -583,13 +587,13 @@ public class LotteryController : MonoBehaviour {
 			JSONArray jsa = getBackJson.GetArray("price");
 			if (LotteryPricesRebate[1]!="1")
 			{
-				LotteryPrices[4].text =((1f-float.Parse(LotteryPricesRebate[1]))*100f).ToString()+"%off";
+				LotteryPrices[4].text =((1f-float.Parse(LotteryPricesRebate[1]))*100f).ToString("G7")+"%off";
 				LotteryPrices[6].text = jsa[1].Str;
 				LotteryPricesRebateShow[0].SetActive(true);
 			}
 			if (LotteryPricesRebate[2]!="1")
 			{
-				LotteryPrices[5].text =((1f-float.Parse(LotteryPricesRebate[2]))*100f).ToString()+"%off";
+				LotteryPrices[5].text =((1f-float.Parse(LotteryPricesRebate[2]))*100f).ToString("G7")+"%off";
 				LotteryPrices[7].text = jsa[2].Str;
 				LotteryPricesRebateShow[1].SetActive(true);
 			}

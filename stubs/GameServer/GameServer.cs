@@ -1,9 +1,11 @@
 // Stand-in for the game's server (a game's server is not rebuilt): it listens on loopback and
 // answers each POST with a file of its data folder, chosen by the request's path and, where the
 // form has one, its "act" field: for /user/mail with act=list, "user/mail.list.json", else
-// "user/mail.json" (".txt" files are sent as they are: /system/sysdata is a text stream). "${host}"
-// in an answer becomes the server's own host:port. A GET (an asset bundle) gets a blank file. It
-// keeps no rules: every request is recorded, and the same request always gets the same answer.
+// "user/mail.json"; without "act", its "type" and "times" fields: for /lottery/drop with type=2
+// and times=10, "lottery/drop.2.10.json", else "lottery/drop.2.json", else "lottery/drop.json"
+// (".txt" files are sent as they are: /system/sysdata is a text stream). "${host}" in an answer
+// becomes the server's own host:port. A GET (an asset bundle) gets a blank file. It keeps no
+// rules: every request is recorded, and the same request always gets the same answer.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -84,7 +86,8 @@ public class GameServer
             }
             else
             {
-                string file = Find(path, request["act"]);
+                string file = request["act"] != null ? Find(path, request["act"])
+                    : Find(path, Join(request["type"], request["times"]), request["type"]);
                 if (file == null)
                 {
                     response.StatusCode = 404;
@@ -104,10 +107,13 @@ public class GameServer
         }
     }
 
-    string Find(string path, string act)
+    static string Join(string a, string b) { return a == null || b == null ? null : a + "." + b; }
+
+    string Find(string path, params string[] selectors)
     {
         List<string> names = new List<string>();
-        if (!string.IsNullOrEmpty(act)) names.Add(path + "." + act);
+        foreach (string s in selectors)
+            if (!string.IsNullOrEmpty(s)) names.Add(path + "." + s);
         names.Add(path);
         foreach (string name in names)
             foreach (string ext in new[] { ".json", ".txt" })
