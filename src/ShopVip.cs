@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using SystemStruct;
+using static SystemStruct;
 using System.Text.RegularExpressions;
 
 public class ShopVip : MonoBehaviour 

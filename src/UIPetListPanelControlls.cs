@@ -174,10 +174,10 @@ public class UIPetListPanelControlls : MonoBehaviour {
                         // UIEventListener.
                         kuang.GetComponent<PetListItems>().PetIcon.GetComponent<Collider>().enabled = false;
                         AllPets.Add(kuang.GetComponent<PetListItems>());
-                        if(i > NowBagPackConut) {
+                        if(i >= NowBagPackConut) {
                             kuang.GetComponent<PetListItems>().IsHave.SetActive(true);
                         }
-                        kuang.GetComponent<PetListItems>().NowInListNum = i;
+                        kuang.GetComponent<PetListItems>().NowInListNum = i + 1;
                         if(IsChaiJie) {
                             kuang.GetComponent<UIEventListener>().onClick = ChoosePetToChaijie;
                         } else {
@@ -250,10 +250,10 @@ public class UIPetListPanelControlls : MonoBehaviour {
                         kuang.GetComponent<PetListItems>().PetIcon.GetComponent<Collider>().enabled = false;
 
                         
-                        if(i > NowBagPackConut) {
+                        if(i >= NowBagPackConut) {
                             kuang.GetComponent<PetListItems>().IsHave.SetActive(true);
                         }
-                        kuang.GetComponent<PetListItems>().NowInListNum = i;
+                        kuang.GetComponent<PetListItems>().NowInListNum = i + 1;
                         if(IsChaiJie) {
                             kuang.GetComponent<UIEventListener>().onClick = ChoosePetToChaijie;
                         } else {
@@ -473,8 +473,7 @@ public class UIPetListPanelControlls : MonoBehaviour {
                 kuang.GetComponent<PetListItems>().Bind(tempPetStruct, PetListType);
                 kuang.GetComponent<PetListItems>().PetIcon.GetComponent<Collider>().enabled = false;
                 Nums++;
-                // In normal mode NowInListNum is 1-based here, counted after Nums++.
-                // MoveEveryThree stores the 0-based i.
+                // NowInListNum is 1-based, counted after Nums++.
                 kuang.GetComponent<PetListItems>().NowInListNum = Nums;
                 // During the newbie guide the last built pet is kept as the tap target for the
                 // guide hand, and no click handler is attached.
@@ -899,7 +898,7 @@ public class UIPetListPanelControlls : MonoBehaviour {
         Debug.Log("ssss");
         string BagExpansion = SystemConfig.ChargesInfo.BagExpansion; ;
         if(int.Parse(PlayerConfig.UserBasic.user_diamond) < int.Parse(BagExpansion)) {
-            UIClass.AlertObj = AlertController.ErrorTwoBtn(string.Format(ChineseConfig.AlertTwoBtn[UIClass.LanguangType][17], "250"), MainSceneContoller.Instance.openshop, null);
+            UIClass.AlertObj = AlertController.ErrorTwoBtn(string.Format(ChineseConfig.AlertTwoBtn[UIClass.LanguangType][17], BagExpansion), MainSceneContoller.Instance.openshop, null);
             return;
         } else {
             string enlarge_bag = string.Format(ChineseConfig.WagnerTipsVar[UIClass.LanguangType][11], BagExpansion);
@@ -999,7 +998,7 @@ public class UIPetListPanelControlls : MonoBehaviour {
                     }
                 }
                 Debug.Log(HasPlus);
-                for(int i = HasPlus + 1; i < NowBagPackConut + 5; i++) {
+                for(int i = HasPlus; i < NowBagPackConut + 5; i++) {
                     GameObject NoPet = UIClass.GenerateCurrentObj("EmptyGrid_newtest", PetListPlace.transform);
                     NoPet.transform.localPosition = new Vector3(-352 + 143 * (i % 6), 50 - 132 * (i / 6), 0);
                     Debug.Log(i);

@@ -3,7 +3,8 @@
 //   scene NAME                      the root objects below belong to scene NAME
 //   object NAME [tag=TAG] [: Script, Script]
 //   prefab NAME : Script, Script    the root scripts of a prefab that no code looks up
-//   field Class.member = n1 n2 ...  names of the objects made for that field (an array: one each)
+//   field Class.member = n1 n2 ...  names of the objects made for that field (an array: one each;
+//                                   a name "a/b" puts the object under a child a)
 //   field Class.member count N      an array or list field made with N objects
 //   empty Class.member              the field stays empty (code sets it or tests it for null)
 //   inactive Class.member           the object made for the field starts inactive

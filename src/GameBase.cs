@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary>The base of the game's behaviours.</summary>
+public class GameBase : MonoBehaviour
+{
+}
