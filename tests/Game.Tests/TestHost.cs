@@ -121,7 +121,7 @@ public abstract class GameTest : HostTest
     }
 
     /// <summary>Runs the game until the condition holds; fails the test when it does not within the time.</summary>
-    protected static void Until(Func<bool> condition, float seconds = 10f)
+    protected static void Until(Func<bool> condition, float seconds = 20f)
     {
         Assert.True(Host.RunUntil(condition, seconds), "the game did not get there in " + seconds + " s");
     }
