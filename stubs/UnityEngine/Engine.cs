@@ -120,6 +120,7 @@ namespace UnityEngine
 
         internal static Object MakeAsset(string name, Type type)
         {
+            if ((type == typeof(GameObject) || type == typeof(Object)) && Host.IsClip(name)) return new AudioClip { name = name };
             if (type == typeof(GameObject) || type == typeof(Object)) return Host.MakeAsset(name);
             Object o = (Object)Activator.CreateInstance(type, true);
             o.name = name;

@@ -3,8 +3,11 @@
 //   scene NAME                      the root objects below belong to scene NAME
 //   object NAME [tag=TAG] [: Script, Script]
 //   prefab NAME : Script, Script    the root scripts of a prefab that no code looks up
-//   field Class.member = n1 n2 ...  names of the objects made for that field (an array: one each)
+//   field Class.member = n1 n2 ...  names of the objects made for that field (an array: one each);
+//                                   a name a/b makes the object b under a child a
 //   field Class.member count N      an array or list field made with N objects
+//   field PREFAB:Class.member ...   the same, for that field on prefab PREFAB's root only
+//   clip NAME NAME ...              these assets are audio clips (what an untyped load gives)
 //   empty Class.member              the field stays empty (code sets it or tests it for null)
 //   inactive Class.member           the object made for the field starts inactive
 // '#' starts a comment.
@@ -32,6 +35,7 @@ namespace UnityEngine
         readonly Dictionary<string, List<Entry>> scenes = new Dictionary<string, List<Entry>>();
         readonly Dictionary<string, List<string>> prefabs = new Dictionary<string, List<string>>();
         readonly Dictionary<string, FieldRule> rules = new Dictionary<string, FieldRule>();
+        readonly HashSet<string> clips = new HashSet<string>();
 
         internal static SceneList Read(string path)
         {
@@ -57,6 +61,9 @@ namespace UnityEngine
                     case "prefab":
                         Entry p = ParseEntry(rest);
                         list.prefabs[p.name] = p.components;
+                        break;
+                    case "clip":
+                        foreach (string c in rest.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries)) list.clips.Add(c);
                         break;
                     case "field":
                     case "empty":
@@ -104,11 +111,15 @@ namespace UnityEngine
             return prefabs.TryGetValue(name, out list) ? list : new List<string>();
         }
 
-        internal FieldRule Rule(Type type, string field)
+        internal bool IsClip(string name) { return clips.Contains(name); }
+
+        /// <summary>The rule of a field; one given for the prefab (owner, its root's name) comes first.</summary>
+        internal FieldRule Rule(Type type, string field, string owner = null)
         {
             for (Type t = type; t != null; t = t.BaseType)
             {
                 FieldRule r;
+                if (owner != null && rules.TryGetValue(owner + ":" + t.Name + "." + field, out r)) return r;
                 if (rules.TryGetValue(t.Name + "." + field, out r)) return r;
             }
             return null;
