@@ -6,6 +6,7 @@
 //   press NAME           a touch held down (until the next command that touches)
 //   drag NAME DX DY      a drag by DX, DY screen pixels
 //   key KEYCODE          a key (Escape is the back key)
+//   pause / resume       the game goes to the background / comes back (OnApplicationPause)
 //   wait SECONDS         let the game run
 //   quit
 // Debug.Log goes to stderr, the screen to stdout. Settings (environment): PLAYER_PREFS (the
@@ -85,6 +86,8 @@ public static class Player
                     Host.Drag(string.Join(" ", d, 0, d.Length - 2), float.Parse(d[d.Length - 2]), float.Parse(d[d.Length - 1]));
                     break;
                 case "key": Host.Key((KeyCode)Enum.Parse(typeof(KeyCode), rest)); break;
+                case "pause": Host.Pause(true); break;
+                case "resume": Host.Pause(false); break;
                 case "wait": Host.Run(float.Parse(rest, System.Globalization.CultureInfo.InvariantCulture)); break;
                 case "quit": Host.QuitRequested = true; break;
                 default: Console.WriteLine("unknown command: " + verb); break;
