@@ -1893,6 +1893,7 @@ public class MainSceneContoller : MonoBehaviour
 
         if (int.Parse(PlayerConfig.UserBasic.Online) > 0)
         {
+            CancelInvoke("RefreshTime");
             InvokeRepeating("RefreshTime", 0, 1);
         }
         CheckRedIcon();

@@ -519,8 +519,8 @@ public class UIClass : MonoBehaviour
 		// The SDK call is skipped in the macOS editor.
 		if(Application.platform != RuntimePlatform.OSXEditor)
 		{
-			// The uid is appended with "?", so url must not already contain a query string.
-			MusicController.Instance.callSdkApi("StartWebView", new object[]{url + "?uid=" + PlayerConfig.UserID, string.Empty});
+			// The uid is appended to the address's query, or starts one.
+			MusicController.Instance.callSdkApi("StartWebView", new object[]{url + (url.Contains("?") ? "&" : "?") + "uid=" + PlayerConfig.UserID, string.Empty});
 		}
 	}
 	
