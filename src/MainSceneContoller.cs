@@ -59,6 +59,7 @@ public class MainSceneContoller : MonoBehaviour
     public UIEventListener btnShouChong;
     public UIEventListener btnSevenSign;
     public UIEventListener btnActivity;
+    public UIEventListener btnClans;
     public GameObject UniWebViewObject;
     public GameObject noticeParent;
     bool isSending = false;
@@ -221,6 +222,7 @@ public class MainSceneContoller : MonoBehaviour
         btnSevenSign.onClick = ClickContoller;
         btnActivity.onClick = ClickContoller;
         btnGG.onClick = ClickContoller;
+        btnClans.onClick = ClickContoller;
 		
         allYXSDButtons.Add(btnRightTopRotate.gameObject);
         allYXSDButtons.Add(btnGenaku.gameObject);
@@ -901,6 +903,9 @@ public class MainSceneContoller : MonoBehaviour
                 break;
             case "btnGG":
                 openWebView2(go);
+                break;
+            case "btnClans":
+                ShowClans();
                 break;
         }
 

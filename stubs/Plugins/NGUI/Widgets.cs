@@ -140,10 +140,12 @@ public class UIInput : MonoBehaviour
     }
 }
 
-/// <summary>A check box: a click flips it and runs onChange.</summary>
+/// <summary>A check box: a click flips it and runs onChange. As NGUI's does, it takes a value set
+/// before its Start silently and runs onChange once when it starts.</summary>
 public class UIToggle : MonoBehaviour
 {
     bool mValue;
+    bool mStarted;
     public List<EventDelegate> onChange = new List<EventDelegate>();
 
     public bool value
@@ -153,8 +155,14 @@ public class UIToggle : MonoBehaviour
         {
             if (mValue == value) return;
             mValue = value;
-            EventDelegate.Execute(onChange);
+            if (mStarted) EventDelegate.Execute(onChange);
         }
+    }
+
+    void Start()
+    {
+        mStarted = true;
+        EventDelegate.Execute(onChange);
     }
 
     void OnClick() { value = !value; }
