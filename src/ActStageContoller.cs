@@ -200,8 +200,8 @@ public class ActStageContoller : MonoBehaviour
     }
 
     /// <summary>
-    /// Each entry into this view adds one to UnlockAmount for every slot whose VIP level is
-    /// reached. StartFindGold compares the number of chosen pets against UnlockAmount + 1.
+    /// Each entry into this view counts in UnlockAmount the slots whose VIP level is reached.
+    /// StartFindGold compares the number of chosen pets against UnlockAmount + 1.
     /// </summary>
     void ShowStartFind()
     {
@@ -219,6 +219,7 @@ public class ActStageContoller : MonoBehaviour
 
         // Locks and lockLevel are paired by index, so Locks must not be longer than lockLevel,
         // which has 7 entries.
+        UnlockAmount = 0;
         for (int i = 0; i < Locks.Length; i++)
         {
             if (int.Parse(PlayerConfig.UserBasic.vip_level) >= lockLevel[i])

@@ -148,14 +148,14 @@ public class BossTiaoZhanControlls : MonoBehaviour {
 			foreach(PlayerStruct.PetTeam petteam in _petteamlist)
 			{
 				// Team power is the sum of each member's Fight value, parsed as integers.
-				PlayerStruct.Pet _cuPet = PlayerConfig.UserPetList[petteam.AutoPetID] as PlayerStruct.Pet;
+				PlayerStruct.Pet _cuPet = (PlayerStruct.Pet)PlayerConfig.UserPetList[petteam.AutoPetID];
 				TeamPetZhanli+=int.Parse(_cuPet.Fight);
 				if(int.Parse(petteam.Leader)==1)
 				{
-					SystemStruct.Pet _sysCupet = SystemConfig.PetTable[_cuPet.PetID] as SystemStruct.Pet;/*获取队长的id,再获取队长的信息*/
+					SystemStruct.Pet _sysCupet = (SystemStruct.Pet)SystemConfig.PetTable[_cuPet.PetID];/*获取队长的id,再获取队长的信息*/
 					if(int.Parse(_sysCupet.passive_skill)!=0)
 					{
-						SystemStruct.StateProperty state = SystemConfig.StateTable[_sysCupet.passive_skill] as SystemStruct.StateProperty;
+						SystemStruct.StateProperty state = (SystemStruct.StateProperty)SystemConfig.StateTable[_sysCupet.passive_skill];
 						LadderSkillName.text = state.state_name;
 						LadderSkillDes.text = state.state_desc;
 						
@@ -192,7 +192,7 @@ public class BossTiaoZhanControlls : MonoBehaviour {
 		{
 			if(PlayerConfig.UserItemList.ContainsKey("50010"))
 			{
-				PlayerStruct.Item  _tickets = PlayerConfig.UserItemList["50010"] as PlayerStruct.Item;
+				PlayerStruct.Item  _tickets = (PlayerStruct.Item)PlayerConfig.UserItemList["50010"];
 				if(int.Parse(_tickets.Amount)>0)
 				{
 					// AllTk is kept so the confirm dialog can be closed when the ticket is used.

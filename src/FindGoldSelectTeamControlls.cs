@@ -55,7 +55,7 @@ public class FindGoldSelectTeamControlls : MonoBehaviour {
 	/*有停留对象*/
 	void Bind()
 	{
-		SystemStruct.Stage stage = SystemConfig.StageList[findStype.stage_id] as SystemStruct.Stage;
+		SystemStruct.Stage stage = (SystemStruct.Stage)SystemConfig.StageList[findStype.stage_id];
 		MapIcon.spriteName = stage.stage_rest;
 		MapIcon.MakePixelPerfect();
 		// Team 1 is selected by default. This is the same as the boss view.
@@ -126,14 +126,14 @@ public class FindGoldSelectTeamControlls : MonoBehaviour {
 		{
 			foreach(PlayerStruct.PetTeam petteam in _petteamlist)
 			{
-				PlayerStruct.Pet _cuPet = PlayerConfig.UserPetList[petteam.AutoPetID] as PlayerStruct.Pet;
+				PlayerStruct.Pet _cuPet = (PlayerStruct.Pet)PlayerConfig.UserPetList[petteam.AutoPetID];
 				TeamPetZhanli+=int.Parse(_cuPet.Fight);
 				if(int.Parse(petteam.Leader)==1)
 				{
-					SystemStruct.Pet _sysCupet = SystemConfig.PetTable[_cuPet.PetID] as SystemStruct.Pet;/*获取队长的id,再获取队长的信息*/
+					SystemStruct.Pet _sysCupet = (SystemStruct.Pet)SystemConfig.PetTable[_cuPet.PetID];/*获取队长的id,再获取队长的信息*/
 					if(int.Parse(_sysCupet.passive_skill)!=0)
 					{
-						SystemStruct.StateProperty state = SystemConfig.StateTable[_sysCupet.passive_skill] as SystemStruct.StateProperty;
+						SystemStruct.StateProperty state = (SystemStruct.StateProperty)SystemConfig.StateTable[_sysCupet.passive_skill];
 						LadderSkillName.text = state.state_name;
 						LadderSkillDes.text = state.state_desc;
 						

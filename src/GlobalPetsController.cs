@@ -75,9 +75,15 @@ public class GlobalPetsController
 		return list;
 	}
 
+	/// <summary>
+	/// The same list for the pickers that send pets away: false (the treasure hunt) gives it as
+	/// it is, each caller leaving out the pets it cannot take.
+	/// </summary>
 	public static List<PlayerStruct.WagnerPet> TurnPlayerPetBeWagnerPet(bool value)
 	{
-		throw new System.NotImplementedException("steps 9 and 10: the guild-war ship teams and the treasure hunt's pet list");
+		if(value)
+			throw new System.NotImplementedException("step 9: the guild-war ship teams");
+		return TurnPlayerPetBeWagnerPet();
 	}
 
 	/// <summary>"1" when the pet is in one of the player's teams (it cannot be broken down or sent away), "0" otherwise.</summary>
