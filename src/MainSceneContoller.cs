@@ -199,6 +199,8 @@ public class MainSceneContoller : MonoBehaviour
             btnGG.gameObject.SetActive(false);
         }
         btnRightTopRotate.onClick = ShowRightMenu;
+        // The activity building of the city (where the tutorial hand points for showActFuben).
+        UIEventListener.Get(actfubenobj).onClick = ClickContoller;
 
         btnGenaku.onClick = ClickContoller;
         btnNiudan.onClick = ClickContoller;
@@ -827,6 +829,9 @@ public class MainSceneContoller : MonoBehaviour
         UIClass.atc_close = false;
         switch (go.name)
         {
+            case "actfubenobj":
+                showActFuben();
+                break;
             //打开副本
             case "btnGenaku":
                 showGenaku();
