@@ -76,13 +76,11 @@ public class GlobalPetsController
 	}
 
 	/// <summary>
-	/// The same list for the pickers that send pets away: false (the treasure hunt) gives it as
-	/// it is, each caller leaving out the pets it cannot take.
+	/// The same list for the pickers that send pets away (true: the guild war's ship teams, false:
+	/// the treasure hunt); each of them leaves out itself the pets it cannot take.
 	/// </summary>
 	public static List<PlayerStruct.WagnerPet> TurnPlayerPetBeWagnerPet(bool value)
 	{
-		if(value)
-			throw new System.NotImplementedException("step 9: the guild-war ship teams");
 		return TurnPlayerPetBeWagnerPet();
 	}
 
