@@ -75,9 +75,13 @@ public class GlobalPetsController
 		return list;
 	}
 
+	/// <summary>
+	/// The same list for the pickers that send pets away (true: the guild war's ship teams, false:
+	/// the treasure hunt); each of them leaves out itself the pets it cannot take.
+	/// </summary>
 	public static List<PlayerStruct.WagnerPet> TurnPlayerPetBeWagnerPet(bool value)
 	{
-		throw new System.NotImplementedException("steps 9 and 10: the guild-war ship teams and the treasure hunt's pet list");
+		return TurnPlayerPetBeWagnerPet();
 	}
 
 	/// <summary>"1" when the pet is in one of the player's teams (it cannot be broken down or sent away), "0" otherwise.</summary>
