@@ -238,7 +238,7 @@ public class ActStageTests : GameTest
     {
         Answer("treasure/info.json", HuntOver);
         OpenMap("1072");
-        Until(() => Shows("findOverObj"));
+        Until(() => Shows("findOverObj") && Act().AwardList.transform.childCount == 1);
         Host.Click("btn_ShowAward");
         Until(() => Shows("ShowFindGoldAwardPanel(Clone)") && Labels("ShowFindGoldAwardPanel(Clone)", "lblName").Length > 0);
         Assert.Equal(new[] { "Treasure Chest" }, Labels("ShowFindGoldAwardPanel(Clone)", "lblName"));
