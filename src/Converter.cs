@@ -130,9 +130,9 @@ public class Converter
 		input.f_Miss = pet.mAttribute.Miss;
 		if(pet.mAttribute.MaxHP != 0)
 		{
-			// Integer division here would give 0 until HP reaches MaxHP. MaxHP 0 is skipped, which
-			// leaves the field at its default.
-			input.f_HP_P = pet.mAttribute.HP/pet.mAttribute.MaxHP;
+			// The HP fraction, in floating point. MaxHP 0 is skipped, which leaves the field at its
+			// default.
+			input.f_HP_P = (float)pet.mAttribute.HP/pet.mAttribute.MaxHP;
 		}
 		input.f_PA = int.Parse(pet.mAttribute.staticAttribute.main_property);
 		input.f_NA = int.Parse(pet.mAttribute.staticAttribute.secondary_property);

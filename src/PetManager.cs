@@ -176,6 +176,10 @@ public class PetManager
 		string stateId = state_id;
 		if (stateId == string.Empty) {
 			Pet leader = GetLeader (petType);
+			// A side without a leader (a stage's monsters) has no leader skill.
+			if (leader == null) {
+				return;
+			}
 			stateId = leader.mAttribute.staticAttribute.petTable.passive_skill;
 			
 			// A passive_skill of "0" means the leader has no leader skill. int.Parse throws if the
@@ -486,8 +490,8 @@ public class PetManager
 		} else if (currentRoundQueue [0].mAttribute.PetType == (int)EPetType.monster) {
 			StructAI ai = Adapter.monsterAI ();
 			
-			// monsterAI returns an index into monsterQueue and a target grid number. For
-			// auto-fight the same index is used on petQueue.
+			// monsterAI returns an index into monsterQueue and a target grid number; petAI does
+			// the same for petQueue in auto-fight.
 			Pet pet = monsterQueue [ai.monsterIndex];
 			Grid grid = GetGrid (ai.toIndex);
 			pet.TargetGrid = grid;
@@ -495,7 +499,7 @@ public class PetManager
 			
 			movement.autoMove (grid);
 		} else if (GameController.instance.enableAutoFight) {
-			StructAI ai = Adapter.monsterAI ();
+			StructAI ai = Adapter.petAI ();
 			Pet pet = petQueue [ai.monsterIndex];
 			Grid grid = GetGrid (ai.toIndex);
 			pet.TargetGrid = grid;
@@ -719,7 +723,6 @@ public class PetManager
 	private void bossAttack (Pet atk_p = null)
 	{		
 		Pet p = currentBeBossAttacker (atk_p);
-		Debug.Log ("bossAttack beAttacker" + p.name);
 		
 		if (p == null) {
 			foreach (Pet pp in currentRoundQueue) {
@@ -727,6 +730,7 @@ public class PetManager
 			}
 			return;
 		}
+		Debug.Log ("bossAttack beAttacker" + p.name);
 		List<Pet> all_attackers = p.attackers;
 		Pet firstGirlAttack = all_attackers [0];
 		if (atk_p != null)

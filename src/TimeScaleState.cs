@@ -16,4 +16,10 @@ public class TimeScaleState
 	{
 		Time.timeScale = scale;
 	}
+
+	/// <summary>A close-up stops the battle's time (true); after it the battle goes on at its speed (false).</summary>
+	public void Enter(bool pause)
+	{
+		changeState(pause ? 0f : UIClass.TimeScale);
+	}
 }

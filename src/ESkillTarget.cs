@@ -1,0 +1,9 @@
+/// <summary>What a skill aims at.</summary>
+public enum ESkillTarget
+{
+	None,
+	Self,
+	Friend,
+	Enemy,
+	BattleField
+}

@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+/// <summary>Where a skill lands: the grids it covers, what it aims at and what it leaves (SkillValue.MapCalculate works it out, step 13).</summary>
+public class SkillTarget
+{
+	public SkillResult result = SkillResult.None;
+	public List<int> mapIndex;
+	public ESkillTarget target = ESkillTarget.None;
+}
