@@ -50,6 +50,7 @@ public class AbstractPet : GameBase
 	[NonSerialized] public PetStateManager petStateManager;
 	[NonSerialized] public ComboPower comboPower;
 	[NonSerialized] public AttackStatistics atkStatistics;
+	[NonSerialized] BloodValue blood;
 
 	public Pet CurrentBeAttacker {
 		get { return currentBeAttacker; }
@@ -104,7 +105,8 @@ public class AbstractPet : GameBase
 		} else {
 			gameObject.AddComponent<MonsterMovement>();
 		}
-		gameObject.AddComponent<BloodValue>().show((Pet)this);
+		blood = gameObject.AddComponent<BloodValue>();
+		blood.show((Pet)this);
 	}
 
 	public void initPartState()
@@ -132,7 +134,6 @@ public class AbstractPet : GameBase
 		if (modelParent != null) {
 			modelParent.parent.gameObject.SetActive(show);
 		}
-		BloodValue blood = GetComponent<BloodValue>();
 		if (blood != null) {
 			blood.setShown(show);
 		}
