@@ -6,7 +6,8 @@ using UnityEngine;
 /// stage's screens, one after another, from SystemConfig.StageArea (LoadData.LoadStageEntry
 /// filled it). It builds the PetInformations of the player's team (PlayerConfig.FightList) and
 /// of the current screen's monsters (SystemConfig.StageMonsterAndDropItem, keyed by the screen's
-/// index): a monster stands on the grid of its monster_pos_limit and drops what the entry rolled.
+/// index): a monster stands on the grid of its monster_pos_limit (or the free grid nearest it) and
+/// drops what the entry rolled.
 /// </summary>
 public class Cloud : MonoBehaviour
 {
@@ -88,9 +89,30 @@ public class Cloud : MonoBehaviour
 		return teamOrder >= 1 && teamOrder <= grids.Length ? int.Parse(grids[teamOrder - 1]) : -1;
 	}
 
+	/// <summary>
+	/// The grid, or when a unit already stands there (a pet kept its place from the last screen),
+	/// the free grid fewest steps from it (the lowest number of equal ones).
+	/// </summary>
+	int freeGrid(int gridNum, List<int> taken)
+	{
+		int best = gridNum;
+		int bestSteps = int.MaxValue;
+		foreach (Grid grid in ApplicationBase.GetGrids()) {
+			if (grid.pet != null || taken.Contains(grid.gridNum)) continue;
+			int steps = Mathf.Max(Mathf.Abs(grid.gridNum / Defines.BoardColumns - gridNum / Defines.BoardColumns),
+				Mathf.Abs(grid.gridNum % Defines.BoardColumns - gridNum % Defines.BoardColumns));
+			if (steps < bestSteps) {
+				best = grid.gridNum;
+				bestSteps = steps;
+			}
+		}
+		return best;
+	}
+
 	public List<PetInformation> screenMonsters()
 	{
 		List<PetInformation> list = new List<PetInformation>();
+		List<int> taken = new List<int>();
 		List<SystemStruct.StageAreaMonsterAndDropItem> monsters = SystemConfig.StageMonsterAndDropItem[currentScreen.ToString()] as List<SystemStruct.StageAreaMonsterAndDropItem>;
 		if (monsters == null) {
 			return list;
@@ -98,7 +120,8 @@ public class Cloud : MonoBehaviour
 		for (int i = 0; i < monsters.Count; i++) {
 			SystemStruct.StageAreaMonsterAndDropItem item = monsters[i];
 			PetInformation info = converter.getMonsterInfo(item.monster_id);
-			info.initStation = int.Parse(item.monster_pos_limit);
+			info.initStation = freeGrid(int.Parse(item.monster_pos_limit), taken);
+			taken.Add(info.initStation);
 			info.teamOrder = i + 1;
 			// Monsters have no owned-pet id; each gets its own, so the death checks tell them apart.
 			info.AutoPetId = -(currentScreen * 100 + i + 1);

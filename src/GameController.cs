@@ -31,6 +31,8 @@ public class GameController : MonoBehaviour
 	public bool isTouching;
 
 	PetManager manager;
+	/// <summary>The last end check brought the next screen: the rounds start again with the player's.</summary>
+	bool isNewScreen;
 
 	void Awake()
 	{
@@ -178,8 +180,6 @@ public class GameController : MonoBehaviour
 			while (!manager.checkIsBeBossAttackerEmpty()) yield return null;
 		}
 	}
-
-	bool isNewScreen;
 
 	/// <summary>
 	/// After the deaths and drops: all the player's pets dead is a defeat; all the monsters dead
