@@ -202,6 +202,8 @@ public class MainSceneContoller : MonoBehaviour
         btnRightTopRotate.onClick = ShowRightMenu;
         // The activity building of the city (where the tutorial hand points for showActFuben).
         UIEventListener.Get(actfubenobj).onClick = ClickContoller;
+        // The harbor of the city (where the tutorial hand points for showfuben): the world map.
+        UIEventListener.Get(fubenobj).onClick = ClickContoller;
 
         btnGenaku.onClick = ClickContoller;
         btnNiudan.onClick = ClickContoller;
@@ -833,6 +835,9 @@ public class MainSceneContoller : MonoBehaviour
         {
             case "actfubenobj":
                 showActFuben();
+                break;
+            case "fubenobj":
+                showfuben();
                 break;
             //打开副本
             case "btnGenaku":
