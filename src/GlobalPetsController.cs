@@ -75,9 +75,15 @@ public class GlobalPetsController
 		return list;
 	}
 
-	public static List<PlayerStruct.WagnerPet> TurnPlayerPetBeWagnerPet(bool value)
+	/// <summary>The player's pets as above; with sort true, the strongest (FightValue) first.</summary>
+	public static List<PlayerStruct.WagnerPet> TurnPlayerPetBeWagnerPet(bool sort)
 	{
-		throw new System.NotImplementedException("steps 9 and 10: the guild-war ship teams and the treasure hunt's pet list");
+		List<PlayerStruct.WagnerPet> list = TurnPlayerPetBeWagnerPet();
+		if(sort)
+			list.Sort(delegate(PlayerStruct.WagnerPet x, PlayerStruct.WagnerPet y) {
+				return int.Parse(y.FightValue).CompareTo(int.Parse(x.FightValue));
+			});
+		return list;
 	}
 
 	/// <summary>"1" when the pet is in one of the player's teams (it cannot be broken down or sent away), "0" otherwise.</summary>

@@ -512,7 +512,7 @@ public class GongHuiFightControlls : MonoBehaviour {
         }
         if (PlayerConfig.FightPetTeamList.Contains("1003"))
         {
-            Btn_Fight[3].gameObject.SetActive(true);
+            Btn_Fight[4].gameObject.SetActive(true);
             TeamZhandouli[2].gameObject.SetActive(true);
             LeadIcon[2].gameObject.SetActive(true);
             Btn_Fight[4].transform.localPosition = new Vector3(101, -15, 0);

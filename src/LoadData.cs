@@ -545,8 +545,8 @@ public class LoadData{
 
 	
 	/// <summary>
-	/// Loads the opponent's creatures and their refit parts, then builds their fight data.
-	/// refitList is keyed by AutoPetID, and creatures without a key get no parts.
+	/// Loads the opponent's creatures and their refit parts, then builds their fight data with the
+	/// warship parts and guild research given. refitList is keyed by AutoPetID, and creatures without a key get no parts.
 	/// </summary>
 	public static void LoadPlayer2Info(JSONArray petList,JSONObject refitList,JSONArray warshipRefitList=null,JSONArray cludTecList=null){
 		//读取对战玩家之前先清空
@@ -615,7 +615,7 @@ public class LoadData{
 				}
 			}
 		}
-		InitPlayer2FightData();
+		InitPlayer2FightData(warshipRefitList,cludTecList);
 	}
 	
 	/// <summary>

@@ -4,7 +4,8 @@
 //   object NAME [tag=TAG] [: Script, Script]
 //   prefab NAME : Script, Script    the root scripts of a prefab that no code looks up
 //   field Class.member = n1 n2 ...  names of the objects made for that field (an array: one each);
-//                                   "A/n1" puts it inside the component's child A (made or found)
+//                                   "A/n1" puts it inside the component's child A (made or found);
+//                                   ".." is the parent ("../.." the object two levels up)
 //   field Class.member count N      an array or list field made with N objects
 //   field PREFAB:Class.member ...   the same, for that field on prefab PREFAB's root only
 //   clip NAME NAME ...              these assets are audio clips (what an untyped load gives)
