@@ -75,13 +75,15 @@ public class GlobalPetsController
 		return list;
 	}
 
-	/// <summary>
-	/// The same list for the pickers that send pets away (true: the guild war's ship teams, false:
-	/// the treasure hunt); each of them leaves out itself the pets it cannot take.
-	/// </summary>
-	public static List<PlayerStruct.WagnerPet> TurnPlayerPetBeWagnerPet(bool value)
+	/// <summary>The player's pets as above; with sort true, the strongest (FightValue) first.</summary>
+	public static List<PlayerStruct.WagnerPet> TurnPlayerPetBeWagnerPet(bool sort)
 	{
-		return TurnPlayerPetBeWagnerPet();
+		List<PlayerStruct.WagnerPet> list = TurnPlayerPetBeWagnerPet();
+		if(sort)
+			list.Sort(delegate(PlayerStruct.WagnerPet x, PlayerStruct.WagnerPet y) {
+				return int.Parse(y.FightValue).CompareTo(int.Parse(x.FightValue));
+			});
+		return list;
 	}
 
 	/// <summary>"1" when the pet is in one of the player's teams (it cannot be broken down or sent away), "0" otherwise.</summary>
