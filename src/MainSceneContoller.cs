@@ -169,7 +169,7 @@ public class MainSceneContoller : MonoBehaviour
         if (NewbieController.Instance)
         {
             // Tutorial callback when the scene loads while a newbie controller is alive.
-            if (PlayerConfig.UserBasic.newbie_state != 1 || PlayerConfig.UserBasic.newbie_state != 2)
+            if (PlayerConfig.UserBasic.newbie_state != 1 && PlayerConfig.UserBasic.newbie_state != 2)
             {
                 NewbieController.Instance.Callback();
             }

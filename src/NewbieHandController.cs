@@ -12,4 +12,17 @@ public class NewbieHandController : MonoBehaviour
 	public bool ShowMove;
 	public Transform HandPos;
 	public NewbieDelegate NewbieExecuteFN;
+
+	void Start()
+	{
+		UIEventListener.Get(HandPos.gameObject).onClick = Click;
+	}
+
+	/// <summary>The hand goes, and what it pointed at runs.</summary>
+	void Click(GameObject go)
+	{
+		Destroy(gameObject);
+		if (NewbieExecuteFN != null)
+			NewbieExecuteFN();
+	}
 }

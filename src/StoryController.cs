@@ -43,6 +43,7 @@ public class StoryController : MonoBehaviour
 	public bool CheckStory(int type,string taskid = "-1",voidDelegate callback = null)
 	{
 	    bool sss = false;
+	    tempcallback = callback;
 
 		List<SystemStruct.StoryConfig> configList = SortList(type);
 

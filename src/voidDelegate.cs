@@ -1,0 +1,2 @@
+/// <summary>Called when a story ends.</summary>
+public delegate void voidDelegate();

@@ -1,0 +1,130 @@
+using System.Collections;
+using System.Linq;
+using Boomlagoon.JSON;
+using UnityEngine;
+using Xunit;
+
+/// <summary>A new player's start: the tutorial's steps, the comic intro, sex and nickname, the captain, the stories, the hands.</summary>
+public class NewbieTests : GameTest
+{
+	/// <summary>The server's player at tutorial step newbie: a new player (level 1, no nickname) without or with a sex.</summary>
+	void Player(int newbie, string sex = "0")
+	{
+		string select = System.IO.File.ReadAllText(System.IO.Path.Combine(Data, "user/serversel.json"));
+		if (sex == "0")
+			select = select.Replace("\"Mira\",\"\",\"12\"", "\"\",\"\",\"1\"").Replace("\"180\",\"2\"", "\"180\",\"0\"");
+		Answer("user/serversel.json", select.Replace("\"newbie\":\"15\"", "\"newbie\":\"" + newbie + "\""));
+	}
+
+	void StartGame()
+	{
+		BasicConfig.Platform = "android";
+		Host.LoadScene("Login");
+		Until(() => Shows("UIWelcome(Clone)"));
+		Host.Click("btnGameStart");
+	}
+
+	static string Nickname() { return Host.Find("inputNickName").GetComponent<UIInput>().value; }
+
+	string[] Reported() { return Posted("/user/newbie").Select(r => r["step"]).ToArray(); }
+
+	[Fact]
+	public void ANewPlayerSeesTheIntroPicksSexNicknameAndCaptainAndEntersTheFirstStage()
+	{
+		Player(0);
+		StartGame();
+		Until(() => Shows("Play4Pic1"), 30);
+		Assert.Equal(0, NewbieController.Instance.Step);
+		Assert.False(Shows("UILogin"));
+		Assert.Empty(Posted("/user/pet"));
+
+		// the comic: the first skip puts every panel in place, the second closes it
+		Host.Click("btnSkip");
+		Assert.Equal(Vector3.one, Host.Find("pic4").transform.localScale);
+		Host.Click("btnSkip");
+		Until(() => Shows("UISetSex(Clone)"));
+		Assert.False(Shows("Play4Pic1"));
+
+		// a random name for each sex, from its own list
+		Host.Click("woman");
+		Host.Click("btnRandomName");
+		Until(() => Nickname() == "Tamsin");
+		Host.Click("man");
+		Host.Click("btnRandomName");
+		Until(() => Nickname() == "Tamsin" && SystemConfig.MaleNicknameList.Count == 4);
+		Host.Click("btnRandomName");
+		Assert.Equal("Corvin", Nickname());
+		Assert.Equal(new[] { "2", "1" }, Posted("/user/nickname").Select(r => r["gender"]));
+		Assert.Equal(4, SystemConfig.FemaleNicknameList.Count);
+
+		Host.Click("btnSumbit");
+		Until(() => Shows("Play4Pic2"));
+		GameServer.Request name = Posted("/user/nickname").Last();
+		Assert.Equal("Corvin", name["nname"]);
+		Assert.Null(name["act"]);
+		Assert.Equal("Corvin", PlayerConfig.UserBasic.nickname);
+		Assert.Equal("1", PlayerConfig.UserBasic.sex);
+
+		Host.Click("btnSkip");
+		Until(() => Shows("UISelectGirl(Clone)"));
+		Host.Click("btnSelect");
+		Until(() => Application.loadedLevelName == "Fight", 30);
+		Assert.Single(Posted("/user/choose"));
+		Assert.Equal(3, PlayerConfig.UserPetList.Count);
+		Assert.Equal(3, ((System.Collections.Generic.List<PlayerStruct.PetTeam>)PlayerConfig.UserPetTeamList["1"]).Count);
+		Assert.Equal("1375", Posted("/stage/entry").Single()["stageid"]);
+
+		// each step reported once, in order (steps 2 and 3 have no parts); the first battle's
+		// story waited for the battle
+		Assert.Equal(new[] { "1", "4", "5" }, Reported());
+		Assert.Equal(5, PlayerConfig.UserBasic.newbie_state);
+		Until(() => Shows("UIStory(Clone)"));
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void APlayerWithoutSexPastTheIntroGetsTheCreateRolePanelAndGoesOnToTheCaptain()
+	{
+		Player(1);
+		StartGame();
+		Until(() => Shows("UISetSex(Clone)"), 30);
+		Assert.Equal(1, NewbieController.Instance.Step);
+		Assert.Single(Posted("/user/pet"));
+		Assert.Empty(Posted("/user/item"));
+
+		Host.Click("woman");
+		Host.Type("inputNickName", "Wren");
+		Host.Click("btnSumbit");
+		Until(() => Shows("Play4Pic2"));
+		Assert.Equal("2", Posted("/user/nickname").Single()["gender"]);
+		Assert.Equal("2", PlayerConfig.UserBasic.sex);
+		Until(() => Reported().Length > 0);
+		Assert.Equal(new[] { "4" }, Reported());
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void InTheMainCityTheTutorialsHandDisablesTheOtherButtonsAndLeadsToItsScreen()
+	{
+		Player(10, "2");
+		StartGame();
+		Until(() => Application.loadedLevelName == "Main" && Shows("NewbieClick(Clone)"), 30);
+		MainSceneContoller main = MainSceneContoller.Instance;
+		Assert.False(main.btnMail.GetComponent<BoxCollider>().enabled);
+		Assert.False(main.btnNiudan.GetComponent<BoxCollider>().enabled);
+
+		Host.Click("HandPos");
+		Until(() => Shows("UILotteryPanel(Clone)"));
+		Assert.Equal("UILotteryPanel(Clone)", main.currentPanel.name);
+		// the lottery's own hand points at the single diamond draw
+		Until(() => Shows("NewbieClick(Clone)"));
+		Assert.Equal(1, NewbieController.Instance.localStep);
+		// once the pools' state is in (the single diamond draw is free), the hand draws it
+		Until(() => Text("CoinDaoJiShi").Length > 0);
+		Host.Click("HandPos");
+		Until(() => Posted("/lottery/drop").Length > 0);
+		GameServer.Request draw = Posted("/lottery/drop").Single();
+		Assert.Equal(new[] { "1", "1" }, new[] { draw["type"], draw["times"] });
+		Assert.Empty(Host.Errors);
+	}
+}
