@@ -5,9 +5,9 @@ using UnityEngine;
 /// player's newbie_state is under 14; it stays across scenes). Step is the tutorial step, the
 /// newbie_state that the server keeps; localStep the part of it now shown (a
 /// SystemStruct.NewbieState of Steps); FightStep the step last reported to the server.
-/// Callback() ends the part shown, reports a new step and hands the next part to the screen that
-/// shows it. A part whose screen is not there yet waits for it; a part that no screen shows is
-/// passed.
+/// Callback() ends the part shown and reports a new step; the next frame hands the next part to
+/// the screen that shows it. A part whose screen is not there yet waits for it; a part that no
+/// screen shows is passed.
 /// </summary>
 public class NewbieController : MonoBehaviour
 {
@@ -53,6 +53,9 @@ public class NewbieController : MonoBehaviour
 
 	void Awake()
 	{
+		// A login again (after a server error) starts a new driver in place of the old one.
+		if (Instance != null)
+			Destroy(Instance);
 		Instance = this;
 		DontDestroyOnLoad(gameObject);
 		Step = PlayerConfig.UserBasic.newbie_state;

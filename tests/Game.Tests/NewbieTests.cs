@@ -79,6 +79,12 @@ public class NewbieTests : GameTest
 		Assert.Equal(new[] { "1", "4", "5" }, Reported());
 		Assert.Equal(5, PlayerConfig.UserBasic.newbie_state);
 		Until(() => Shows("UIStory(Clone)"));
+
+		// the story's end reports the next step, whose hand waits for the Main city
+		Host.Click("btnSkip");
+		Until(() => Reported().Length == 4);
+		Assert.Equal("6", Reported()[3]);
+		Assert.False(Shows("NewbieClick(Clone)"));
 		Assert.Empty(Host.Errors);
 	}
 
@@ -125,6 +131,85 @@ public class NewbieTests : GameTest
 		Until(() => Posted("/lottery/drop").Length > 0);
 		GameServer.Request draw = Posted("/lottery/drop").Single();
 		Assert.Equal(new[] { "1", "1" }, new[] { draw["type"], draw["times"] });
+		Assert.Empty(Host.Errors);
+	}
+
+	/// <summary>Into stage 1187's battle as LoginController.EntryStage enters a stage.</summary>
+	void EnterStage1187()
+	{
+		EnterMain();
+		UIClass.CurrentMapID = 1001;
+		UIClass.CurrentStageID = 1187;
+		MainSceneContoller.Instance.StartCoroutine(Entry());
+		Until(() => Application.loadedLevelName == "Fight" && Shows("btnAutoFight") && StoryController.Instance != null);
+	}
+
+	static IEnumerator Entry()
+	{
+		MonoBehaviour owner = MainSceneContoller.Instance;
+		string[] http = HttpClass.FilterPostString(BasicConfig.ClientStageApi + "/entry", "userid=" + PlayerConfig.UserID + "&stageid=" + UIClass.CurrentStageID);
+		string answer = null;
+		yield return owner.StartCoroutine(WebAsync.CheckForMissingURL(http[0], v => answer = v, http[1]));
+		LoadData.LoadStageEntry(HttpClass.WebReturnDelegate(answer, owner, "Entry"), false);
+		LoadData.InitFightTeamPropertyList(1);
+		UIClass.LoadingClose(2);
+	}
+
+	[Fact]
+	public void AStageStoryPlaysItsDialogueTypesFastForwardsAndRunsItsCallbackAtTheEnd()
+	{
+		EnterStage1187();
+		bool ended = false;
+		Assert.True(StoryController.Instance.CheckStory(1, "-1", () => ended = true));
+		Until(() => Shows("UIStory(Clone)") && Text("lblbody").Length > 0);
+
+		Assert.Equal("Engineer Brandt", Text("lblRoleName"));
+		Assert.StartsWith(Text("lblbody"), "Enemy gunners ahead. Keep your line together.");
+		Assert.NotEqual("Enemy gunners ahead. Keep your line together.", Text("lblbody"));
+		Assert.Equal("004_zhanwei", Host.Find("bgSkip").GetComponent<UISprite>().spriteName);
+
+		// fast shows the whole line and goes on: the player speaks under the nickname
+		Host.Click("btnFast");
+		Assert.Equal("Mira", Text("lblRoleName"));
+		Until(() => Text("lblbody") == "Understood.");
+		Assert.False(ended);
+		Host.Click("bgSkip");
+		Until(() => !Shows("UIStory(Clone)"));
+		Assert.True(ended);
+
+		// played once for this player; skip ends a story at once
+		Assert.Equal(1, PlayerPrefs.GetInt("sotry10110001"));
+		Assert.False(StoryController.Instance.CheckStory(1, "-1", () => ended = false));
+		Assert.True(ended);
+		bool skipped = false;
+		Assert.True(StoryController.Instance.CheckStory(4, "1001", () => skipped = true));
+		Host.Click("btnSkip");
+		Until(() => !Shows("UIStory(Clone)"));
+		Assert.True(skipped);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void AStoryMatchesOnlyItsOwnTypeAndValueAndPlaysOnceForEachPlayer()
+	{
+		EnterMain();
+		StoryController story = StoryController.Instance;
+		// level 12: the level-13 story waits; the task story answers its task only
+		Assert.False(story.CheckStory(3));
+		Assert.False(story.CheckStory(4, "1002"));
+		Assert.False(story.CheckStory(2));
+		PlayerConfig.UserBasic.user_level = "13";
+		Assert.True(story.CheckStory(3));
+		Host.Run(0.2f);
+		Assert.Equal("Your fleet has grown. New waters are open to you.".Substring(0, Text("lblbody").Length), Text("lblbody"));
+		Host.Click("btnSkip");
+		Until(() => !Shows("UIStory(Clone)"));
+
+		// (the Main city's answers refresh the level)
+		PlayerConfig.UserBasic.user_level = "13";
+		Assert.False(story.CheckStory(3));
+		PlayerConfig.UserBasic.user_id = "10002";
+		Assert.True(story.CheckStory(3));
 		Assert.Empty(Host.Errors);
 	}
 }
