@@ -19,9 +19,10 @@ public class NewbieController : MonoBehaviour
 
 	/// <summary>
 	/// The parts of each step. Steps 2 and 3 are the earlier first battles that LoginController
-	/// still enters for them (NewbieStageList[0] and [1]); step 5 is the first battle's story, which
-	/// waits for the Fight scene; the parts from step 6 on are the Main city's. Reaching step 15
-	/// ends the tutorial for the server, and its last hand ends it here.
+	/// still enters for them (NewbieStageList[0] and [1]); step 5 is the first battle: its story,
+	/// which waits for the Fight scene, then the battle's own parts, which no screen of the game
+	/// shows yet; the parts from step 6 on are the Main city's. Reaching step 15 ends the tutorial
+	/// for the server, and its last hand ends it here.
 	/// </summary>
 	static readonly SystemStruct.NewbieState[][] Steps = {
 		new [] { SystemStruct.NewbieState.PlayMovie, SystemStruct.NewbieState.Play4Pic1 },
@@ -29,7 +30,9 @@ public class NewbieController : MonoBehaviour
 		new SystemStruct.NewbieState[0],
 		new SystemStruct.NewbieState[0],
 		new [] { SystemStruct.NewbieState.Play4Pic2, SystemStruct.NewbieState.SelectCaptain },
-		new [] { SystemStruct.NewbieState.PlayStory2 },
+		new [] { SystemStruct.NewbieState.PlayStory2, SystemStruct.NewbieState.AlertTips, SystemStruct.NewbieState.ForcedMove,
+			SystemStruct.NewbieState.ForcedEnemyMove, SystemStruct.NewbieState.ForcedMove1, SystemStruct.NewbieState.AlertTipsDoubleClick,
+			SystemStruct.NewbieState.DoubleClick, SystemStruct.NewbieState.ForcedEnemyMove1, SystemStruct.NewbieState.FreeMove },
 		new [] { SystemStruct.NewbieState.OpenMap },
 		new [] { SystemStruct.NewbieState.PlayStory6, SystemStruct.NewbieState.OpenAward, SystemStruct.NewbieState.CloseAward, SystemStruct.NewbieState.ForcedExitAward },
 		new [] { SystemStruct.NewbieState.OpenGenaku, SystemStruct.NewbieState.SelectHaLuo, SystemStruct.NewbieState.ChangePageToPetTeam, SystemStruct.NewbieState.ForcedExitGenaku },
