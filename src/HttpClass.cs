@@ -33,11 +33,12 @@ public class HttpClass
 		if (json.ContainsKey("error"))
 		{
 			JSONValue error = json["error"];
-			int code;
-			if (error.Type == JSONValueType.Number) UIClass.ErrorCode = (int)error.Number;
-			else if (int.TryParse(error.Str, out code)) UIClass.ErrorCode = code;
-			if (UIClass.ErrorCode > 1)
+			int code = 0;
+			if (error.Type == JSONValueType.Number) code = (int)error.Number;
+			else int.TryParse(error.Str, out code);
+			if (code > 1)
 			{
+				UIClass.ErrorCode = code;
 				string msg = json.GetString("msg");
 				AlertController.ErrorBtn(string.IsNullOrEmpty(msg) ? ChineseConfig.AlertNetWorkError[UIClass.LanguangType][0] : msg, MusicController.Instance.ServerError);
 				return null;
