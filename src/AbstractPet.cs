@@ -36,6 +36,8 @@ public class AbstractPet : GameBase
 	[NonSerialized] public List<Pet> petsCanCross = new List<Pet>();
 	[NonSerialized] public List<Pet> petStructCanAttack = new List<Pet>();
 	public List<int> statesShowing = new List<int>();
+	/// <summary>The states whose stat addition the unit's additions hold.</summary>
+	public List<string> statesOnAttribute = new List<string>();
 
 	[NonSerialized] public Transform modelParent;
 	[NonSerialized] public Transform Model;
@@ -82,6 +84,29 @@ public class AbstractPet : GameBase
 		petStateManager = part<PetStateManager>("states");
 		comboPower = part<ComboPower>("comboPower");
 		atkStatistics = part<AttackStatistics>("statistics");
+		if (isBoss()) {
+			standOnBossGrids(grid);
+		}
+	}
+
+	/// <summary>A boss takes the grids of its footprint with the grid at its top left; each shows its edge.</summary>
+	public void standOnBossGrids(Grid at)
+	{
+		foreach (Grid g in BossGrids) {
+			if (g.pet == this) g.releaseEdge();
+		}
+		BossGrids = new List<Grid>();
+		foreach (int n in analysis.standingGrids((Pet)this, at.gridNum)) {
+			Grid g = ApplicationBase.GetGrid(n);
+			BossGrids.Add(g);
+			g.pet = (Pet)this;
+			Transform edge = g.transform.Find("edge");
+			if (edge == null) {
+				edge = new GameObject("edge").transform;
+				edge.parent = g.transform;
+			}
+			edge.gameObject.SetActive(true);
+		}
 	}
 
 	T part<T>(string name) where T : Component
@@ -180,15 +205,35 @@ public class AbstractPet : GameBase
 	{
 	}
 
-	/// <summary>Applies the unit's states to its attributes (step 13: skills and buffs).</summary>
+	/// <summary>
+	/// Applies the unit's states to its attributes: each state's stat addition (its
+	/// additional_property_id) joins the unit's additions once, and a sealing state stops its skill.
+	/// The additions of the leader and warship states came in with the unit (PetAttribute.init)
+	/// and are not added again; HP additions count only there, at entry. info.noDmg is kept by
+	/// the states themselves (PetBuff).
+	/// </summary>
 	public void stateWorkOnAttribute(BuffInformation info)
 	{
-		throw new NotImplementedException("step 13: skills and buffs");
+		foreach (MachineBuff b in mAttribute.buff.buffs) {
+			SystemStruct.StateProperty state = b.buffStruct.stateProperty;
+			string id = state.additional_property_id;
+			if (statesOnAttribute.Contains(state.state_id) || id == null || id == "0" || id == string.Empty
+				|| mAttribute.LeaderSkillAdditionalPropertyId.Contains(id) || !SystemConfig.AdditionalPropertyTable.ContainsKey(id)) {
+				continue;
+			}
+			statesOnAttribute.Add(state.state_id);
+			mAttribute.additionalProperty.Add((SystemStruct.PropertyAddition)SystemConfig.AdditionalPropertyTable[id]);
+		}
+		mAttribute.FlagBuffClosure = mAttribute.buff.hasResult(PetBuff.ResultSeal);
 	}
 
+	/// <summary>Takes an ended state's work off the attributes.</summary>
 	public void removeStateWorkOnAttribute(string stateID)
 	{
-		throw new NotImplementedException("step 13: skills and buffs");
+		if (statesOnAttribute.Remove(stateID)) {
+			mAttribute.additionalProperty.Remove((SystemStruct.PropertyAddition)SystemConfig.AdditionalPropertyTable[HashCenter.state(stateID).additional_property_id]);
+		}
+		mAttribute.FlagBuffClosure = mAttribute.buff.hasResult(PetBuff.ResultSeal);
 	}
 
 	public bool isGun()
@@ -287,6 +332,9 @@ public class AbstractPet : GameBase
 		invisible();
 		if (grid != null && grid.pet == this) {
 			grid.pet = null;
+		}
+		foreach (Grid g in BossGrids) {
+			if (g.pet == this) g.releaseEdge();
 		}
 	}
 }

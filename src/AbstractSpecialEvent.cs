@@ -1,6 +1,6 @@
 using UnityEngine;
 
-/// <summary>A special event on the board: admission shows it (then PetManager.admissionCallback), triggerEvent acts (then eventFinishCallback); events come with step 13.</summary>
+/// <summary>A special event on the board: admission shows it (then PetManager.admissionCallback), triggerEvent acts (then eventFinishCallback).</summary>
 public abstract class AbstractSpecialEvent : MonoBehaviour
 {
 	public EventAttribute mAttribute;

@@ -2,13 +2,13 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Who attacks whom, from the units' grids and directions. A unit attacks the enemy on the grid
-/// next to it in each of its directions (move_direction, the arrows it shows). A defender's
+/// next to it in each of its directions (move_direction, the arrows it shows); a boss from each
+/// grid it stands on, so it attacks every enemy round it. A defender's
 /// side-row neighbours (the grids left and right of it in its row, 横排) that are not attacked
 /// themselves take cross damage from the defender's first attacker.
 /// </summary>
 public class AttackDetermine
 {
-	static DirectionClass directionClass = new DirectionClass();
 	static readonly int[] rowSides = { 6, 2 };
 
 	public static void UpdateAttackInfo()
@@ -26,8 +26,8 @@ public class AttackDetermine
 
 		foreach (Pet attacker in all) {
 			if (!isFighting(attacker)) continue;
-			foreach (int direction in directionClass.directions(attacker.mAttribute.staticAttribute.move_direction)) {
-				Pet target = petAt(DirectionClass.neighbour(attacker.grid.gridNum, direction));
+			foreach (int gridNum in ApplicationBase.analysis.attackGrids(attacker, attacker.grid.gridNum)) {
+				Pet target = petAt(gridNum);
 				if (isFighting(target) && target.mAttribute.PetType != attacker.mAttribute.PetType && !target.attackers.Contains(attacker)) {
 					target.attackList.Add(new AttackStruct() { attacker = attacker });
 					attacker.petStructCanAttack.Add(target);

@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// A battle unit's move to a grid: it leaves its grid for the new one at once, plays its move and
-/// slides there, then tells the manager (Pet.moveFinish).
+/// A battle unit's move to a grid: it leaves its grid (a boss its footprint) for the new one at
+/// once, plays its move and slides there, then tells the manager (Pet.moveFinish).
 /// </summary>
 public class BaseMovement : MonoBehaviour
 {
@@ -23,6 +23,9 @@ public class BaseMovement : MonoBehaviour
 		p.grid = target;
 		p.TargetGrid = target;
 		target.pet = p;
+		if (p.isBoss()) {
+			p.standOnBossGrids(target);
+		}
 	}
 
 	public void moveTo(Grid target)

@@ -7,7 +7,7 @@ using UnityEngine;
 /// filled it). It builds the PetInformations of the player's team (PlayerConfig.FightList) and
 /// of the current screen's monsters (SystemConfig.StageMonsterAndDropItem, keyed by the screen's
 /// index): a monster stands on the grid of its monster_pos_limit (or the free grid nearest it) and
-/// drops what the entry rolled.
+/// drops what the entry rolled. It brings in the stage's weathers and each screen's special events.
 /// </summary>
 public class Cloud : MonoBehaviour
 {
@@ -15,6 +15,7 @@ public class Cloud : MonoBehaviour
 
 	public int currentScreen;
 	Converter converter = new Converter();
+	List<AbstractSpecialEvent> events = new List<AbstractSpecialEvent>();
 
 	void Awake()
 	{
@@ -47,6 +48,18 @@ public class Cloud : MonoBehaviour
 		return subLevelInformation().is_boss_area == "1";
 	}
 
+	/// <summary>The screen's monsters hold a boss (monster_size 2).</summary>
+	public bool screenHasBoss()
+	{
+		List<SystemStruct.StageAreaMonsterAndDropItem> monsters = SystemConfig.StageMonsterAndDropItem[currentScreen.ToString()] as List<SystemStruct.StageAreaMonsterAndDropItem>;
+		if (monsters != null) {
+			foreach (SystemStruct.StageAreaMonsterAndDropItem item in monsters) {
+				if (HashCenter.monster(item.monster_id).monster_size == "2") return true;
+			}
+		}
+		return false;
+	}
+
 	/// <summary>The screen puts the player's pets on given grids (its pet_pos_limit: the grids by team slot, "3|7|11|15"; "0" for none).</summary>
 	public bool isLimitPetStation {
 		get {
@@ -58,6 +71,58 @@ public class Cloud : MonoBehaviour
 	public bool hasNextScreen()
 	{
 		return currentScreen + 1 < SystemConfig.StageArea.Count;
+	}
+
+	/// <summary>The stage's weathers (its entry's weather list) come over the battlefield.</summary>
+	public void addStageWeathers()
+	{
+		foreach (string id in SystemConfig.StageWeatherList) {
+			addWeather(id);
+		}
+	}
+
+	/// <summary>A weather of the weather table joins the battle (PetManager's round starts and the WeatherController).</summary>
+	public AbstractWeather addWeather(string weatherID)
+	{
+		GameObject go = new GameObject("weather" + weatherID);
+		go.transform.parent = transform;
+		StageWeather weather = go.AddComponent<StageWeather>();
+		weather.mAttribute = converter.convert2WeatherAtt((SystemStruct.Weather)SystemConfig.WeatherTable[weatherID]);
+		ApplicationBase.GetPetManager().addWeather(weather);
+		GameController.instance.gameManager.weatherController.add(weather);
+		return weather;
+	}
+
+	/// <summary>
+	/// The current screen's special events (its special_event_pos_limit: [event id, grid] each)
+	/// wait to come in after its units; those of the screen before that nobody set off go.
+	/// </summary>
+	public void addScreenEvents()
+	{
+		foreach (AbstractSpecialEvent e in events) {
+			if (e != null) Destroy(e.gameObject);
+		}
+		events.Clear();
+		System.Collections.ArrayList limits = subLevelInformation().special_event_pos_limit;
+		if (limits == null) {
+			return;
+		}
+		foreach (string[] e in limits) {
+			ApplicationBase.GetPetManager().addEventAdmission(addEvent(e[0], int.Parse(e[1])));
+		}
+	}
+
+	/// <summary>A special event of the event table on a grid of the board.</summary>
+	public AbstractSpecialEvent addEvent(string eventID, int gridNum)
+	{
+		SystemStruct.SpecialEvent row = (SystemStruct.SpecialEvent)SystemConfig.SpecialEventTable[eventID];
+		GameObject go = ResourceCenter.create("specialEvent" + row.Type, "event" + eventID);
+		go.transform.parent = transform;
+		StageEvent e = go.AddComponent<StageEvent>();
+		e.mAttribute = converter.convert2EventAttribute(row);
+		e.grid = ApplicationBase.GetGrid(gridNum);
+		events.Add(e);
+		return e;
 	}
 
 	public void nextScreen()
@@ -121,7 +186,8 @@ public class Cloud : MonoBehaviour
 			SystemStruct.StageAreaMonsterAndDropItem item = monsters[i];
 			PetInformation info = converter.getMonsterInfo(item.monster_id);
 			info.initStation = freeGrid(int.Parse(item.monster_pos_limit), taken);
-			taken.Add(info.initStation);
+			// A boss (monster_size 2) takes its whole footprint.
+			taken.AddRange(ApplicationBase.analysis.footprint(info.initStation, info.staticAttribute.monsterTable.monster_size == "2" ? 2 : 1));
 			info.teamOrder = i + 1;
 			// Monsters have no owned-pet id; each gets its own, so the death checks tell them apart.
 			info.AutoPetId = -(currentScreen * 100 + i + 1);

@@ -7,8 +7,9 @@ using UnityEngine;
 /// never sequences itself, so the loop here starts each phase of PetManager in order and polls
 /// its is...Finish / is...Empty checks before the next: the units enter, then the rounds
 /// alternate (the player's side, then the monsters'), each one weather, states, skills, the
-/// move, the attacks (defender by defender: each attacker winds up, the blows land), deaths,
-/// drops and the end checks; a cleared screen brings the next one, the last one the win.
+/// move, the special events set off, the attacks (defender by defender: each attacker winds up,
+/// the blows land), deaths, drops and the end checks; a cleared screen (a boss screen: its boss
+/// dead) brings the next one, the last one the win.
 /// </summary>
 public class GameController : MonoBehaviour
 {
@@ -79,6 +80,8 @@ public class GameController : MonoBehaviour
 
 		manager.createPets(Cloud.instance.playerPets());
 		manager.createPets(Cloud.instance.screenMonsters());
+		Cloud.instance.addStageWeathers();
+		Cloud.instance.addScreenEvents();
 		yield return StartCoroutine(admission());
 
 		while (GameState != EGameState.GameOver) {
@@ -96,8 +99,9 @@ public class GameController : MonoBehaviour
 	/// <summary>The units waiting to enter come in, one after another as PetManager orders them.</summary>
 	IEnumerator admission()
 	{
-		// One frame first, for the new units' Start.
+		// One frame first, for the new units' Start; then the weathers take in the new units.
 		yield return null;
+		gameManager.weatherController.updateWeather();
 		manager.admissionAnimation();
 		while (!manager.isAdmissionFinish()) yield return null;
 	}
@@ -121,6 +125,7 @@ public class GameController : MonoBehaviour
 		manager.transitToMovePhase();
 		while (!manager.isMoveFinish()) yield return null;
 		controlPower = false;
+		gameManager.weatherController.updateWeather();
 		yield return StartCoroutine(buffPhase());
 		yield return StartCoroutine(eventPhase());
 
@@ -195,12 +200,13 @@ public class GameController : MonoBehaviour
 		if (manager.isPetAllDeath()) {
 			GameState = EGameState.GameOver;
 			fightLose();
-		} else if (manager.isMonsterAllDeath()) {
+		} else if (manager.isMonsterAllDeath() || isBossDown()) {
 			if (Cloud.instance.hasNextScreen()) {
 				Cloud.instance.nextScreen();
 				isNewScreen = true;
 				manager.RestorePetPosition(Cloud.instance.subLevelInformation().is_init == "1");
 				manager.createPets(Cloud.instance.screenMonsters());
+				Cloud.instance.addScreenEvents();
 				yield return StartCoroutine(admission());
 			} else {
 				GameState = EGameState.GameOver;
@@ -209,6 +215,16 @@ public class GameController : MonoBehaviour
 				fightWin();
 			}
 		}
+	}
+
+	/// <summary>A boss screen is cleared when its boss is dead, whoever else is left.</summary>
+	bool isBossDown()
+	{
+		if (!Cloud.instance.isBossLevel() || !Cloud.instance.screenHasBoss()) return false;
+		foreach (Pet monster in manager.getMonsters()) {
+			if (monster.isBoss()) return false;
+		}
+		return true;
 	}
 
 	/// <summary>

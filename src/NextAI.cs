@@ -10,8 +10,6 @@ using UnityEngine;
 /// </summary>
 public class NextAI
 {
-	DirectionClass directionClass = new DirectionClass();
-
 	public List<int> ai()
 	{
 		PetManager manager = ApplicationBase.GetPetManager();
@@ -44,8 +42,8 @@ public class NextAI
 		foreach (Pet unit in side) {
 			if (!fighting(unit)) continue;
 			int at = unit == moved ? gridNum : unit.grid.gridNum;
-			foreach (int direction in directionClass.directions(unit.mAttribute.staticAttribute.move_direction)) {
-				Grid grid = ApplicationBase.GetGrid(DirectionClass.neighbour(at, direction));
+			foreach (int target in ApplicationBase.analysis.attackGrids(unit, at)) {
+				Grid grid = ApplicationBase.GetGrid(target);
 				if (grid != null && fighting(grid.pet) && grid.pet.mAttribute.PetType != unit.mAttribute.PetType) {
 					count++;
 				}

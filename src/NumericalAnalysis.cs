@@ -4,7 +4,9 @@ using System.Collections.Generic;
 /// The board's rules: the grids a unit stands on and can move to, and how an attack's property
 /// factor reads. A unit moves one grid in a direction of its move_direction, or on through the
 /// empty grids in a straight line in a direction of its speed_move_direction (a dash); it stops
-/// before any unit and at the board's edge. A boss stands on 2 x 2 grids.
+/// before any unit and at the board's edge. A boss stands on 2 x 2 grids, its grid the top left
+/// one: it moves only where its whole footprint fits and strikes from all of it. Also the
+/// skills' targets and which states act through a skill.
 /// </summary>
 public class NumericalAnalysis
 {
@@ -12,9 +14,15 @@ public class NumericalAnalysis
 
 	public List<int> standingGrids(Pet pet, int gridNum)
 	{
+		return footprint(gridNum, pet.mAttribute.BossType);
+	}
+
+	/// <summary>The grids a unit of that BossType (2 a boss) stands on with its grid at gridNum.</summary>
+	public List<int> footprint(int gridNum, int bossType)
+	{
 		List<int> grids = new List<int>();
 		grids.Add(gridNum);
-		if (pet.mAttribute.BossType == 2) {
+		if (bossType == 2) {
 			int right = DirectionClass.neighbour(gridNum, 2);
 			int down = DirectionClass.neighbour(gridNum, 4);
 			int downRight = DirectionClass.neighbour(gridNum, 3);
@@ -35,7 +43,7 @@ public class NumericalAnalysis
 			int at = gridNum;
 			while (true) {
 				at = DirectionClass.neighbour(at, direction);
-				if (at < 0 || !isFree(at, pet)) break;
+				if (at < 0 || !canStand(at, pet)) break;
 				if (!grids.Contains(at)) grids.Add(at);
 				if (!dashes.Contains(direction)) break;
 			}
@@ -55,6 +63,32 @@ public class NumericalAnalysis
 		return grids;
 	}
 
+	/// <summary>The grids a unit standing at gridNum strikes: the next grid in each of its directions from each grid it stands on (a boss strikes all round its footprint).</summary>
+	public List<int> attackGrids(Pet pet, int gridNum)
+	{
+		List<int> grids = new List<int>();
+		List<int> standing = standingGrids(pet, gridNum);
+		List<int> directions = directionClass.directions(pet.mAttribute.staticAttribute.move_direction);
+		foreach (int at in standing) {
+			foreach (int direction in directions) {
+				int n = DirectionClass.neighbour(at, direction);
+				if (n >= 0 && !standing.Contains(n) && !grids.Contains(n)) grids.Add(n);
+			}
+		}
+		return grids;
+	}
+
+	/// <summary>The unit can stand at gridNum: all the grids it would stand on are on the board and free (a boss needs its whole footprint).</summary>
+	bool canStand(int gridNum, Pet mover)
+	{
+		List<int> grids = standingGrids(mover, gridNum);
+		if (mover.mAttribute.BossType == 2 && grids.Count < 4) return false;
+		foreach (int g in grids) {
+			if (!isFree(g, mover)) return false;
+		}
+		return true;
+	}
+
 	bool isFree(int gridNum, Pet mover)
 	{
 		Grid grid = ApplicationBase.GetGrid(gridNum);
@@ -67,25 +101,46 @@ public class NumericalAnalysis
 		return new List<bool>() { multiply > 1f, multiply < 1f };
 	}
 
-	/// <summary>A state effect that acts on all units at once (step 13: skills and buffs).</summary>
+	/// <summary>
+	/// A state (by id) that acts through a skill (effect_result 5): the skill hits all its
+	/// targets at once, so such states act one at a time rather than together.
+	/// </summary>
 	public bool canBuffTriggerSkill(int effectID)
 	{
-		throw new System.NotImplementedException("step 13: skills and buffs");
+		return HashCenter.state(effectID.ToString()).effect_result == PetBuff.ResultSkill;
 	}
 
+	/// <summary>A skill whose range covers the whole board.</summary>
 	public bool isFullScreenSkill(Pet pet, SkillTarget target)
 	{
-		throw new System.NotImplementedException("step 13: skills and buffs");
+		if (target.mapIndex == null) return false;
+		foreach (Grid grid in ApplicationBase.GetGrids()) {
+			if (!target.mapIndex.Contains(grid.gridNum)) return false;
+		}
+		return true;
 	}
 
+	/// <summary>The grid holds a living unit that the skill of the pet aims at (Self: the pet, Friend: its side, Enemy: the other side; the battlefield: any).</summary>
 	public bool isGridSkillTarget(Pet pet, ESkillTarget target, Grid grid)
 	{
-		throw new System.NotImplementedException("step 13: skills and buffs");
+		Pet unit = grid.pet;
+		if (unit == null || unit.hasDead || unit.mAttribute.HP <= 0) return false;
+		switch (target) {
+		case ESkillTarget.Self:
+			return unit == pet;
+		case ESkillTarget.Friend:
+			return unit.mAttribute.PetType == pet.mAttribute.PetType;
+		case ESkillTarget.Enemy:
+			return unit.mAttribute.PetType != pet.mAttribute.PetType;
+		case ESkillTarget.BattleField:
+			return true;
+		}
+		return false;
 	}
 
-	/// <summary>A skill shown with a close-up; close-ups come with step 13, until then none is.</summary>
+	/// <summary>A big skill (skill_type 3) is shown with a close-up.</summary>
 	public bool isCloseupSkill(SkillInformation skill)
 	{
-		return false;
+		return skill != null && skill.skillProperty.skill_type == SkillValue.TypeBig;
 	}
 }

@@ -109,7 +109,7 @@ public class PetAttribute
 		}
 	}
 
-	/// <summary>Extra blows that states give the unit's attack (states act from step 13: none yet).</summary>
+	/// <summary>Extra blows that states give the unit's attack: no effect of the state table gives any.</summary>
 	public int additionalAttackTimes()
 	{
 		return 0;

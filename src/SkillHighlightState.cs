@@ -1,7 +1,10 @@
-/// <summary>The skilled pet lit up while the player aims its skill (step 13: skills).</summary>
+using UnityEngine;
+
+/// <summary>The skilled pet lit up (its child "highlight") while the player aims its skill.</summary>
 public class SkillHighlightState
 {
 	static SkillHighlightState instance;
+	Pet lit;
 
 	public static SkillHighlightState GetInstance()
 	{
@@ -11,11 +14,22 @@ public class SkillHighlightState
 
 	public void Enter(Pet pet)
 	{
-		throw new System.NotImplementedException("step 13: skills and buffs");
+		Exit();
+		Transform light = pet.transform.Find("highlight");
+		if (light == null) {
+			light = new GameObject("highlight").transform;
+			light.parent = pet.transform;
+		}
+		light.gameObject.SetActive(true);
+		lit = pet;
 	}
 
-	/// <summary>Puts the light out (none is lit before step 13).</summary>
+	/// <summary>Puts the light out.</summary>
 	public void Exit()
 	{
+		if (lit != null) {
+			lit.transform.Find("highlight").gameObject.SetActive(false);
+		}
+		lit = null;
 	}
 }

@@ -1,6 +1,6 @@
 /// <summary>
 /// A skill about to be used: who uses it, its row, whether it goes off by itself (auto-fight, a
-/// monster) or the player aims it, and where it lands (from step 13 on, SkillValue.MapCalculate).
+/// monster) or the player aims it, and where it lands (SkillValue.MapCalculate, at its launch).
 /// </summary>
 public class SkillInformation
 {

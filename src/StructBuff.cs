@@ -2,4 +2,8 @@
 public class StructBuff
 {
 	public SystemStruct.StateProperty stateProperty;
+
+	public int stateID {
+		get { return int.Parse(stateProperty.state_id); }
+	}
 }

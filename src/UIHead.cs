@@ -4,8 +4,8 @@ using UnityEngine;
 /// <summary>
 /// The heads of the player's pets in battle, one child "head" + AutoPetId each, showing its
 /// skill's cooldown ("Ready" at 0); a dead pet's head goes, a hit one shakes. A touch on a ready
-/// head launches the pet's skill from step 13 (skills) on; isHeadClickEnable is off while a
-/// close-up plays.
+/// head while the player may move launches the pet's skill (the pet aims it, then uses it);
+/// isHeadClickEnable is off while a close-up plays.
 /// </summary>
 public class UIHead : MonoBehaviour
 {
@@ -21,9 +21,27 @@ public class UIHead : MonoBehaviour
 				head.name = "head" + pet.mAttribute.AutoPetId;
 				label = head.AddComponent<UILabel>();
 				heads[pet] = label;
+				UIEventListener.Get(head).onClick = clickHead;
 			}
 			int cd = pet.mAttribute.SkillCD;
 			label.text = cd == 0 ? "Ready" : cd > 0 ? "CD " + cd : "";
+		}
+	}
+
+	void clickHead(GameObject head)
+	{
+		GameController game = GameController.instance;
+		foreach (KeyValuePair<Pet, UILabel> kv in heads) {
+			Pet pet = kv.Key;
+			if (kv.Value.gameObject != head || pet == null) continue;
+			if (!isHeadClickEnable || !game.controlPower || !game.isPetControl || pet.hasDead
+				|| pet.mAttribute.SkillCD != 0 || pet.mAttribute.FlagBuffClosure) {
+				return;
+			}
+			pet.prepareSkill(new SkillInformation(pet, pet.mAttribute.petSkill, false));
+			ApplicationBase.GetPetManager().launchPetSkill(pet);
+			updateSkillCD();
+			return;
 		}
 	}
 

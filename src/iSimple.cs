@@ -13,14 +13,20 @@ public class iSimple
 		}
 	}
 
-	/// <summary>The first child of that name at any depth under t, or null.</summary>
+	/// <summary>The first child of that name at any depth under t, else t.Find(name) (a loaded asset's part), or null.</summary>
 	public Transform search(Transform t, string name)
+	{
+		Transform found = depthSearch(t, name);
+		return found != null ? found : t.Find(name);
+	}
+
+	Transform depthSearch(Transform t, string name)
 	{
 		foreach (Transform child in t) {
 			if (child.name == name) {
 				return child;
 			}
-			Transform found = search(child, name);
+			Transform found = depthSearch(child, name);
 			if (found != null) {
 				return found;
 			}
