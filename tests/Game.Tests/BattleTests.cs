@@ -12,9 +12,9 @@ public class BattleTests : GameTest
     /// stage's entry only through its world map (MapContoller, not joined yet), so the entry runs
     /// as LoginController.EntryStage runs it: /stage/entry, LoadStageEntry, the team, UILoadingClose.
     /// </summary>
-    void EnterStage(bool autoFight)
+    void EnterStage(bool autoFight, bool inMain = false)
     {
-        EnterMain();
+        if (!inMain) EnterMain();
         UIClass.TimeScale = 4f;
         UIClass.CurrentMapID = 1001;
         UIClass.CurrentStageID = 1187;
@@ -115,6 +115,174 @@ public class BattleTests : GameTest
         Until(() => Manager.isMoveFinish());
         Assert.Equal(6, cloud.grid.gridNum);
         Assert.Null(ApplicationBase.GetGrid(7).pet);
+        Assert.Empty(Host.Errors);
+    }
+
+    /// <summary>Changes a line of the test's system data (before the login reads it).</summary>
+    void Sys(string from, string to)
+    {
+        string path = System.IO.Path.Combine(Data, "system", "sysdata.txt");
+        string text = System.IO.File.ReadAllText(path);
+        Assert.Contains(from, text);
+        System.IO.File.WriteAllText(path, text.Replace(from, to));
+    }
+
+    /// <summary>A one-screen stage: its area (boss area or not, special events), its monster rows and where they stand, its weathers.</summary>
+    void OneScreen(string boss, string events, string monsters, string stand, string weather = "")
+    {
+        Answer("stage/entry.json", "{\"error\":\"0\",\"hid\":\"h9\",\"area_list\":[[\"1\",\"" + boss + "\",\"1\",\"0\",\"fight_bg_harbor\",\"0\"," + events + "]],"
+            + "\"monster\":[" + monsters + "],\"area_monster\":[[" + stand + "]],\"weather\":[" + weather + "]}");
+    }
+
+    static string Monster(string id, string name, string size, string directions, string atk, string hp, string buffs = "\"\"", string model = "YZ_GW_101_STD")
+    {
+        return "[\"" + id + "\",\"" + name + "\",\"1\",\"" + size + "\",\"1\",\"0\",\"" + directions + "\",\"0\",\"0\",\"1\",\"" + atk + "\",\"" + hp + "\",\"0\",\"0\",\"0\",\"10\",\"10\",\"0\",\"" + model + "\",\"0\"," + buffs + "]";
+    }
+
+    static string Stand(string id, int grid) { return "[\"" + id + "\",\"0\",\"0\",\"" + grid + "\"]"; }
+
+    [Fact]
+    public void AReadySkillLaunchesFromItsHeadAndHitsAsItsRowSays()
+    {
+        // Rook's Tidal Storm: ready after one round, a big skill (close-up) over the whole board
+        Sys("[\"90005\",\"Tidal Storm\",\"10\"", "[\"90005\",\"Tidal Storm\",\"1\"");
+        EnterStage(false);
+        Until(() => GameController.instance.controlPower);
+        Assert.Equal("CD 1", Text("head100005"));
+        // a move that strikes nobody
+        Host.Click("pet10273_3");
+        Host.Click("grid2");
+        Until(() => Manager.RoundCount == 1 && GameController.instance.controlPower, 30);
+        Assert.Equal("Ready", Text("head100005"));
+        Pet rook = Unit("pet10274_15");
+        Assert.Equal(0, rook.mAttribute.SkillCD);
+        Pet[] monsters = Manager.getMonsters().ToArray();
+        Assert.All(monsters, m => Assert.Equal(700, m.mAttribute.HP));
+
+        Host.Click("head100005");
+        Assert.Equal("CD 1", Text("head100005"));
+        Until(() => Shows("CloseUp"));
+        Assert.False(GameUIController.instance.uiHead.isHeadClickEnable);
+        // (1.8 x attack 409 + 50) at 100 %, property 5 beats the monsters' 1: x1.25
+        Until(() => monsters.All(m => m.mAttribute.HP == 700 - 982));
+        Until(() => GameUIController.instance.uiHead.isHeadClickEnable && !Shows("CloseUp"));
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
+    public void AutoFightLaunchesReadySkillsAndMonstersSummonByTheirSkill()
+    {
+        // Cloud's Cleaving Strike and the Guard Caller's Call Guards ready after one round
+        Sys("[\"90001\",\"Cleaving Strike\",\"8\"", "[\"90001\",\"Cleaving Strike\",\"1\"");
+        Sys("[\"90008\",\"Call Guards\",\"3\"", "[\"90008\",\"Call Guards\",\"1\"");
+        OneScreen("0", "\"\"", Monster("31003", "Guard Caller", "1", "0", "10", "90000") + "," + Monster("31001", "Harbor Guard", "1", "85", "10", "700"),
+            Stand("31003", 0));
+        EnterStage(true);
+        Pet caller = Unit("monster31003_0");
+        // the monster's skill at the end of its cooldown: a harbor guard on a free grid beside it
+        Until(() => Manager.getMonsters().Count == 2, 30);
+        Pet guard = Manager.getMonsters()[1];
+        Assert.True(guard.mAttribute.isSummoned);
+        Assert.Contains(guard.grid.gridNum, new[] { 1, 4, 5 });
+        Assert.Contains(Video.instance.commands, c => c.side == 2 && c.type == "skill" && c.grid == 0 && c.param == 90008);
+        Until(() => guard.isVisible && guard.mAttribute.HP == 700);
+        // the pets' ready skills went off by themselves, each starting its cooldown again
+        Until(() => Video.instance.commands.Any(c => c.side == 1 && c.type == "skill"), 30);
+        Assert.Equal(1, Unit("pet10270_7").mAttribute.SkillCD);
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
+    public void LeaderAndWarshipStatesApplyAndStatesActAtTheirTimesAndGo()
+    {
+        // a warship fight: the warship's Sworn Bond joins the leader's Captain's Roar; a shielded
+        // burning monster, and one that blasts round it as it falls
+        OneScreen("0", "\"\"", Monster("31005", "Iron Crab", "1", "0", "0", "5000", "[\"80003\",\"80002\"]") + "," + Monster("31004", "Powder Keg", "1", "0", "0", "100", "[\"80007\"]"),
+            Stand("31005", 0) + "," + Stand("31004", 6));
+        EnterMain();
+        UIClass.GameMethod = SystemStruct.GameMethod.FightET;
+        PlayerConfig.WarshipInfo.state_list = new System.Collections.Generic.List<string> { "80004" };
+        EnterStage(true, true);
+        Until(() => Manager.isAdmissionFinish());
+
+        // the states go to the pets whose main property shares a bit with the state's effect_target (1): not to Blaze (4)
+        Pet blaze = Unit("pet10273_3"), cloud = Unit("pet10270_7");
+        Assert.Equal(0, blaze.effectedLeaderSkill);
+        Assert.Equal(80001, cloud.effectedLeaderSkill);
+        Assert.Equal(new[] { "80001", "80004" }, cloud.mAttribute.buff.buffs.Select(b => b.buffStruct.stateProperty.state_id));
+        Assert.Equal(new[] { "70003", "70001" }, cloud.mAttribute.additionalProperty.Select(a => a.additional_property_id));
+        Assert.Empty(blaze.mAttribute.buff.buffs);
+
+        // the keg falls to the pets beside it and its state sets off Last Blast on them
+        Pet keg = Unit("monster31004_6");
+        Until(() => Shows("fx_blast(Clone)"), 30);
+        Until(() => keg == null);
+
+        // the crab takes no damage while shielded, and burns for 30 at each of its round starts: 3 rounds and
+        // one more, for the state came while the player had not the round
+        Pet crab = Unit("monster31005_0");
+        Assert.True(crab.mAttribute.buff.stateInfo.noDmg);
+        Until(() => crab.mAttribute.HP == 5000 - 120, 40);
+        Assert.DoesNotContain(crab.mAttribute.buff.buffs, b => b.buffStruct.stateProperty.state_id == "80002");
+        Assert.Equal(new[] { "state80003" }, crab.petStateManager.GetStates().Select(g => g.name));
+        Assert.Equal(5000 - 120, crab.mAttribute.HP);
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
+    public void TheStagesWeathersActOnEntryAndAtRoundStartAndAPetSetsOffAnEvent()
+    {
+        // fog (sight 1), attack +50 for all, 20 HP lost at each player round's start; a chest on grid 10
+        OneScreen("0", "[[\"1\",\"10\"]]", Monster("31001", "Harbor Guard", "1", "85", "150", "700"),
+            Stand("31001", 4) + "," + Stand("31001", 8), "\"1\",\"2\",\"3\"");
+        EnterStage(false);
+        Until(() => GameController.instance.controlPower);
+        Assert.Equal("chest", Host.Find("event1").GetComponentInChildren<UILabel>().text);
+        Pet[] monsters = Manager.getMonsters().ToArray();
+        Assert.All(monsters, m => Assert.True(m.isAroundFog && !m.isVisible));
+        Assert.True(ApplicationBase.GetGrid(9).mAttribute.flagFog);
+        Assert.False(ApplicationBase.GetGrid(10).mAttribute.flagFog);
+        Assert.All(Manager.getAll(), u => Assert.Contains(u.mAttribute.additionalProperty, a => a.additional_property_id == "70001"));
+        Assert.All(Manager.getAll(), u => Assert.Equal(u.mAttribute.MaxHP - 20, u.mAttribute.HP));
+
+        // the pet that steps on the chest sets it off: its item goes into the loot; the pet now sees grid 9
+        Host.Click("pet10277_11");
+        Host.Click("grid10");
+        Until(() => !Shows("event1"));
+        Assert.Equal("1", Text("lblDrop"));
+        Assert.Contains(UIClass.CurrentStageDropItem, d => d[0] == "50001" && d[1] == "1");
+        Assert.False(ApplicationBase.GetGrid(9).mAttribute.flagFog);
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
+    public void ABossStandsOnFourGridsStrikesAllRoundItAndItsDeathEndsTheBattle()
+    {
+        OneScreen("1", "\"\"", Monster("31010", "Reef Titan", "2", "85", "200", "12000") + "," + Monster("31011", "Reef Polyp", "1", "0", "0", "90000"),
+            Stand("31010", 5) + "," + Stand("31011", 12));
+        EnterStage(false);
+        Until(() => GameController.instance.controlPower);
+        Pet boss = Unit("monster31010_5");
+        Assert.Equal(new[] { 5, 6, 9, 10 }, boss.BossGrids.Select(g => g.gridNum));
+        Assert.All(boss.BossGrids, g => Assert.Same(boss, g.pet));
+        Assert.Equal("Reef Titan", Text("BossName"));
+
+        // Blaze steps aside; the boss then moves where its footprint fits and strikes most: down to
+        // grid 9, beside the pets on 11 and 15, and strikes both
+        Host.Click("pet10273_3");
+        Host.Click("grid2");
+        Until(() => boss.isBossAttacking, 30);
+        Assert.Equal(new[] { 9, 10, 13, 14 }, boss.BossGrids.Select(g => g.gridNum));
+        Pet[] targets = boss.petStructCanAttack.ToArray();
+        Assert.Equal(new[] { "pet10274_15", "pet10277_11" }, targets.Select(p => p.name).OrderBy(n => n));
+        Until(() => !boss.isBossAttacking && targets.All(p => p.mAttribute.HP < p.mAttribute.MaxHP));
+
+        // the pets wear the boss down: its fall ends the battle in a win with the polyp still there
+        Host.Click("btnAutoFight");
+        Until(() => Over(), 60);
+        Assert.True(boss == null || boss.mAttribute.HP <= 0);
+        Assert.Equal(new[] { "monster31011_12" }, Manager.getMonsters().Select(m => m.name));
+        Assert.All(Manager.getPets(), p => Assert.Equal("win", p.getAnimationName()));
         Assert.Empty(Host.Errors);
     }
 }
