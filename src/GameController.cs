@@ -125,6 +125,8 @@ public class GameController : MonoBehaviour
 		manager.transitToMovePhase();
 		while (!manager.isMoveFinish()) yield return null;
 		controlPower = false;
+		// A skill launched from a head during the move plays out before the round goes on.
+		while (!manager.isSkillEmpty()) yield return null;
 		gameManager.weatherController.updateWeather();
 		yield return StartCoroutine(buffPhase());
 		yield return StartCoroutine(eventPhase());

@@ -77,12 +77,12 @@ public class BattleRulesTests : GameTest
         return manager;
     }
 
-    static Pet Unit(PetManager manager, EPetType side, int grid, string directions, string dash = "0", string id = null)
+    static Pet Unit(PetManager manager, EPetType side, int grid, string directions, string dash = "0", string id = null, string size = "1")
     {
         PetInformation info = new PetInformation { PetType = (int)side, initStation = grid, HP = 100, MaxHP = 100 };
         info.staticAttribute.monsterTable = new SystemStruct.Monster
         {
-            monster_id = id ?? "m" + grid, monster_size = "1", move_direction = directions, speed_move_drection = dash,
+            monster_id = id ?? "m" + grid, monster_size = size, move_direction = directions, speed_move_drection = dash,
             attack_times = "1", main_proprety = "1", secondery_property = "0", monster_model = "YZ_GW_101_STD"
         };
         return manager.createPet(info);
@@ -140,5 +140,201 @@ public class BattleRulesTests : GameTest
         // the HP fraction the rules read is a fraction
         monster.mAttribute.HP = 25;
         Assert.Equal(0.25f, new Converter().convert2InputAtkValue(monster).f_HP_P);
+    }
+
+    static void State(string id, EStateTriggerType trigger, string gap, string duration, string result, string group = "0", string priority = "1", string combo = "0", string addition = "0")
+    {
+        SystemConfig.StateTable[id] = new SystemStruct.StateProperty
+        {
+            state_id = id, state_icon = "state_" + id, state_group = group, state_priority = priority, state_type = "1", state_duration = duration,
+            time_gap = gap, disappear_type = duration == "0" ? "0" : "1", effect_target = "31", effect_result = result, result_param = "90",
+            additional_property_id = addition, event_trigger = ((int)trigger).ToString(), event_trigger_param = combo, state_fx = "fx_state"
+        };
+    }
+
+    static List<int> Acting(Pet pet, EStateTriggerType e, int combo = 0)
+    {
+        return pet.buffsWillTrigger(e, combo).Select(b => b.effect.id).ToList();
+    }
+
+    static List<string> On(Pet pet) { return pet.mAttribute.buff.buffs.Select(b => b.buffStruct.stateProperty.state_id).ToList(); }
+
+    [Fact]
+    public void StatesActOnTheirEventsEveryTimeGapLastTheirDurationAndGiveWayInTheirGroup()
+    {
+        PetManager manager = Board();
+        Pet unit = Unit(manager, EPetType.monster, 0, "0");
+        unit.init();
+        GameController.instance.isPetControl = true;
+        State("1", EStateTriggerType.Normal, "1", "2", PetBuff.ResultLoseHP);
+        State("2", EStateTriggerType.Normal, "2", "0", PetBuff.ResultHeal);
+        State("3", EStateTriggerType.Move, "0", "0", PetBuff.ResultHeal);
+        State("4", EStateTriggerType.Attack, "0", "0", PetBuff.ResultHeal, combo: "2");
+        State("5", EStateTriggerType.BeAtttack, "0", "0", PetBuff.ResultNoDamage);
+        State("6", EStateTriggerType.Death, "0", "0", PetBuff.ResultSkill);
+        foreach (int id in new[] { 1, 2, 3, 4, 5, 6 }) Adapter.AddBuff(unit, id);
+        Assert.True(unit.mAttribute.buff.stateInfo.noDmg);
+
+        // round starts: 1 each round for its 2 rounds, 2 every second round for the battle
+        Assert.Equal(new List<int> { 1 }, Acting(unit, EStateTriggerType.Normal));
+        Assert.Equal(new List<int> { 1, 2 }, Acting(unit, EStateTriggerType.Normal));
+        Assert.DoesNotContain("1", On(unit));
+        Assert.Empty(Acting(unit, EStateTriggerType.Normal));
+        // the other events, each time; an attack in a combo of at least 2
+        Assert.Equal(new List<int> { 3 }, Acting(unit, EStateTriggerType.Move));
+        Assert.Empty(Acting(unit, EStateTriggerType.Attack, 1));
+        Assert.Empty(Acting(unit, EStateTriggerType.Attack, 0));
+        Assert.Equal(new List<int> { 4 }, Acting(unit, EStateTriggerType.Attack, 2));
+        Assert.Equal(new List<int> { 5 }, Acting(unit, EStateTriggerType.BeAtttack));
+        Assert.Equal(new List<int> { 6 }, Acting(unit, EStateTriggerType.Death));
+        Assert.True(ApplicationBase.analysis.canBuffTriggerSkill(6));
+        Assert.False(ApplicationBase.analysis.canBuffTriggerSkill(5));
+
+        // put on while the player has not the round, a timed state lasts one round more
+        GameController.instance.isPetControl = false;
+        Adapter.AddBuff(unit, 1);
+        Acting(unit, EStateTriggerType.Normal);
+        Acting(unit, EStateTriggerType.Normal);
+        Assert.Contains("1", On(unit));
+        Acting(unit, EStateTriggerType.Normal);
+        Assert.DoesNotContain("1", On(unit));
+
+        // one group: a lower priority does not take, an equal or higher one replaces
+        State("7", EStateTriggerType.Normal, "0", "0", PetBuff.ResultStats, "9", "2");
+        State("8", EStateTriggerType.Normal, "0", "0", PetBuff.ResultStats, "9", "1");
+        State("9", EStateTriggerType.Normal, "0", "0", PetBuff.ResultStats, "9", "2");
+        Adapter.AddBuff(unit, 7);
+        Adapter.AddBuff(unit, 8);
+        Assert.Contains("7", On(unit));
+        Assert.DoesNotContain("8", On(unit));
+        Adapter.AddBuff(unit, 9);
+        Assert.DoesNotContain("7", On(unit));
+        Assert.Contains("9", On(unit));
+
+        // a state's stat addition and a seal hold while it lasts
+        SystemConfig.AdditionalPropertyTable["77"] = new SystemStruct.PropertyAddition { additional_property_id = "77", additional_type = "1", param_1 = "1", param_value_1 = "50" };
+        State("10", EStateTriggerType.Normal, "0", "1", PetBuff.ResultSeal, addition: "77");
+        GameController.instance.isPetControl = true;
+        unit.gainNewBuff(10);
+        Assert.True(unit.mAttribute.FlagBuffClosure);
+        Assert.Equal(new[] { "77" }, unit.mAttribute.additionalProperty.Select(a => a.additional_property_id));
+        Assert.Equal(50, new Converter().convert2InputAtkValue(unit).list_State.Single().value);
+        Acting(unit, EStateTriggerType.Normal);
+        Assert.False(unit.mAttribute.FlagBuffClosure);
+        Assert.Empty(unit.mAttribute.additionalProperty);
+    }
+
+    static SystemStruct.SkillProperty Skill(string area, string distance, string target, string limit, string effect)
+    {
+        return new SystemStruct.SkillProperty
+        {
+            skill_id = "99", froze_time = "3", effect_area = area, effect_distance = distance, effect_target = target, effect_limit = limit,
+            skill_effect = effect, harm_property = "0", harm_param = "100", harm_factor_a = "0", harm_factor_b = "1.5", harm_factor_c = "20",
+            change_other_cur_hp = "0", change_other_max_hp = "0", state_ids = new List<string> { "1" }, state_hit_rate = "100", skill_type = "1"
+        };
+    }
+
+    [Fact]
+    public void ASkillCoversItsAreaReachesItsTargetsNearestFirstAndDealsWhatItsRowSays()
+    {
+        PetManager manager = Board();
+        Pet skiller = Unit(manager, EPetType.pet, 10, "68");
+        Pet friend = Unit(manager, EPetType.pet, 11, "0");
+        Pet near = Unit(manager, EPetType.monster, 9, "0");
+        Pet far = Unit(manager, EPetType.monster, 8, "0");
+        Pet corner = Unit(manager, EPetType.monster, 4, "0");
+        SkillValue rules = new SkillValue();
+
+        // 1: straight on in its directions (right and left) 2 grids; 2: the square round it; 3: the board
+        List<int> line = rules.MapCalculate(skiller, Skill("1", "2", "1", "0", "1")).mapIndex;
+        line.Sort();
+        Assert.Equal(new List<int> { 8, 9, 10, 11 }, line);
+        List<int> square = rules.MapCalculate(skiller, Skill("2", "1", "1", "0", "1")).mapIndex;
+        square.Sort();
+        Assert.Equal(new List<int> { 5, 6, 7, 9, 10, 11, 13, 14, 15 }, square);
+        SkillTarget board = rules.MapCalculate(skiller, Skill("3", "0", "1", "0", "1"));
+        Assert.True(ApplicationBase.analysis.isFullScreenSkill(skiller, board));
+        Assert.False(ApplicationBase.analysis.isFullScreenSkill(skiller, new SkillTarget { mapIndex = square }));
+
+        // enemies nearest first (of equal ones the lower grid) up to the limit; its side with itself; itself
+        SkillInformation hit = new SkillInformation(skiller, Skill("3", "0", "1", "2", "1"), true);
+        hit.skillTarget = board;
+        Assert.Equal(new[] { near, corner }, SkillResultState.GetInstacne().targets(hit, board.mapIndex));
+        hit.skillTarget.target = ESkillTarget.Friend;
+        Assert.Equal(new[] { skiller, friend }, SkillResultState.GetInstacne().targets(hit, board.mapIndex));
+        hit.skillTarget.target = ESkillTarget.Self;
+        Assert.Equal(new[] { skiller }, SkillResultState.GetInstacne().targets(hit, board.mapIndex));
+
+        // damage: (1.5 x attack 100 + 20) by property 1 against 2 (x1.25); none for a unit that takes none;
+        // a heal is the power; the state lands at 100 %
+        skiller.mAttribute.ATK = 100;
+        near.mAttribute.staticAttribute.monsterTable.main_proprety = "2";
+        SkillBack back = rules.SkillCalculate(near, Skill("1", "1", "1", "1", SkillValue.EffectDamage), 1, skiller);
+        Assert.Equal(212, back.damage);
+        Assert.Equal(new List<int> { 1 }, back.states);
+        near.mAttribute.buff.stateInfo.noDmg = true;
+        Assert.Equal(0, rules.SkillCalculate(near, Skill("1", "1", "1", "1", SkillValue.EffectDamage), 1, skiller).damage);
+        Assert.Equal(170, rules.SkillCalculate(friend, Skill("1", "1", "2", "1", SkillValue.EffectHeal), 1, skiller).heal);
+
+        // under fog a hidden enemy is out of a skill's reach
+        far.isAroundFog = true;
+        ApplicationBase.GetGrid(8).mAttribute.flagFog = true;
+        hit.skillTarget.target = ESkillTarget.Enemy;
+        Assert.Equal(new List<int> { 4, 9 }, Adapter.ValidSkillMap(hit).OrderBy(n => n).ToList());
+    }
+
+    [Fact]
+    public void ABossStandsOnFourGridsIsStruckFromAnyStrikesAllRoundAndMovesWhereItFits()
+    {
+        PetManager manager = Board();
+        Pet boss = Unit(manager, EPetType.monster, 5, "85", size: "2");
+        boss.init();
+        Pet right = Unit(manager, EPetType.pet, 7, "64");
+        Pet above = Unit(manager, EPetType.pet, 1, "16");
+        Pet below = Unit(manager, EPetType.pet, 14, "0");
+        Pet aside = Unit(manager, EPetType.pet, 11, "0");
+        Assert.All(new[] { 5, 6, 9, 10 }, n => Assert.Same(boss, ApplicationBase.GetGrid(n).pet));
+        AttackDetermine.UpdateAttackInfo();
+        Assert.Equal(new[] { above, right }, boss.attackers.OrderBy(p => p.grid.gridNum));
+        Assert.Equal(new[] { above, right, aside, below }, boss.petStructCanAttack.OrderBy(p => p.grid.gridNum));
+        // up, right and down its footprint would cover a pet; left it fits
+        Assert.Equal(new List<int> { 4 }, ApplicationBase.analysis.possibleGridsCanMove(boss, 5));
+    }
+
+    [Fact]
+    public void AMonstersSkillWaitsItsCooldownAndItsAiPicksSkillsByItsEvents()
+    {
+        PetManager manager = Board();
+        Pet monster = Unit(manager, EPetType.monster, 0, "0", id: "m9");
+        SystemStruct.SkillProperty a = Skill("1", "1", "1", "1", "1"), b = Skill("1", "1", "1", "1", "1");
+        b.skill_id = "98";
+        SystemConfig.SkillTable["99"] = a;
+        SystemConfig.SkillTable["98"] = b;
+        SystemConfig.MonsterSkill["m9"] = new List<string> { "99", "98" };
+        monster.mAttribute.petSkill = a;
+
+        // PVE: its skill when its cooldown is out and it is not sealed, which starts the cooldown again (froze_time 3)
+        monster.mAttribute.SkillCD = 1;
+        Assert.Empty(Adapter.monsterSkillAI(monster));
+        monster.mAttribute.SkillCD = 0;
+        monster.mAttribute.FlagBuffClosure = true;
+        Assert.Empty(Adapter.monsterSkillAI(monster));
+        monster.mAttribute.FlagBuffClosure = false;
+        Assert.Equal(new[] { a }, Adapter.monsterSkillAI(monster));
+        Assert.Equal(3, monster.mAttribute.SkillCD);
+
+        // other modes: its AI's events; at most 2 skills a round (skill_times); the HP event once a round
+        GameController.instance.FightMode = EFightMode.VIDEO;
+        monster.mAttribute.staticAttribute.monsterTable.monster_ai_id = "7";
+        SystemConfig.MonsterAI["7"] = "2";
+        SystemConfig.MonsterAIEvent["7"] = new List<SystemStruct.MonsterAIEvent>
+        {
+            new SystemStruct.MonsterAIEvent { monster_ai_id = "7", skill_event_type = "2", event_param = "50", event_rate = "100", event_times = "1", event_param_adt = "1", event_times_round = "1" },
+            new SystemStruct.MonsterAIEvent { monster_ai_id = "7", skill_event_type = "1", event_param = "0", event_rate = "100", event_times = "3", event_param_adt = "0" }
+        };
+        Assert.Equal(new[] { "99", "99" }, Adapter.monsterSkillAI(monster).Select(s => s.skill_id));
+        monster.mAttribute.HP = 40;
+        Assert.Equal(new[] { "98", "99" }, Adapter.monsterSkillAI(monster).Select(s => s.skill_id));
+        Assert.Equal(new[] { "99", "99" }, Adapter.monsterSkillAI(monster).Select(s => s.skill_id));
     }
 }
