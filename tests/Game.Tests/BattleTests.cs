@@ -166,6 +166,11 @@ public class BattleTests : GameTest
         // (1.8 x attack 409 + 50) at 100 %, property 5 beats the monsters' 1: x1.25
         Until(() => monsters.All(m => m.mAttribute.HP == 700 - 982));
         Until(() => GameUIController.instance.uiHead.isHeadClickEnable && !Shows("CloseUp"));
+        // the skill cleared the screen: after the pet's move the next one comes
+        Pet cloud = Unit("pet10270_7");
+        Host.Click("pet10270_7");
+        Host.Click("grid" + cloud.CanStayIndex[0]);
+        Until(() => Cloud.instance.currentScreen == 1 && Manager.isAdmissionFinish());
         Assert.Empty(Host.Errors);
     }
 
