@@ -280,7 +280,9 @@ public class BattleTests : GameTest
         Assert.Equal(new[] { 9, 10, 13, 14 }, boss.BossGrids.Select(g => g.gridNum));
         Pet[] targets = boss.petStructCanAttack.ToArray();
         Assert.Equal(new[] { "pet10274_15", "pet10277_11" }, targets.Select(p => p.name).OrderBy(n => n));
-        Until(() => !boss.isBossAttacking && targets.All(p => p.mAttribute.HP < p.mAttribute.MaxHP));
+        // each takes its blow (a dodge makes it a miss)
+        System.Collections.Generic.HashSet<Pet> struck = new System.Collections.Generic.HashSet<Pet>();
+        Until(() => { struck.UnionWith(targets.Where(p => p.getAnimationName() == "beAttacked")); return !boss.isBossAttacking && struck.Count == 2; });
 
         // the pets wear the boss down: its fall ends the battle in a win with the polyp still there
         Host.Click("btnAutoFight");
