@@ -8,6 +8,8 @@ using UnityEngine;
 /// of the current screen's monsters (SystemConfig.StageMonsterAndDropItem, keyed by the screen's
 /// index): a monster stands on the grid of its monster_pos_limit (or the free grid nearest it) and
 /// drops what the entry rolled. It brings in the stage's weathers and each screen's special events.
+/// A fight against another player's team (the guild war's PVE, the PvP ladder) has no stage: one
+/// plain screen, on which that team (PlayerConfig.Player2FightList) stands mirrored on the left.
 /// </summary>
 public class Cloud : MonoBehaviour
 {
@@ -40,7 +42,16 @@ public class Cloud : MonoBehaviour
 
 	public SystemStruct.StageArea subLevelInformation()
 	{
+		if (isVersus()) {
+			return new SystemStruct.StageArea() { area_pos = "1", is_boss_area = "0", is_init = "1", special_events = "0", pet_pos_limit = "0" };
+		}
 		return SystemConfig.StageArea[currentScreen];
+	}
+
+	/// <summary>The fight is against another player's team, not a stage's monsters.</summary>
+	public static bool isVersus()
+	{
+		return UIClass.GameMethod == SystemStruct.GameMethod.Pve || UIClass.GameMethod == SystemStruct.GameMethod.Pvp;
 	}
 
 	public bool isBossLevel()
@@ -70,12 +81,13 @@ public class Cloud : MonoBehaviour
 
 	public bool hasNextScreen()
 	{
-		return currentScreen + 1 < SystemConfig.StageArea.Count;
+		return !isVersus() && currentScreen + 1 < SystemConfig.StageArea.Count;
 	}
 
 	/// <summary>The stage's weathers (its entry's weather list) come over the battlefield.</summary>
 	public void addStageWeathers()
 	{
+		if (isVersus()) return;
 		foreach (string id in SystemConfig.StageWeatherList) {
 			addWeather(id);
 		}
@@ -177,6 +189,12 @@ public class Cloud : MonoBehaviour
 	public List<PetInformation> screenMonsters()
 	{
 		List<PetInformation> list = new List<PetInformation>();
+		if (isVersus()) {
+			foreach (PlayerStruct.Fight fight in PlayerConfig.Player2FightList) {
+				list.Add(converter.convert2MonsterInfoPVP(fight));
+			}
+			return list;
+		}
 		List<int> taken = new List<int>();
 		List<SystemStruct.StageAreaMonsterAndDropItem> monsters = SystemConfig.StageMonsterAndDropItem[currentScreen.ToString()] as List<SystemStruct.StageAreaMonsterAndDropItem>;
 		if (monsters == null) {

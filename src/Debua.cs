@@ -9,7 +9,7 @@ public class Debua
 {
 	public static bool show = false;
 
-	public static void TORVEFEN(string message, object detail = null)
+	public static void TORVEFEN(object message, object detail = null)
 	{
 		if (show)
 			Debug.Log(detail == null ? message : message + " " + detail);

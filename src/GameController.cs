@@ -9,7 +9,9 @@ using UnityEngine;
 /// alternate (the player's side, then the monsters'), each one weather, states, skills, the
 /// move, the special events set off, the attacks (defender by defender: each attacker winds up,
 /// the blows land), deaths, drops and the end checks; a cleared screen (a boss screen: its boss
-/// dead) brings the next one, the last one the win.
+/// dead) brings the next one, the last one the win. In the PvP ladder (FightMode PVP) the other
+/// player's team stands for the monsters: whoever PvpConfig.Ahead names plays first, and each of
+/// the other player's rounds comes through pvpConnect (PvpPetManager plays its commands).
 /// </summary>
 public class GameController : MonoBehaviour
 {
@@ -34,10 +36,17 @@ public class GameController : MonoBehaviour
 	PetManager manager;
 	/// <summary>The last end check brought the next screen: the rounds start again with the player's.</summary>
 	bool isNewScreen;
+	/// <summary>The battle's start, in battle time (a star condition counts from it).</summary>
+	float startTime;
 
 	void Awake()
 	{
 		instance = this;
+		if (UIClass.GameMethod == SystemStruct.GameMethod.Pvp) {
+			FightMode = EFightMode.PVP;
+		}
+		// The Main city opens, on the way back, what the fight's mode asks for.
+		UIClass.LoginScene = "fight";
 	}
 
 	void Start()
@@ -73,8 +82,9 @@ public class GameController : MonoBehaviour
 			MusicController.Instance.PlayFight(UIClass.CurrentStageID.ToString());
 		}
 
+		startTime = Time.time;
 		gameManager = new GameManager();
-		manager = new PetManager();
+		manager = FightMode == EFightMode.PVP ? new PvpPetManager() : new PetManager();
 		gameManager.petManager = manager;
 		ApplicationBase.SetPetManager(manager);
 
@@ -84,9 +94,10 @@ public class GameController : MonoBehaviour
 		Cloud.instance.addScreenEvents();
 		yield return StartCoroutine(admission());
 
+		bool[] sides = FightMode == EFightMode.PVP && PvpConfig.Ahead == 0 ? new bool[] { false, true } : new bool[] { true, false };
 		while (GameState != EGameState.GameOver) {
 			bool newScreen = false;
-			foreach (bool player in new bool[] { true, false }) {
+			foreach (bool player in sides) {
 				int screen = Cloud.instance.currentScreen;
 				yield return StartCoroutine(sideRound(player));
 				newScreen = Cloud.instance.currentScreen != screen;
@@ -113,6 +124,12 @@ public class GameController : MonoBehaviour
 			manager.petRoundStart();
 		} else {
 			manager.monsterRoundStart();
+			if (pvpConnect != null) {
+				// The other player's round: its skills play now, its move in the move phase.
+				pvpConnect.waitRoundData();
+				while (!pvpConnect.isRoundReady) yield return null;
+				pvpConnect.playSkills();
+			}
 		}
 
 		yield return StartCoroutine(weatherPhase());
@@ -123,7 +140,10 @@ public class GameController : MonoBehaviour
 
 		controlPower = player;
 		manager.transitToMovePhase();
-		while (!manager.isMoveFinish()) yield return null;
+		if (pvpConnect != null && !player) {
+			pvpConnect.playMove();
+		}
+		while (!manager.isMoveFinish() && !(pvpConnect != null && !player && pvpConnect.isMoveLost)) yield return null;
 		controlPower = false;
 		// A skill launched from a head during the move plays out before the round goes on.
 		while (!manager.isSkillEmpty()) yield return null;
@@ -230,18 +250,106 @@ public class GameController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// A won battle, after the win animation. Seam for step 14 (the result screen): the result
-	/// (UIFightWin.ShowWin with the stage's stars, exp and drops) goes here; until then a win goes
-	/// back to the Main city as a defeat does.
+	/// A won battle, after the win animation. The stage's stars (a map stage's: its star
+	/// conditions), the coins and experience of the monsters killed (each level's need reached
+	/// raises the level), a map stage's first clear's diamonds (its map's bonus_amount) and the
+	/// drops the entry rolled go to the player, a map stage into the stage history with its stars;
+	/// then the result screen shows them and offers the map's next stage.
 	/// </summary>
 	public void fightWin()
 	{
-		backToMain();
+		TimeScaleState.GetInstance().changeState(1f);
+		bool mapStage = UIClass.GameMethod == SystemStruct.GameMethod.Stage || UIClass.GameMethod == SystemStruct.GameMethod.Boss;
+		int stars = mapStage ? starMask() : 0;
+		int preExp = int.Parse(PlayerConfig.UserBasic.current_exp);
+		int exp = GameUIController.instance.exp;
+		PlayerConfig.UserBasic.user_coins = (int.Parse(PlayerConfig.UserBasic.user_coins) + GameUIController.instance.coins).ToString();
+		addExp(exp);
+		if (mapStage) {
+			if (UIClass.CurrentStageFirstClear) {
+				SystemStruct.Stage stage = (SystemStruct.Stage)SystemConfig.StageList[UIClass.CurrentStageID.ToString()];
+				UIClass.CurrentStageClearDiamondNum = int.Parse(((SystemStruct.World)SystemConfig.WorldTable[stage.map_id]).bonus_amount);
+				PlayerConfig.UserBasic.user_diamond = (int.Parse(PlayerConfig.UserBasic.user_diamond) + UIClass.CurrentStageClearDiamondNum).ToString();
+			}
+			LoadData.LoadStageHistoryAddPlus(UIClass.CurrentStageID.ToString(), stars.ToString());
+		}
+		LoadData.ClearStageAddRes();
+
+		GameObject result = NGUITools.AddChild(GameUIController.instance.gameObject, NetworkResources.GetInstance().UIBundle.LoadAsset("UIFightWin") as GameObject);
+		UIFightWin win = result.GetComponent<UIFightWin>();
+		win.nextStageID = mapStage ? nextStage() : "0";
+		win.ShowWin(preExp, exp, stars);
 	}
 
-	/// <summary>A lost battle: back to the Main city.</summary>
+	/// <summary>
+	/// The stars won, one bit a star (1, 2, 4) whose condition holds: type 1 the win, type 2 no
+	/// pet of the team lost, type 3 the win within param seconds of battle time.
+	/// </summary>
+	public int starMask()
+	{
+		SystemStruct.StageStar row = (SystemStruct.StageStar)SystemConfig.StageStarTable[UIClass.CurrentStageID.ToString()];
+		string[][] conditions = {
+			new string[] { row.star_1_type, row.star_1_param },
+			new string[] { row.star_2_type, row.star_2_param },
+			new string[] { row.star_3_type, row.star_3_param }
+		};
+		int mask = 0;
+		for (int i = 0; i < conditions.Length; i++) {
+			if (holds(conditions[i][0], conditions[i][1])) mask |= 1 << i;
+		}
+		return mask;
+	}
+
+	bool holds(string type, string param)
+	{
+		switch (type) {
+		case "1":
+			return true;
+		case "2":
+			foreach (PlayerStruct.Fight fight in PlayerConfig.FightList) {
+				if (!manager.getPets().Exists(p => p.mAttribute.AutoPetId == int.Parse(fight.autoPetID))) return false;
+			}
+			return true;
+		case "3":
+			return Time.time - startTime <= float.Parse(param);
+		}
+		return false;
+	}
+
+	/// <summary>The experience added: each time it reaches the level's need (a level above it in the table), the level rises.</summary>
+	static void addExp(int exp)
+	{
+		int level = int.Parse(PlayerConfig.UserBasic.user_level);
+		int current = int.Parse(PlayerConfig.UserBasic.current_exp) + exp;
+		while (SystemConfig.PlayerLevelTable.ContainsKey((level + 1).ToString())) {
+			int need = int.Parse(((SystemStruct.UserLevelProperty)SystemConfig.PlayerLevelTable[level.ToString()]).UpgradeNeedExp);
+			if (current < need) break;
+			current -= need;
+			level++;
+		}
+		PlayerConfig.UserBasic.user_level = level.ToString();
+		PlayerConfig.UserBasic.current_exp = current.ToString();
+	}
+
+	/// <summary>The stage of the same map that opens after this one (its pre_stage), "0" for none.</summary>
+	static string nextStage()
+	{
+		string id = UIClass.CurrentStageID.ToString();
+		string map = ((SystemStruct.Stage)SystemConfig.StageList[id]).map_id;
+		foreach (SystemStruct.Stage stage in SystemConfig.StageList.Values) {
+			if (stage.pre_stage == id && stage.map_id == map) return stage.stage_id;
+		}
+		return "0";
+	}
+
+	/// <summary>A lost battle: the boss challenge shows its result (BossBalance); every other one goes back to the Main city.</summary>
 	public void fightLose()
 	{
+		if (UIClass.GameMethod == SystemStruct.GameMethod.BossAndRandom) {
+			TimeScaleState.GetInstance().changeState(1f);
+			new BossBalance().balance(3);
+			return;
+		}
 		backToMain();
 	}
 
@@ -249,5 +357,11 @@ public class GameController : MonoBehaviour
 	{
 		TimeScaleState.GetInstance().changeState(1f);
 		UIClass.LoadingClose(1);
+	}
+
+	/// <summary>The PvP link's request for the other player's round, here so that a failed request's retry restarts it by name.</summary>
+	IEnumerator pvpRound()
+	{
+		yield return StartCoroutine(pvpConnect.roundData());
 	}
 }

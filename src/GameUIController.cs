@@ -18,7 +18,9 @@ public class GameUIController : MonoBehaviour
 	public GameObject btnAutoFight;
 	public UILabel lblAutoFight;
 
-	int coins;
+	/// <summary>The coins and experience of the monsters killed so far (the win adds them to the player's).</summary>
+	public int coins;
+	public int exp;
 	int drops;
 
 	void Awake()
@@ -51,11 +53,12 @@ public class GameUIController : MonoBehaviour
 		lblRound.text = "Round " + round;
 	}
 
-	/// <summary>A dead monster's coins go to the battle's coins.</summary>
+	/// <summary>A dead monster's coins go to the battle's coins, its experience to the battle's.</summary>
 	public void changeCoinNum(Pet pet)
 	{
 		if (pet.mAttribute.PetType != (int)EPetType.monster || !pet.mAttribute.staticAttribute.isMonster) return;
 		coins += int.Parse(pet.mAttribute.staticAttribute.monsterTable.coins_value);
+		exp += int.Parse(pet.mAttribute.staticAttribute.monsterTable.exp_value);
 		lblCoin.text = coins.ToString();
 	}
 

@@ -1088,7 +1088,7 @@ public class LoadData{
 		
 		// This must be computed before the cleared stage is recorded by LoadStageHistoryAddPlus.
 		// Otherwise it would always be false.
-		UIClass.CurrentStageFirstClear=!PlayerConfig.StageHistory.ContainsKey(UIClass.CurrentStageID);
+		UIClass.CurrentStageFirstClear=!PlayerConfig.StageHistory.ContainsKey(UIClass.CurrentStageID.ToString());
 		
 		UIClass.CurrentStageClearID="";
 		

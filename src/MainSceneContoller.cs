@@ -204,6 +204,8 @@ public class MainSceneContoller : MonoBehaviour
         UIEventListener.Get(actfubenobj).onClick = ClickContoller;
         // The harbor of the city (where the tutorial hand points for showfuben): the world map.
         UIEventListener.Get(fubenobj).onClick = ClickContoller;
+        // The arena of the city (where the tutorial hand points for showJJC): the PvP ladder.
+        UIEventListener.Get(jjcobj).onClick = ClickContoller;
 
         btnGenaku.onClick = ClickContoller;
         btnNiudan.onClick = ClickContoller;
@@ -838,6 +840,9 @@ public class MainSceneContoller : MonoBehaviour
                 break;
             case "fubenobj":
                 showfuben();
+                break;
+            case "jjcobj":
+                showJJC();
                 break;
             //打开副本
             case "btnGenaku":

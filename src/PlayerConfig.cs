@@ -96,4 +96,10 @@ public class PlayerConfig
 		float lv = float.Parse(level);
 		return (int)System.Math.Floor(float.Parse(a) * lv * lv + float.Parse(b) * lv + float.Parse(c));
 	}
+
+	/// <summary>The pet bag has a free slot: fewer pets than its space (the base bag_space and the space bought).</summary>
+	public static bool CheckBagSpace()
+	{
+		return UserPetList.Count < SystemConfig.ConfigInfo.bag_space + UserBasic.additional_bag_space;
+	}
 }

@@ -774,7 +774,7 @@ public IEnumerator loadFight()
 			yield return StartCoroutine(WebAsync.CheckForMissingURL(httpString[0], delegate(string value) {
 				requestString = value; } , httpString[1], true));
 			Debua.TORVEFEN(requestString);
-				Boomlagoon.JSON.JSONObject json = HttpClass.WebReturnDelegate(requestString,this,"NextStage");
+				Boomlagoon.JSON.JSONObject json = HttpClass.WebReturnDelegate(requestString,this,"loadFight");
 				if (json == null)
 					yield break;
 				

@@ -74,6 +74,8 @@ public class BattleTests : GameTest
         Assert.True(Manager.isMonsterAllDeath());
         Assert.All(Manager.getPets(), p => Assert.Equal("win", p.getAnimationName()));
         Assert.Equal("2", Text("lblDrop"));
+        Until(() => Shows("getInfoPanel"));
+        Host.Click("btnContinue");
         Until(() => Application.loadedLevelName == "Main" && Shows("lblcoin"));
         Assert.Empty(Host.Errors);
     }
