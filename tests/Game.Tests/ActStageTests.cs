@@ -6,7 +6,8 @@ using Xunit;
 /// <summary>
 /// The activity maps (Main scene, the city's activity building): themed, gold, material and boss
 /// stages, the boss challenge, the random challenge and the treasure hunt. A fight ends here where
-/// its entry is posted and the loading screen asks for scene Fight.
+/// its entry is posted and the loading screen asks for scene Fight, or, for the boss challenge and
+/// the hunt's fights, at its result.
 /// </summary>
 public class ActStageTests : GameTest
 {
@@ -30,6 +31,21 @@ public class ActStageTests : GameTest
     {
         Until(() => Shows("UILoadingClose(Clone)"));
         Assert.Equal(2, Host.Find("UILoadingClose(Clone)").GetComponent<UILoading>().ScenesID);
+        Assert.Empty(Host.Errors);
+    }
+
+    /// <summary>The fight (auto-fight) runs to its result: no stars, no replay or next stage; continue reopens the activity maps.</summary>
+    static void WinsAndContinuesToTheMaps()
+    {
+        Until(() => Application.loadedLevelName == "Fight" && Shows("btnAutoFight"));
+        Host.Click("btnAutoFight");
+        Until(() => Shows("getInfoPanel"), 90);
+        UIFightWin win = Host.Find("UIFightWin(Clone)").GetComponent<UIFightWin>();
+        Assert.False(win.allThreeStar.activeSelf || win.btnReplayer.gameObject.activeSelf || win.btnPlayNext.gameObject.activeSelf);
+        // the entry's two screens: three guards (40 coins each) and a gunner (50)
+        Assert.Equal("+170", Text("lblmoney"));
+        Host.Click("btnContinue");
+        Until(() => Application.loadedLevelName == "Main" && Shows("UIGuanQiaPanelAct(Clone)"));
         Assert.Empty(Host.Errors);
     }
 
@@ -98,6 +114,7 @@ public class ActStageTests : GameTest
     [Fact]
     public void TheBossChallengeCountsTriesSwitchesTeamsAndEnters()
     {
+        UIClass.TimeScale = 4f;
         OpenMap("1091");
         Until(() => Shows("FightTimes") && Text("FightTimes") != "");
         Assert.Equal("Attempts today: 2/3", Text("FightTimes"));
@@ -125,6 +142,33 @@ public class ActStageTests : GameTest
         Assert.Equal(new[] { "1801", "boss", "1", null }, new[] { entry["stageid"], entry["battle_type"], entry["battle_id"], entry["tickets"] });
         Assert.Equal(SystemStruct.GameMethod.BossAndRandom, UIClass.GameMethod);
         Assert.Equal(new[] { "100004", "100007" }, PlayerConfig.FightList.Select(f => f.autoPetID).OrderBy(s => s));
+        WinsAndContinuesToTheMaps();
+    }
+
+    [Fact]
+    public void LosingTheBossChallengeShowsTheDamageDealtThenTheMaps()
+    {
+        // a boss far above the team
+        Answer("stage/entry.json", "{\"error\":\"0\",\"hid\":\"h9\",\"area_list\":[[\"1\",\"1\",\"1\",\"0\",\"fight_bg_harbor\",\"0\",\"\"]],"
+            + "\"monster\":[[\"31010\",\"Reef Titan\",\"1\",\"2\",\"1\",\"0\",\"255\",\"0\",\"0\",\"1\",\"6000\",\"90000\",\"0\",\"0\",\"0\",\"10\",\"10\",\"0\",\"YZ_GW_101_STD\",\"0\",\"\"]],"
+            + "\"area_monster\":[[[\"31010\",\"0\",\"0\",\"5\"]]],\"weather\":[]}");
+        UIClass.TimeScale = 4f;
+        OpenMap("1091");
+        Until(() => Shows("FightTimes") && Text("FightTimes") != "");
+        Host.Click("1");
+        Until(() => Shows("BossTiaozhanPanel(Clone)"));
+        Host.Click("Btn_Tiaozhan");
+        Until(() => Application.loadedLevelName == "Fight" && Shows("btnAutoFight"));
+        Host.Click("btnAutoFight");
+        Until(() => Shows("GameUIBossBalance(Clone)"), 90);
+        int damage = CommunicationBossWar.instance.totalDamage;
+        Assert.True(damage > 0);
+        Assert.Equal(damage.ToString(), Text("lblDamage"));
+        Assert.Equal(damage * 100 / 90000 + "%", Text("lblRank"));
+        Assert.False(Shows("UIFightWin(Clone)"));
+        Host.Click("btnOK");
+        Until(() => Application.loadedLevelName == "Main" && Shows("UIGuanQiaPanelAct(Clone)"));
+        Assert.Empty(Host.Errors);
     }
 
     [Fact]
@@ -236,6 +280,7 @@ public class ActStageTests : GameTest
     [Fact]
     public void AHuntsEventFightEntersWithTheChosenTeam()
     {
+        UIClass.TimeScale = 4f;
         Answer("treasure/info.json", HuntOver);
         OpenMap("1072");
         Until(() => Shows("findOverObj") && Act().AwardList.transform.childCount == 1);
@@ -254,6 +299,7 @@ public class ActStageTests : GameTest
         Assert.Equal(new[] { "1288", "treasure", "7" }, new[] { entry["stageid"], entry["battle_type"], entry["battle_id"] });
         Assert.Equal(SystemStruct.GameMethod.FindGold, UIClass.GameMethod);
         Assert.Equal(4, PlayerConfig.FightList.Count);
+        WinsAndContinuesToTheMaps();
     }
 
     [Fact]

@@ -450,12 +450,13 @@ public class GuildWarTests : GameTest
     [Fact]
     public void ChoosingAShipAgainstAnEnemyShipStartsTheBattleWithBothSidesLoaded()
     {
+        // an opponent that ship 1001's team can beat
+        Edit("guildwar/battle.json", "[\"300101\",\"10274\",\"16\"", "[\"300101\",\"10274\",\"2\"", "[\"300102\",\"10271\",\"12\"", "[\"300102\",\"10271\",\"2\"");
+        UIClass.TimeScale = 4f;
         OpenMap();
         Tap(Ship("Kestrel", "1001"));
         Host.Click("Btn_fight1");
-        try { Until(() => Application.loadedLevelName == "Fight"); }
-        catch (UnityException e) when (e.Message.Contains("'Fight'")) { } // the Fight scene comes with the battle
-        Assert.Equal("Fight", Application.loadedLevelName);
+        Until(() => Application.loadedLevelName == "Fight" && Shows("btnAutoFight"));
         Assert.Empty(Host.Errors);
 
         GameServer.Request battle = Posted("/guildwar/battle").Single();
@@ -480,5 +481,15 @@ public class GuildWarTests : GameTest
         Assert.Equal(new[] { "60002", "60001", "60002" }, leader.refitParts.Select(p => p.PartID).ToArray());
         Assert.Equal(new[] { "60001", "60002" }, other.refitParts.Select(p => p.PartID).ToArray());
         Assert.Equal(new[] { "1:2", "2:1" }, other.GHuiScien.Select(s => s.ScienceId + ":" + s.scienceLevel).ToArray());
+
+        // the opponent's pets stand for the monsters, mirrored on the left; the battle runs to its
+        // result (no coins shown), and continue goes back to the guild
+        Host.Click("btnAutoFight");
+        Until(() => Shows("monster10274_0") && Shows("monster10271_4"));
+        Until(() => Shows("getInfoPanel"), 90);
+        Assert.Equal("", Text("lblmoney"));
+        Host.Click("btnContinue");
+        Until(() => Application.loadedLevelName == "Main" && Shows("GongHuiMainPanel(Clone)"));
+        Assert.Empty(Host.Errors);
     }
 }
