@@ -348,6 +348,7 @@ public class MainSceneContoller : MonoBehaviour
         {
             if (!NotOpen)
             {
+                UIClass.pvp_end = UIClass.pve_end = false;
                 if (UIClass.IsPVEForUnoinWar)
                 {
                     UIClass.IsPVEForUnoinWar = false;

@@ -487,7 +487,9 @@ public class PetManager
 			if (!GameController.instance.enableAutoFight) {
 				return;
 			}
-		} else if (currentRoundQueue [0].mAttribute.PetType == (int)EPetType.monster) {
+		}
+		// In PVP the player's auto-fight goes on to the pets' AI below.
+		if (currentRoundQueue [0].mAttribute.PetType == (int)EPetType.monster) {
 			StructAI ai = Adapter.monsterAI ();
 			
 			// monsterAI returns an index into monsterQueue and a target grid number; petAI does
