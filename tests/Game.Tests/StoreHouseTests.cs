@@ -11,7 +11,7 @@ public class StoreHouseTests : GameTest
         Host.Click("btnGenaku");
         Until(() => Shows("btnStoreHouse"));
         Host.Click("btnStoreHouse");
-        Until(() => Shows("20270"));
+        Until(() => Shows("20270") && !Shows("UIIntermit(Clone)"));
     }
 
     static string Count(string itemID) { return Host.Find(itemID).GetComponent<TipItem>().lblcount.text; }
