@@ -21,7 +21,6 @@ public class SkillValue
 {
 	public const string EffectDamage = "1";
 	public const string EffectHeal = "2";
-	public const string EffectStates = "3";
 	public const string EffectSummonPet = "4";
 	public const string EffectSummonWeather = "5";
 	public const string EffectSummonEvent = "6";

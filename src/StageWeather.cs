@@ -12,7 +12,6 @@ public class StageWeather : AbstractWeather
 {
 	public const int TypeFog = 1;
 	public const int TypeProperty = 2;
-	public const int TypeRoundStart = 3;
 
 	List<Pet> added = new List<Pet>();
 

@@ -27,7 +27,6 @@ namespace UnityEngine
             if (callback != null) { Application.LogCallback cb = callback; callback = null; try { cb(text, stack, type); } finally { callback = cb; } }
         }
         public static void Log(object message) { Write(LogType.Log, message, ""); }
-        public static void LogWarning(object message) { Write(LogType.Warning, message, ""); }
         public static void LogError(object message) { Write(LogType.Error, message, ""); }
         public static void LogException(Exception e) { Write(LogType.Exception, e.GetType().Name + ": " + e.Message, e.StackTrace); }
     }
@@ -116,7 +115,6 @@ namespace UnityEngine
             if (!assets.TryGetValue(key, out o)) { o = MakeAsset(name, type); assets[key] = o; }
             return o;
         }
-        public void Unload(bool unloadAllLoadedObjects) { assets.Clear(); }
 
         internal static Object MakeAsset(string name, Type type)
         {
@@ -134,7 +132,6 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public bool loop;
-        public float volume = 1f;
         public bool isPlaying { get; private set; }
         public void Play() { isPlaying = clip != null; }
         public void Stop() { isPlaying = false; }
@@ -157,10 +154,8 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
         public Shader shader;
-        public void SetColor(string name, Color value) { colors[name] = value; }
-        public Color GetColor(string name) { Color c; return colors.TryGetValue(name, out c) ? c : Color.white; }
+        public void SetColor(string name, Color value) { }
     }
 
     public class Renderer : Component

@@ -40,6 +40,5 @@ namespace UnityEngine
         public bool IsInvoking() { return Host.IsInvoking(this, null); }
         public bool IsInvoking(string methodName) { return Host.IsInvoking(this, methodName); }
 
-        public static void print(object message) { Debug.Log(message); }
     }
 }

@@ -32,7 +32,6 @@ namespace UnityEngine
                 if (parts.Length != 3) continue;
                 string key = Unescape(parts[0]), text = Unescape(parts[2]);
                 if (parts[1] == "i") values[key] = int.Parse(text, CultureInfo.InvariantCulture);
-                else if (parts[1] == "f") values[key] = float.Parse(text, CultureInfo.InvariantCulture);
                 else values[key] = text;
             }
         }
@@ -58,8 +57,8 @@ namespace UnityEngine
             StringBuilder b = new StringBuilder();
             foreach (KeyValuePair<string, object> kv in values)
             {
-                string type = kv.Value is int ? "i" : kv.Value is float ? "f" : "s";
-                string text = kv.Value is float ? ((float)kv.Value).ToString("R", CultureInfo.InvariantCulture) : kv.Value.ToString();
+                string type = kv.Value is int ? "i" : "s";
+                string text = kv.Value.ToString();
                 b.Append(Escape(kv.Key)).Append('\t').Append(type).Append('\t').Append(Escape(text)).Append('\n');
             }
             string dir = Path.GetDirectoryName(Path.GetFullPath(Host.PrefsPath));
@@ -70,18 +69,12 @@ namespace UnityEngine
         static void Set(string key, object value) { All[key] = value; dirty = true; }
 
         public static void SetInt(string key, int value) { Set(key, value); }
-        public static void SetFloat(string key, float value) { Set(key, value); }
         public static void SetString(string key, string value) { Set(key, value ?? ""); }
         public static int GetInt(string key) { return GetInt(key, 0); }
         public static int GetInt(string key, int defaultValue)
         {
             object v;
             return All.TryGetValue(key, out v) && v is int ? (int)v : defaultValue;
-        }
-        public static float GetFloat(string key, float defaultValue = 0f)
-        {
-            object v;
-            return All.TryGetValue(key, out v) && v is float ? (float)v : defaultValue;
         }
         public static string GetString(string key) { return GetString(key, ""); }
         public static string GetString(string key, string defaultValue)
@@ -91,7 +84,6 @@ namespace UnityEngine
         }
         public static bool HasKey(string key) { return All.ContainsKey(key); }
         public static void DeleteKey(string key) { if (All.Remove(key)) dirty = true; }
-        public static void DeleteAll() { All.Clear(); dirty = true; }
         public static void Save() { Flush(); }
     }
 }

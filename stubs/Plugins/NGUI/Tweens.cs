@@ -19,7 +19,6 @@ public abstract class UITweener : MonoBehaviour
     float amountPerDelta = 1f;
     float startAt = -1f;
 
-    public float tweenFactor { get { return factor; } set { factor = Mathf.Clamp01(value); Sample(factor); } }
 
     protected abstract void OnUpdate(float f, bool finished);
 
@@ -56,14 +55,6 @@ public abstract class UITweener : MonoBehaviour
         enabled = true;
     }
     public void PlayForward() { Play(true); }
-    public void PlayReverse() { Play(false); }
-
-    public void ResetToBeginning()
-    {
-        startAt = -1f;
-        factor = amountPerDelta < 0f ? 1f : 0f;
-        Sample(factor);
-    }
 
     /// <summary>Adds or restarts the tween of type T on the object, over this duration.</summary>
     protected static T Begin<T>(GameObject go, float duration) where T : UITweener
