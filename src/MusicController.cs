@@ -864,13 +864,15 @@ public class MusicController : MonoBehaviour {
 	public void callSdkApi(string apiName,params object[] args){
 		Debug.Log(apiName);
 		// Calls go to a method of that name on the current Android activity. They are skipped on
-		// the "test" platform and in the Windows editor.
+		// the "test" platform and in the Windows editor, where the chosen server is entered at once.
 		if(BasicConfig.Platform!="test" && Application.platform!=RuntimePlatform.WindowsEditor)
 		{
 			AndroidJavaClass activity=new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 			AndroidJavaObject _cla = activity.GetStatic<AndroidJavaObject>("currentActivity");
 			_cla.Call(apiName, args);
 		}
+		else if(apiName=="sdkEnterServer")
+			sdkEnterServerCallback("0");
 	}
 
 	public void sdkEnterServerCallback(string param){

@@ -1,7 +1,8 @@
 // The start program: the host's part of the game (what Unity's player does). It loads the first
 // scene, runs frames in real time and reads typed commands in place of touch:
 //   show                 the active objects that show text: path and text
-//   click NAME           a touch on the object of that name (the newest where several share it)
+//   click NAME           a touch on the object of that name (the newest where several share it;
+//                        NAME#N is the N-th of them, oldest first, in every command that names one)
 //   type NAME TEXT       typed into the input field NAME
 //   press NAME           a touch held down (until the next command that touches)
 //   drag NAME DX DY      a drag by DX, DY screen pixels

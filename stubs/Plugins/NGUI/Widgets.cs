@@ -136,7 +136,7 @@ public class UIInput : MonoBehaviour
 
     void Update()
     {
-        if (selected && !string.IsNullOrEmpty(Input.inputString)) value = Input.inputString;
+        if (selected) value = Input.inputString;
     }
 }
 
