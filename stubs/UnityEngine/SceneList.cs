@@ -11,6 +11,7 @@
 //   clip NAME NAME ...              these assets are audio clips (what an untyped load gives)
 //   empty Class.member              the field stays empty (code sets it or tests it for null)
 //   inactive Class.member           the object made for the field starts inactive
+//   sprite Class.member NAME        the sprite made for the field starts with that sprite name
 // '#' starts a comment.
 using System;
 using System.Collections.Generic;
@@ -23,6 +24,7 @@ namespace UnityEngine
         public string[] names;
         public int count;
         public bool empty, inactive;
+        public string sprite;
     }
 
     internal class SceneList
@@ -69,11 +71,13 @@ namespace UnityEngine
                     case "field":
                     case "empty":
                     case "inactive":
+                    case "sprite":
                         string[] parts = rest.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
                         FieldRule rule;
                         if (!list.rules.TryGetValue(parts[0], out rule)) list.rules[parts[0]] = rule = new FieldRule();
                         if (word == "empty") rule.empty = true;
                         else if (word == "inactive") rule.inactive = true;
+                        else if (word == "sprite") rule.sprite = parts[1];
                         else if (parts[1] == "count") rule.count = int.Parse(parts[2]);
                         else { rule.names = new string[parts.Length - 2]; Array.Copy(parts, 2, rule.names, 0, rule.names.Length); }
                         break;

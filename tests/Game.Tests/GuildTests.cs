@@ -59,6 +59,7 @@ public class GuildTests : GameTest
         Assert.Equal("10", Posted("/union/randunion").Single()["num"]);
         Assert.True(Home().NonClub.activeSelf);
         Assert.False(Home().HaveClub.activeSelf);
+        Assert.False(Shows("Btn_GetBuJi") || Shows("Btn_Fight"));
         // highest level first, then most members
         Assert.Equal(new[] { "Deep Divers", "Storm Riders", "Coral Knights", "Gull Wing", "Iron Anchors" }, GuildRows().Select(r => r.GHName.text).ToArray());
         // over the player's level, open, open, applied before, full
@@ -186,6 +187,18 @@ public class GuildTests : GameTest
     }
 
     [Fact]
+    public void CreatingWithTheFormsOwnBadgePostsIt()
+    {
+        OpenGuild(NoGuild);
+        Host.Click("Btn_CreatClub");
+        Host.Type("Lbl_ClunName", "Tide Keepers");
+        Host.Click("Btn_SureCreat");
+        Until(() => Posted("/union/create").Length == 1);
+        Assert.Equal("1", Posted("/union/create").Single()["badge"]);
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
     public void UnderAHundredDiamondsCreatingOffersTheShop()
     {
         Answer("user/basic.json", File.ReadAllText(Path.Combine(Data, "user/basic.json")).Replace("\"880\"", "\"60\""));
@@ -207,6 +220,7 @@ public class GuildTests : GameTest
     {
         OpenGuild();
         Assert.True(Home().HaveClub.activeSelf);
+        Assert.False(Shows("Btn_FindClub") || Shows("Btn_CreatClub"));
         Assert.Equal("Sea Wolves", Text("MyGongHuiName"));
         Assert.Equal("3", Text("MyGongHuiLevel"));
         Assert.Equal("1250/2500", Text("MyGongHuiExp"));

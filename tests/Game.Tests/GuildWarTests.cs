@@ -129,8 +129,8 @@ public class GuildWarTests : GameTest
         Assert.Equal("014_wenzi46", own.FightBtn.spriteName);
         Assert.Equal(Color.grey, own.FightBtn.color);
 
-        // in the preparation the button does nothing
-        Tap(own.FightJoinBtn);
+        // in the preparation the button does nothing; the own row is the first of the sign-up rows
+        Host.Click("FightJoinBtn#1");
         Host.Run(0.3f);
         Assert.Empty(Posted("/guildwar/entry"));
 
@@ -139,7 +139,8 @@ public class GuildWarTests : GameTest
         Host.Click("Btn_join");
         Until(() => UIClass.War_status == "1" && Notes().Length == 3);
         own = Notes()[0];
-        Tap(own.FightJoinBtn);
+        Host.Run(0.3f);
+        Host.Click("FightJoinBtn#1");
         Until(() => PlayerConfig.GonghuiFight.Self_Join == "1");
         Assert.Equal("10001", Posted("/guildwar/entry").Single()["userid"]);
         Assert.Equal("014_wenzi47", own.FightBtn.spriteName);
@@ -154,7 +155,8 @@ public class GuildWarTests : GameTest
         OpenLobby();
         Host.Click("Btn_join");
         Until(() => Notes().Length == 3);
-        Tap(Notes()[0].FightJoinBtn);
+        Host.Run(0.3f);
+        Host.Click("FightJoinBtn#1");
         Alerted(Lbl(45));
         Assert.Empty(Posted("/guildwar/entry"));
         Assert.Equal("0", PlayerConfig.GonghuiFight.Self_Join);

@@ -39,6 +39,18 @@ public class LoginTests : GameTest
     }
 
     [Fact]
+    public void TheTestChannelEntersTheChosenServer()
+    {
+        StartLogin("test");
+        LogIn("alice", "secret1");
+        Until(() => Shows("UIWelcome(Clone)"));
+        Host.Click("btnGameStart");
+        Until(() => Application.loadedLevelName == "Main" && Shows("lblcoin") && Text("lblcoin").Length > 0, 30);
+        Assert.Equal("1", Posted("/user/serversel").Single()["sid"]);
+        Assert.Empty(Host.SdkCalls);
+    }
+
+    [Fact]
     public void WithoutALastServerTheLastOfTheListIsChosen()
     {
         Answer("user/login.json", System.IO.File.ReadAllText(System.IO.Path.Combine(Data, "user/login.json")).Replace("\"last_sid\":\"1\"", "\"last_sid\":\"0\""));
