@@ -204,6 +204,14 @@ public class MainCityTests : GameTest
         Assert.Equal("Spring Voyage:clear stages and draw to win tickets", UIClass.TipDes);
         Assert.Equal("Until the end of the month", UIClass.TipTimeDes);
         Assert.True(Host.Find("btnActivity").GetComponent<Collider>().enabled);
+        // the panel shows the title, each goal's progress, the done mark and the awards
+        Until(() => Shows("lblNums"));
+        Assert.Equal(UIClass.TipDes, Text("lblTitle"));
+        Assert.Equal("5/5 draws", Text("lblNums"));
+        Assert.Equal("2", Host.Find("spFinish").transform.parent.name);
+        Assert.Equal(3, Host.Find("ActivityShowPanel(Clone)").GetComponentsInChildren<TipItem>().Length);
+        Host.Click("btnClose");
+        Assert.False(Shows("ActivityShowPanel(Clone)"));
     }
 
     [Fact]
