@@ -1498,8 +1498,8 @@ public class MainSceneContoller : MonoBehaviour
 
     /// <summary>
     /// isSending flips on each call. Broadcast only calls this while it is false, so the first
-    /// message sets it true. Later messages are only appended to msg and share the one scheduled
-    /// CreateMsg.
+    /// message sets it true. Later messages are only appended to msg: each CreateMsg schedules
+    /// the next.
     /// </summary>
     void BroadController(bool state)
     {
@@ -1532,6 +1532,8 @@ public class MainSceneContoller : MonoBehaviour
         TweenPosition.Begin(tempMsg, labelMoveTime, Vector3.left * 10000);
         tempmove += msg[index].Length * 1.5f;
         index++;
+        // The next message comes once this one has crossed: tempmove seconds, longer for a longer text.
+        Invoke("CreateMsg", tempmove);
     }
 
 	

@@ -98,12 +98,12 @@ public class ShopVip : MonoBehaviour
             VipIconName.Add(ChineseConfig.VipIcon[5]);
         }	
 
-		// Bonus fractions become percentages, e.g. "0.15" becomes 15; float formatting can give
-		// extra digits.
-		vipInfoList.Add(string.Format(ChineseConfig.VipDesc[UIClass.LanguangType][4], (float.Parse(tmpVip.stage_exp_get_addition) * 100.0f).ToString()));
+		// Bonus fractions become percentages, e.g. "0.15" becomes 15: "G7" prints a float to seven
+		// digits, as the runtime the code was written for did (.NET prints 15.000001 otherwise).
+		vipInfoList.Add(string.Format(ChineseConfig.VipDesc[UIClass.LanguangType][4], (float.Parse(tmpVip.stage_exp_get_addition) * 100.0f).ToString("G7")));
 		VipIconName.Add(ChineseConfig.VipIcon[2]);
 
-		vipInfoList.Add(string.Format(ChineseConfig.VipDesc[UIClass.LanguangType][5], (float.Parse(tmpVip.stage_coin_get_addition) * 100.0f).ToString()));
+		vipInfoList.Add(string.Format(ChineseConfig.VipDesc[UIClass.LanguangType][5], (float.Parse(tmpVip.stage_coin_get_addition) * 100.0f).ToString("G7")));
 		VipIconName.Add(ChineseConfig.VipIcon[3]);
 
 		vipInfoList.Add(string.Format(ChineseConfig.VipDesc[UIClass.LanguangType][6], tmpVip.black_market_level));
@@ -117,7 +117,7 @@ public class ShopVip : MonoBehaviour
             VipIconName.Add(ChineseConfig.VipIcon[8]); 
         }
 
-		vipInfoList.Add(string.Format(ChineseConfig.VipDesc[UIClass.LanguangType][8], (float.Parse(tmpVip.pet_level_up_exp_addition) * 100.0f).ToString()));
+		vipInfoList.Add(string.Format(ChineseConfig.VipDesc[UIClass.LanguangType][8], (float.Parse(tmpVip.pet_level_up_exp_addition) * 100.0f).ToString("G7")));
 		VipIconName.Add(ChineseConfig.VipIcon[1]);
 
         if (tmpVip.vip_award_tools != string.Empty)

@@ -154,6 +154,8 @@ public class MainCityTests : GameTest
         Assert.Equal("[4EFD9E]90[FFFFFF]/74", Text("lblstamina"));
         Assert.Equal("x1", Text("lblcount"));
         Assert.True(Host.Find("btnGetTili").GetComponent<Collider>().enabled);
+        Host.Click("btnOK");
+        Assert.False(Shows("TiLIGetPanel(Clone)"));
         Assert.Empty(Host.Errors);
     }
 
@@ -263,6 +265,9 @@ public class MainCityTests : GameTest
         float x = Host.Find("Label(Clone)").transform.localPosition.x;
         Host.Run(0.5f);
         Assert.True(Host.Find("Label(Clone)").transform.localPosition.x < x);
+        // once the first has crossed, the next comes
+        Time.time += 110;
+        Until(() => Text("Label(Clone)") == "Fair winds.");
     }
 
     [Fact]

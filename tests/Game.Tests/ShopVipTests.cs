@@ -52,6 +52,7 @@ public class ShopVipTests : GameTest
         Assert.False(Shows("vip_nextBtn"));
         Assert.Contains("Buy coins unlimited times a day", Rows());
         Assert.Contains("Raid stages unlimited times a day", Rows());
+        Assert.Contains("Stage EXP +30%", Rows());
         Assert.Empty(Host.Errors);
     }
 }
