@@ -1012,4 +1012,21 @@ public class ChineseConfig
 			"Not enough fragments to compose"
 		}
 	};
+
+	// EveryMonthControlls and SevenDaysQianDaoControlls: 0 a day already signed, 1 a day still to
+	// come, 2 a day's caption ({0} its number), 3 the mark of a signed day.
+	public static string[][] QianDaoLbl = new string[][] {
+		new string[] {
+			"这一天已经签到过了",
+			"还没到这一天，请当天再来签到",
+			"第{0}天",
+			"已签到"
+		},
+		new string[] {
+			"You have already signed in for this day",
+			"This day has not come yet: sign in on the day",
+			"Day {0}",
+			"Signed"
+		}
+	};
 }

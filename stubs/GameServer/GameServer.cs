@@ -1,7 +1,8 @@
 // Stand-in for the game's server (a game's server is not rebuilt): it listens on loopback and
 // answers each POST with a file of its data folder, chosen by the request's path and, where the
-// form has one, its "act" field: for /user/mail with act=list, "user/mail.list.json", else
-// "user/mail.json"; without "act", its "type" and "times" fields: for /lottery/drop with type=2
+// form has one, its "act" field (or "aid": /activity/bonus with aid=2, "activity/bonus.2.json"):
+// for /user/mail with act=list, "user/mail.list.json", else "user/mail.json"; without either, its
+// "type" and "times" fields: for /lottery/drop with type=2
 // and times=10, "lottery/drop.2.10.json", else "lottery/drop.2.json", else "lottery/drop.json"
 // (".txt" files are sent as they are: /system/sysdata is a text stream). "${host}" in an answer
 // becomes the server's own host:port. A GET (an asset bundle) gets a blank file. It keeps no
@@ -86,7 +87,8 @@ public class GameServer
             }
             else
             {
-                string file = request["act"] != null ? Find(path, request["act"])
+                string act = request["act"] ?? request["aid"];
+                string file = act != null ? Find(path, act)
                     : Find(path, Join(request["type"], request["times"]), request["type"]);
                 if (file == null)
                 {

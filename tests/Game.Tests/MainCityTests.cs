@@ -159,6 +159,75 @@ public class MainCityTests : GameTest
         Assert.Empty(Host.Errors);
     }
 
+    /// <summary>Whether the sign-in tile of that day shows its mark.</summary>
+    static bool Signed(string day) { return Host.Find(day).transform.FindChild("lblSigned").gameObject.activeSelf; }
+
+    [Fact]
+    public void SigningTodayInTheMonthShowsTheAwardAndMarksTheDayOnce()
+    {
+        EnterCity();
+        Assert.True(Shows("MonthqiandaoRed"));
+        Host.Click("btnQianDao");
+        Assert.True(Signed("5"));
+        Assert.False(Signed("6"));
+        Host.Click("7");
+        Assert.Equal(ChineseConfig.QianDaoLbl[Lang][1], Info("one_btn(Clone)"));
+        Host.Click("spBtn0");
+
+        Host.Click("6");
+        Until(() => Shows("GiftPlane(Clone)"));
+        GameServer.Request sign = Posted("/activity/bonus").Single();
+        Assert.Equal("2", sign["aid"]);
+        Assert.Equal("6", sign["condition"]);
+        Assert.Equal("5", ((PlayerStruct.Item)PlayerConfig.UserItemList["50002"]).Amount);
+        Assert.Equal("x1", Text("lblcount"));
+        Assert.True(Signed("6"));
+        Assert.Equal(6, PlayerConfig.MonthDays);
+        Assert.False(Shows("MonthqiandaoRed"));
+        Host.Click("btnOK");
+
+        // a day already signed is not signed again
+        Host.Click("6");
+        Assert.Equal(ChineseConfig.QianDaoLbl[Lang][0], Info("one_btn(Clone)"));
+        Host.Run(0.3f);
+        Assert.Single(Posted("/activity/bonus"));
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
+    public void TheSevenDaysSignInOpensByItselfTillTodayIsSigned()
+    {
+        Answer("activity/signinfo.json", File.ReadAllText(Path.Combine(Data, "activity/signinfo.json")).Replace("\"signed\":\"1\"", "\"signed\":\"0\""));
+        EnterCity();
+        Assert.True(Shows("SevenDaysQianDaoPanel(Clone)"));
+        Assert.True(Signed("3"));
+        Host.Click("4");
+        Until(() => Shows("GiftPlane(Clone)"));
+        GameServer.Request sign = Posted("/activity/bonus").Single();
+        Assert.Equal("1", sign["aid"]);
+        Assert.Equal("4", sign["condition"]);
+        Assert.Equal("30", ((PlayerStruct.Item)PlayerConfig.UserItemList["50004"]).Amount);
+        Assert.True(Signed("4"));
+        Assert.False(Shows("SevenqiandaoRed"));
+        Host.Click("btnOK");
+        Host.Click("btnClose");
+        Assert.False(Shows("SevenDaysQianDaoPanel(Clone)"));
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
+    public void TheFirstRechargeGiftShowsItsItemsAndItsButtonOpensTheShop()
+    {
+        EnterCity();
+        Host.Click("btnShouChong");
+        Assert.Equal(3, Host.Find("ShouChouPanel(Clone)").GetComponentsInChildren<TipItem>().Length);
+        Assert.Equal("x10", Text("lblcount"));
+        Host.Click("btnRecharge");
+        Assert.False(Shows("ShouChouPanel(Clone)"));
+        Assert.Equal("Shop(Clone)", MainSceneContoller.Instance.currentPanel.name);
+        Assert.Empty(Host.Errors);
+    }
+
     [Fact]
     public void TheOnlineRewardIsClaimedOnceItsWaitIsOverAndTheNextWaitStarts()
     {
@@ -222,7 +291,6 @@ public class MainCityTests : GameTest
     [Fact]
     public void EachMenuButtonOpensItsPanelAndReturnClosesIt()
     {
-        Serversel("\"charge_money\"", "\"first_charge_bonus\":[[\"50001\",\"5\"]],\"charge_money\"");
         EnterCity();
         string[][] menu = {
             new[] { "btnGenaku", "WagnerLibraryPanel(Clone)" }, new[] { "btnAward", "AwardPrefab(Clone)" },
