@@ -5,6 +5,7 @@ using UnityEngine;
 /// button. Btn_match looks for an opponent (MusicController.JoinPvpGame), one search at a time
 /// (UIClass.LadderPPing); once the match is made (UIClass.LadderPPStationDone) lblCount counts
 /// UIClass.LadderPPCountValue seconds down and the fight begins (MusicController.PvpReadyOk).
+/// Btn_rule opens the ladder's rules (TianTiShow).
 /// </summary>
 public class LadderMatchController : MonoBehaviour
 {
@@ -12,6 +13,7 @@ public class LadderMatchController : MonoBehaviour
 
 	public UIEventListener Btn_close;
 	public UIEventListener Btn_match;
+	public UIEventListener Btn_rule;
 	public UILabel lblCount;
 
 	void Awake()
@@ -22,6 +24,13 @@ public class LadderMatchController : MonoBehaviour
 	void Start()
 	{
 		Btn_match.onClick = Match;
+		Btn_rule.onClick = ShowRule;
+	}
+
+	void ShowRule(GameObject go)
+	{
+		MusicCtrl.PlayEffect("button");
+		NGUITools.AddChild(gameObject, NetworkResources.GetInstance().UIBundle.LoadAsset("TianTiShow") as GameObject);
 	}
 
 	void Match(GameObject go)

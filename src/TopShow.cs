@@ -1,4 +1,94 @@
 using UnityEngine;
+using System.Collections;
+using Boomlagoon.JSON;
+
+/// <summary>
+/// The leaderboard (bundle asset PaiHangBangPanel, the Main city's btnTopShow): the ladder's
+/// boards, one a button named by its key (top_score, top_streak, top_win; AllPaiHangBangItems
+/// types 2 to 4). A board asks /pvp/rank for its rows, binds them (TopShowItem) placing from 1, its
+/// first player into FirstPlayer and the player's own row (PlayerConfig.MyPaiHangInfo) into MyItem.
+/// </summary>
+public class TopShow : MonoBehaviour
+{
+    public UIEventListener[] BoardBtn;
+    public GameObject Grid;
+    public TopShowPlayerMassage FirstPlayer;
+    public AllPaiHangBangItems MyItem;
+
+    string key;
+    int type;
+
+    void Start()
+    {
+        foreach (UIEventListener btn in BoardBtn)
+        {
+            btn.onClick = ChangeBoard;
+        }
+        ChangeBoard(BoardBtn[0].gameObject);
+    }
+
+    void ChangeBoard(GameObject go)
+    {
+        key = go.name;
+        type = System.Array.IndexOf(BoardBtn, go.GetComponent<UIEventListener>()) + 2;
+        StartCoroutine("LoadBoard");
+    }
+
+    IEnumerator LoadBoard()
+    {
+        string postString = "userid=" + PlayerConfig.UserID + "&act=" + key;
+        string[] HttpParame = HttpClass.FilterPostString(BasicConfig.PvpApi + "/rank", postString, false);
+        string requsetText = string.Empty;
+        yield return StartCoroutine(WebAsync.CheckForMissingURL(HttpParame[0], (value) => requsetText = value, HttpParame[1], true));
+        JSONObject json = HttpClass.WebReturnDelegate(requsetText, this, "LoadBoard");
+        if (json == null)
+            yield break;
+        for (int j = 0; j < Grid.transform.childCount; j++)
+        {
+            Destroy(Grid.transform.GetChild(j).gameObject);
+        }
+        JSONArray list = json.GetArray("list");
+        for (int i = 0; i < list.Length; i++)
+        {
+            SystemStruct.PvpRank pr = new SystemStruct.PvpRank();
+            pr.nickname = list[i].Array[0].Str;
+            pr.value = list[i].Array[1].Str;
+            pr.captainPetID = list[i].Array[2].Str;
+            pr.level = list[i].Array[3].Str;
+            pr.rate = list[i].Array[4].Str;
+            pr.score = list[i].Array[5].Str;
+            GameObject row = NGUITools.AddChild(Grid, NetworkResources.GetInstance().UIBundle.LoadAsset("TopShowItem") as GameObject);
+            row.transform.localPosition = new Vector3(0, -100 * i, 0);
+            row.GetComponent<TopShowItem>().Bind(pr, i + 1, key);
+            if (i == 0)
+                BindFirst(pr, row.GetComponent<TopShowItem>().captainpeticon.Pet);
+        }
+        JSONArray my = json.GetArray("my");
+        PlayerConfig.MyPaiHangInfo.Name = my[0].Str;
+        PlayerConfig.MyPaiHangInfo.LeaderPetId = my[1].Str;
+        PlayerConfig.MyPaiHangInfo.LeaderLevel = my[2].Str;
+        PlayerConfig.MyPaiHangInfo.PvpJiFen = my[3].Str;
+        PlayerConfig.MyPaiHangInfo.PvpLiansheng = my[4].Str;
+        PlayerConfig.MyPaiHangInfo.PvpWinTimes = my[5].Str;
+        PlayerConfig.MyPaiHangInfo.PvpShenglV = my[6].Str;
+        PlayerConfig.MyAllPaiHangList[type - 1] = int.Parse(json["my_rank"].Str);
+        MyItem.IsYourself = true;
+        MyItem.Bind(PlayerConfig.MyPaiHangInfo, PlayerConfig.MyAllPaiHangList[type - 1], type);
+    }
+
+    void BindFirst(SystemStruct.PvpRank pr, PlayerStruct.Pet pet)
+    {
+        FirstPlayer.player_name.text = pr.nickname;
+        FirstPlayer.player_itemchange.text = pr.value;
+        FirstPlayer.player_jifen.text = pr.score;
+        FirstPlayer.player_shenglv.text = pr.rate + "%";
+        SystemStruct.PvpLevel pl = UIClass.GetCurrentLadderLevel(int.Parse(pr.score));
+        FirstPlayer.tubiao.spriteName = "009_duanwei" + pl.level;
+        FirstPlayer.duanwei.text = pl.name;
+        FirstPlayer.playericon.Pet = pet;
+        FirstPlayer.playericon.SetPetInfo();
+    }
+}
 
 public class TopShowItem:MonoBehaviour
 {
