@@ -98,7 +98,7 @@ public class JoinGongHuiItems : MonoBehaviour {
         // and the club screen is reset.
         if (getBackJson["auto_join"].Str == "0")
         {
-            IsCanJoin.UispName = "014_wenzi19";
+            IsCanJoin.transform.GetChild(0).GetComponent<UISprite>().spriteName = "014_wenzi19";
             Btn_Shengqing.GetComponent<Collider>().enabled = false;
         }
         else

@@ -85,7 +85,6 @@ namespace UnityEngine
         internal static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
         /// <summary>A blank prefab named after the asset (the last part of its path).</summary>
         public static Object Load(string path) { return Load(path, typeof(GameObject)); }
-        public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
         public static Object Load(string path, Type type)
         {
             string key = type.Name + ":" + path;
@@ -161,7 +160,6 @@ namespace UnityEngine
     public class Renderer : Component
     {
         Material mat;
-        public bool enabled = true;
         public Material material { get { return mat ?? (mat = new Material()); } set { mat = value; } }
     }
 

@@ -26,9 +26,7 @@ namespace UnityEngine
             return Host.StartCoroutine(this, routine, methodName);
         }
 
-        public void StopCoroutine(string methodName) { Host.StopCoroutines(this, methodName); }
-        public void StopCoroutine(Coroutine routine) { if (routine != null) Host.StopCoroutine(routine); }
-        public void StopAllCoroutines() { Host.StopCoroutines(this, null); }
+        public void StopAllCoroutines() { Host.StopCoroutines(this); }
 
         public void Invoke(string methodName, float time) { Host.AddInvoke(this, methodName, time, 0f); }
         public void InvokeRepeating(string methodName, float time, float repeatRate)

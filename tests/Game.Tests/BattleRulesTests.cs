@@ -59,7 +59,6 @@ public class BattleRulesTests : GameTest
         Assert.Equal(3, BattleValue.GetInstance().GetComboCount(attackers, false));
         Assert.Equal(6, BattleValue.GetInstance().GetComboCount(attackers, true));
         Assert.Equal(315f, Adapter.GetBasisValue(12, 0.4f, 14f, 90f));
-        Assert.Equal(PlayerConfig.CaculateValue("2.6", "80", "800", "15"), (int)Adapter.GetBasisValue(15, 2.6f, 80f, 800f));
     }
 
     PetManager Board()

@@ -79,7 +79,7 @@ public class GuildTests : GameTest
         Until(() => GuildRows().Length == 1);
         Assert.Equal("Storm Riders", Posted("/union/search").Single()["name"]);
         Host.Click("Btn_Shengqing");
-        Until(() => GuildRows()[0].IsCanJoin.UispName == "014_wenzi19");
+        Until(() => GuildRows()[0].IsCanJoin.transform.GetChild(0).GetComponent<UISprite>().spriteName == "014_wenzi19");
         Assert.Equal("302", Posted("/union/apply").Single()["unionid"]);
         Assert.False(GuildRows()[0].Btn_Shengqing.GetComponent<Collider>().enabled);
         Assert.Null(UIClass.MyGongHui.GongHuiId);

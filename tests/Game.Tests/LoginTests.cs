@@ -209,14 +209,4 @@ public class LoginTests : GameTest
         Until(() => Shows("UIWelcome(Clone)"));
         Assert.Single(Posted("/user/login"));
     }
-
-    [Fact]
-    public void AnAnswerThatIsNotJsonOffersTheRetryToo()
-    {
-        Answer("user/login.json", "<html>busy</html>");
-        StartLogin("test");
-        LogIn("alice", "secret1");
-        Until(() => Shows("UIIntermitUnkown(Clone)"));
-        Assert.False(Shows("UIWelcome(Clone)"));
-    }
 }

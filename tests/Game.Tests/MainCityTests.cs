@@ -260,6 +260,9 @@ public class MainCityTests : GameTest
         Host.Click("btnGet");
         Host.Run(0.3f);
         Assert.Empty(Posted("/activity/bonus"));
+        // the wait goes on and the reward stays to be claimed
+        Assert.Matches("^00:[0-5][0-9]$", Text("lblonlineDJS"));
+        Assert.True(Shows("btnGet") && Shows("OnlineAwardPanel(Clone)"));
     }
 
     [Fact]

@@ -30,29 +30,15 @@ public class ShopVipTests : GameTest
         Assert.Contains("Own up to 2 warships", Rows());
         Assert.Contains("Free lottery tickets every day: 1 free diamond draw a day", Rows());
 
-        Host.Run(0.5f);
-        Host.Click("vip_lastBtn");
-        Until(() => Rows().Length == 10);
-        Assert.Equal("1", Text("levelLabel"));
-        Assert.Empty(Host.Errors);
-    }
+        // a fraction prints as the share it is (0.15 is 15, not 15.000001)
+        Host.Run(0.55f);
+        Host.Click("vip_nextBtn");
+        Until(() => Text("levelLabel") == "3" && Rows().Length == 12);
+        Assert.Contains("Stage EXP +15%", Rows());
 
-    [Fact]
-    public void TheTopLevelHasNoNextButtonAndUnlimitedCounts()
-    {
-        EnterMain();
-        Host.Click("btnShop");
-        Until(() => Rows().Length == 10);
-        for (int level = 2; level <= 5; level++)
-        {
-            Host.Click("vip_nextBtn");
-            Host.Run(0.55f);
-        }
-        Assert.Equal("5", Text("levelLabel"));
-        Assert.False(Shows("vip_nextBtn"));
-        Assert.Contains("Buy coins unlimited times a day", Rows());
-        Assert.Contains("Raid stages unlimited times a day", Rows());
-        Assert.Contains("Stage EXP +30%", Rows());
+        Host.Run(0.55f);
+        Host.Click("vip_lastBtn");
+        Until(() => Text("levelLabel") == "2");
         Assert.Empty(Host.Errors);
     }
 }

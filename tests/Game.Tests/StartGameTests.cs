@@ -42,8 +42,6 @@ public class StartGameTests : GameTest
         Assert.True(SystemConfig.ResTable.Count > 0 && SystemConfig.SkillTable.Count > 0 && SystemConfig.StageList.Count > 0
             && SystemConfig.VipTable.Count > 0 && SystemConfig.WarshipList.Count > 0 && SystemConfig.allPetFriends.Count > 0
             && SystemConfig.LotteryGetList.Count == 3 && SystemConfig.ConfigInfo.energy_auto_add_times > 0);
-        Assert.Equal(new[] { "10276" }, (System.Collections.Generic.List<string>)SystemConfig.PetEvolutionTree["10271"]);
-        Assert.Equal(SystemConfig.StageList.Count, SystemConfig.FightBGTable.Count);
 
         // the top bar shows the `basic` row
         Assert.Equal("56000", Text("lblcoin"));

@@ -22,8 +22,6 @@ public abstract class UITweener : MonoBehaviour
 
     protected abstract void OnUpdate(float f, bool finished);
 
-    void Sample(float f) { OnUpdate(f, false); }
-
     void Update()
     {
         float delta = ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
