@@ -2060,6 +2060,27 @@ public class MainSceneContoller : MonoBehaviour
     }
 
     #endregion
+    /// <summary>An activity map's row of /user/activitymap (the activity maps panel reads them too).</summary>
+    public static SystemStruct.World ReadActivityWorld(JSONArray jsonarray1)
+    {
+        SystemStruct.World _world = new SystemStruct.World();
+        _world.map_id = jsonarray1[0].Str;
+        _world.map_type = jsonarray1[1].Str;
+        _world.map_name = jsonarray1[2].Str;
+        _world.pre_map = jsonarray1[3].Str;
+        _world.bonus_amount = jsonarray1[4].Str;
+        _world.times_limit = jsonarray1[5].Str;
+        _world.open_date = jsonarray1[6].Str;
+        _world.open_time = jsonarray1[7].Str;
+        _world.time_duration = jsonarray1[8].Str;
+        _world.open_daily = jsonarray1[9].Str;
+        _world.is_loop = jsonarray1[10].Str;
+        _world.world_id = jsonarray1[11].Str;
+        _world.world_name = jsonarray1[12].Str;
+        _world.isNeedShow = jsonarray1[13].Str;
+        return _world;
+    }
+
     public IEnumerator GetActivityMapInfo()
     {
         string postString = "userid=" + PlayerConfig.UserID;
@@ -2092,21 +2113,7 @@ public class MainSceneContoller : MonoBehaviour
             foreach (JSONValue jo in json)
             {
                 JSONArray jsonarray1 = JSONArray.Parse(jo.ToString());
-                SystemStruct.World _world = new SystemStruct.World();
-                _world.map_id = jsonarray1[0].Str;
-                _world.map_type = jsonarray1[1].Str;
-                _world.map_name = jsonarray1[2].Str;
-                _world.pre_map = jsonarray1[3].Str;
-                _world.bonus_amount = jsonarray1[4].Str;
-                _world.times_limit = jsonarray1[5].Str;
-                _world.open_date = jsonarray1[6].Str;
-                _world.open_time = jsonarray1[7].Str;
-                _world.time_duration = jsonarray1[8].Str;
-                _world.open_daily = jsonarray1[9].Str;
-                _world.is_loop = jsonarray1[10].Str;
-                _world.world_id = jsonarray1[11].Str;
-                _world.world_name = jsonarray1[12].Str;
-                _world.isNeedShow = jsonarray1[13].Str;
+                SystemStruct.World _world = ReadActivityWorld(jsonarray1);
                 _acitivtyWorldTable.Add(_world.map_id, _world);
                 // Date "0000-00-00" matches any day, and open_daily "0" matches any weekday. The
                 // time window includes both ends, open_time to open_time + time_duration.

@@ -20,7 +20,6 @@ public class UIGuanQiaPanelAct : MonoBehaviour
 		StartCoroutine("GetActivityMap");
 	}
 
-	/// <summary>The rows are read as MainSceneContoller.GetActivityMapInfo reads them.</summary>
 	IEnumerator GetActivityMap()
 	{
 		string postString = "userid=" + PlayerConfig.UserID;
@@ -38,21 +37,7 @@ public class UIGuanQiaPanelAct : MonoBehaviour
 			foreach (JSONValue jo in request.GetArray("list"))
 			{
 				JSONArray jsonarray1 = JSONArray.Parse(jo.ToString());
-				SystemStruct.World _world = new SystemStruct.World();
-				_world.map_id = jsonarray1[0].Str;
-				_world.map_type = jsonarray1[1].Str;
-				_world.map_name = jsonarray1[2].Str;
-				_world.pre_map = jsonarray1[3].Str;
-				_world.bonus_amount = jsonarray1[4].Str;
-				_world.times_limit = jsonarray1[5].Str;
-				_world.open_date = jsonarray1[6].Str;
-				_world.open_time = jsonarray1[7].Str;
-				_world.time_duration = jsonarray1[8].Str;
-				_world.open_daily = jsonarray1[9].Str;
-				_world.is_loop = jsonarray1[10].Str;
-				_world.world_id = jsonarray1[11].Str;
-				_world.world_name = jsonarray1[12].Str;
-				_world.isNeedShow = jsonarray1[13].Str;
+				SystemStruct.World _world = MainSceneContoller.ReadActivityWorld(jsonarray1);
 				acitivtyWorldTable[_world.map_id] = _world;
 
 				GameObject row = NGUITools.AddChild(MapGrid, MapItem);
