@@ -18,7 +18,6 @@ public class NetworkResources : MonoBehaviour
 	public AssetBundle MusicBundle;
 	public AssetBundle ModelBundle;
 	public AssetBundle UIBundle;
-	public AssetBundle SceneBundle;
 
 	public float musicBundProgress;
 	public float modelBundProgress;
@@ -41,7 +40,6 @@ public class NetworkResources : MonoBehaviour
 		MusicBundle = AssetBundle.LoadFromMemory(new byte[0]);
 		ModelBundle = AssetBundle.LoadFromMemory(new byte[0]);
 		UIBundle = AssetBundle.LoadFromMemory(new byte[0]);
-		SceneBundle = AssetBundle.LoadFromMemory(new byte[0]);
 	}
 
 	/// <summary>The model prefab of a pet, or null when the model bundle lacks it.</summary>
@@ -55,43 +53,18 @@ public class NetworkResources : MonoBehaviour
 	public void startDownloaUI() { StartCoroutine("DownUI"); }
 	public void startDownloaScene() { StartCoroutine("DownScene"); }
 
-	IEnumerator DownMusic()
-	{
-		Download d = new Download("music");
-		yield return StartCoroutine(d.Run(p => musicBundProgress = p));
-		if (Failed(d, "DownMusic")) yield break;
-		MusicBundle = d.bundle;
-		InitSystemData.startDownStep++;
-		InitSystemData.startDown = false;
-	}
+	IEnumerator DownMusic() { return Down("music", "DownMusic", p => musicBundProgress = p, b => { MusicBundle = b; InitSystemData.startDownStep++; }); }
+	IEnumerator DownModel() { return Down("model", "DownModel", p => modelBundProgress = p, b => { ModelBundle = b; InitSystemData.startDownStep++; }); }
+	IEnumerator DownUI() { return Down("ui", "DownUI", p => uiBundProgress = p, b => { UIBundle = b; InitSystemData.startDownStep++; }); }
+	IEnumerator DownScene() { return Down("scene", "DownScene", p => sceneBundProgress = p, b => InitSystemData.startStep = 1); }
 
-	IEnumerator DownModel()
+	/// <summary>Fetches one bundle; a failure offers the retry of its coroutine.</summary>
+	IEnumerator Down(string name, string coroutineName, Action<float> progress, Action<AssetBundle> done)
 	{
-		Download d = new Download("model");
-		yield return StartCoroutine(d.Run(p => modelBundProgress = p));
-		if (Failed(d, "DownModel")) yield break;
-		ModelBundle = d.bundle;
-		InitSystemData.startDownStep++;
-		InitSystemData.startDown = false;
-	}
-
-	IEnumerator DownUI()
-	{
-		Download d = new Download("ui");
-		yield return StartCoroutine(d.Run(p => uiBundProgress = p));
-		if (Failed(d, "DownUI")) yield break;
-		UIBundle = d.bundle;
-		InitSystemData.startDownStep++;
-		InitSystemData.startDown = false;
-	}
-
-	IEnumerator DownScene()
-	{
-		Download d = new Download("scene");
-		yield return StartCoroutine(d.Run(p => sceneBundProgress = p));
-		if (Failed(d, "DownScene")) yield break;
-		SceneBundle = d.bundle;
-		InitSystemData.startStep = 1;
+		Download d = new Download(name);
+		yield return StartCoroutine(d.Run(progress));
+		if (Failed(d, coroutineName)) yield break;
+		done(d.bundle);
 		InitSystemData.startDown = false;
 	}
 
