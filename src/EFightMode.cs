@@ -1,8 +1,9 @@
-/// <summary>How a battle is played: against the stage's monsters (PVE), against another player (PVP), or replayed.</summary>
+/// <summary>How a battle is played: against a player's team (PVE, the guild war), against another player (PVP), against a stage's monsters (STAGE), or replayed.</summary>
 public enum EFightMode
 {
 	PVE,
 	PVP,
 	PVEVIDEO,
-	VIDEO
+	VIDEO,
+	STAGE
 }

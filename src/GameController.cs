@@ -44,6 +44,8 @@ public class GameController : MonoBehaviour
 		instance = this;
 		if (UIClass.GameMethod == SystemStruct.GameMethod.Pvp) {
 			FightMode = EFightMode.PVP;
+		} else if (UIClass.GameMethod != SystemStruct.GameMethod.Pve) {
+			FightMode = EFightMode.STAGE;
 		}
 		// The Main city opens, on the way back, what the fight's mode asks for.
 		UIClass.LoginScene = "fight";

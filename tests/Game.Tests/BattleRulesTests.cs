@@ -313,7 +313,8 @@ public class BattleRulesTests : GameTest
         SystemConfig.MonsterSkill["m9"] = new List<string> { "99", "98" };
         monster.mAttribute.petSkill = a;
 
-        // PVE: its skill when its cooldown is out and it is not sealed, which starts the cooldown again (froze_time 3)
+        // PVE (a player's team): its skill when its cooldown is out and it is not sealed, which starts the cooldown again (froze_time 3)
+        GameController.instance.FightMode = EFightMode.PVE;
         monster.mAttribute.SkillCD = 1;
         Assert.Empty(Adapter.monsterSkillAI(monster));
         monster.mAttribute.SkillCD = 0;
@@ -323,8 +324,8 @@ public class BattleRulesTests : GameTest
         Assert.Equal(new[] { a }, Adapter.monsterSkillAI(monster));
         Assert.Equal(3, monster.mAttribute.SkillCD);
 
-        // other modes: its AI's events; at most 2 skills a round (skill_times); the HP event once a round
-        GameController.instance.FightMode = EFightMode.VIDEO;
+        // a stage's monsters: its AI's events; at most 2 skills a round (skill_times); the HP event once a round
+        GameController.instance.FightMode = EFightMode.STAGE;
         monster.mAttribute.staticAttribute.monsterTable.monster_ai_id = "7";
         SystemConfig.MonsterAI["7"] = "2";
         SystemConfig.MonsterAIEvent["7"] = new List<SystemStruct.MonsterAIEvent>

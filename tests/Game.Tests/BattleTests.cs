@@ -136,9 +136,9 @@ public class BattleTests : GameTest
             + "\"monster\":[" + monsters + "],\"area_monster\":[[" + stand + "]],\"weather\":[" + weather + "]}");
     }
 
-    static string Monster(string id, string name, string size, string directions, string atk, string hp, string buffs = "\"\"", string model = "YZ_GW_101_STD")
+    static string Monster(string id, string name, string size, string directions, string atk, string hp, string buffs = "\"\"", string model = "YZ_GW_101_STD", string ai = "0")
     {
-        return "[\"" + id + "\",\"" + name + "\",\"1\",\"" + size + "\",\"1\",\"0\",\"" + directions + "\",\"0\",\"0\",\"1\",\"" + atk + "\",\"" + hp + "\",\"0\",\"0\",\"0\",\"10\",\"10\",\"0\",\"" + model + "\",\"0\"," + buffs + "]";
+        return "[\"" + id + "\",\"" + name + "\",\"1\",\"" + size + "\",\"1\",\"0\",\"" + directions + "\",\"0\",\"0\",\"1\",\"" + atk + "\",\"" + hp + "\",\"0\",\"0\",\"0\",\"10\",\"10\",\"" + ai + "\",\"" + model + "\",\"0\"," + buffs + "]";
     }
 
     static string Stand(string id, int grid) { return "[\"" + id + "\",\"0\",\"0\",\"" + grid + "\"]"; }
@@ -179,15 +179,15 @@ public class BattleTests : GameTest
     [Fact]
     public void AutoFightLaunchesReadySkillsAndMonstersSummonByTheirSkill()
     {
-        // Cloud's Cleaving Strike and the Guard Caller's Call Guards ready after one round
+        // Cloud's Cleaving Strike ready after one round; the Guard Caller's AI (1) calls guards each round
         Sys("[\"90001\",\"Cleaving Strike\",\"8\"", "[\"90001\",\"Cleaving Strike\",\"1\"");
-        Sys("[\"90008\",\"Call Guards\",\"3\"", "[\"90008\",\"Call Guards\",\"1\"");
-        OneScreen("0", "\"\"", Monster("31003", "Guard Caller", "1", "0", "10", "90000") + "," + Monster("31001", "Harbor Guard", "1", "85", "10", "700"),
+        OneScreen("0", "\"\"", Monster("31003", "Guard Caller", "1", "0", "10", "90000", ai: "1") + "," + Monster("31001", "Harbor Guard", "1", "85", "10", "700"),
             Stand("31003", 0));
         EnterStage(true);
         Pet caller = Unit("monster31003_0");
-        // the monster's skill at the end of its cooldown: a harbor guard on a free grid beside it
+        // the monster's skill by its AI in its first round, before its cooldown (3) is out: a harbor guard on a free grid beside it
         Until(() => Manager.getMonsters().Count == 2, 30);
+        Assert.Equal(0, Manager.RoundCount);
         Pet guard = Manager.getMonsters()[1];
         Assert.True(guard.mAttribute.isSummoned);
         Assert.Contains(guard.grid.gridNum, new[] { 1, 4, 5 });
