@@ -36,11 +36,16 @@ public class GameUIController : MonoBehaviour
 		showAutoFight();
 	}
 
-	/// <summary>Auto-fight on or off: the AI moves the player's pets from the next move phase on.</summary>
+	/// <summary>Auto-fight on or off: the AI moves the player's pets; turned on in the player's move phase, it takes that move.</summary>
 	void switchAutoFight(GameObject go)
 	{
-		GameController.instance.enableAutoFight = !GameController.instance.enableAutoFight;
+		GameController game = GameController.instance;
+		game.enableAutoFight = !game.enableAutoFight;
 		showAutoFight();
+		if (game.enableAutoFight && game.controlPower && game.isPetControl) {
+			game.controlPower = false;
+			game.gameManager.petManager.transitToMovePhase();
+		}
 	}
 
 	void showAutoFight()

@@ -120,6 +120,18 @@ public class BattleTests : GameTest
         Assert.Empty(Host.Errors);
     }
 
+    [Fact]
+    public void AutoFightTurnedOnInThePlayersMovePhaseTakesThatMove()
+    {
+        EnterStage(false);
+        Until(() => GameController.instance.controlPower);
+        Host.Click("btnAutoFight");
+        Until(() => Manager.isMoveFinish(), 5);
+        Assert.Equal(0, Manager.RoundCount);
+        Assert.Contains(Video.instance.commands, c => c.side == 1 && c.type == "move");
+        Assert.Empty(Host.Errors);
+    }
+
     /// <summary>Changes a line of the test's system data (before the login reads it).</summary>
     void Sys(string from, string to)
     {
