@@ -58,10 +58,14 @@ public class GameUIController : MonoBehaviour
 		lblRound.text = "Round " + round;
 	}
 
-	/// <summary>A dead monster's coins go to the battle's coins, its experience to the battle's.</summary>
+	/// <summary>A dead monster's coins go to the battle's coins, its experience to the battle's; a beaten pet of the other side gives its pet row's experience.</summary>
 	public void changeCoinNum(Pet pet)
 	{
-		if (pet.mAttribute.PetType != (int)EPetType.monster || !pet.mAttribute.staticAttribute.isMonster) return;
+		if (pet.mAttribute.PetType != (int)EPetType.monster) return;
+		if (!pet.mAttribute.staticAttribute.isMonster) {
+			exp += int.Parse(pet.mAttribute.staticAttribute.petTable.exp_value);
+			return;
+		}
 		coins += int.Parse(pet.mAttribute.staticAttribute.monsterTable.coins_value);
 		exp += int.Parse(pet.mAttribute.staticAttribute.monsterTable.exp_value);
 		lblCoin.text = coins.ToString();

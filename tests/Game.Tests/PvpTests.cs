@@ -55,7 +55,8 @@ public class PvpTests : GameTest
         Until(() => Shows("pvpPanel"), 90);
         Assert.Equal("Bramble", Text("lblOpponentName"));
         Assert.Equal("420", Text("lblExp"));
-        Assert.Equal("+0", Text("lblGetExp"));
+        // the beaten pets' experience (their pet rows' exp_value): Harlo+ 300, Cloud 300, Harlo 200
+        Assert.Equal("+800", Text("lblGetExp"));
         Assert.Equal(Enumerable.Range(0, Posted("/pvp/round").Length).Select(i => i.ToString()), Posted("/pvp/round").Select(r => r["act"]));
         Host.Click("btnOK");
         Until(() => Application.loadedLevelName == "Main" && Shows("BattleFrame(Clone)"));
