@@ -29,9 +29,10 @@ public class WebAsync
 	}
 
 	/// <summary>
-	/// The streaming form of the /sysdata call: every non-empty line of the answer goes into
-	/// InitSystemData.DataList as it arrives (counted in CurrentLineCount), on the main thread.
-	/// The RequestState is handed over as soon as the request exists, so that it can be aborted.
+	/// The streaming form of the /sysdata call (the one caller with a state callback): every
+	/// non-empty line of its answer goes into InitSystemData.DataList as it arrives (counted in
+	/// CurrentLineCount), on the main thread. The RequestState is handed over as soon as the
+	/// request exists, so that it can be aborted.
 	/// </summary>
 	public static IEnumerator CheckForMissingURL(string url, Action<string> result, string post, bool showWaiting, Action<RequestState> state)
 	{
@@ -42,7 +43,7 @@ public class WebAsync
 		if (state != null)
 			state(requestState);
 		ConcurrentQueue<string> lines = new ConcurrentQueue<string>();
-		Task<string> task = Task.Run(() => Send(request, post, lines));
+		Task<string> task = Task.Run(() => Send(request, post, state == null ? null : lines));
 		while (!task.IsCompleted || !lines.IsEmpty)
 		{
 			string line;

@@ -142,6 +142,8 @@ public class ActStageTests : GameTest
         Assert.Equal(new[] { "1801", "boss", "1", null }, new[] { entry["stageid"], entry["battle_type"], entry["battle_id"], entry["tickets"] });
         Assert.Equal(SystemStruct.GameMethod.BossAndRandom, UIClass.GameMethod);
         Assert.Equal(new[] { "100004", "100007" }, PlayerConfig.FightList.Select(f => f.autoPetID).OrderBy(s => s));
+        // the entry's answer is not taken for system data
+        Assert.Empty(InitSystemData.DataList);
         WinsAndContinuesToTheMaps();
     }
 
