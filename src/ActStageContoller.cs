@@ -680,7 +680,18 @@ public class ActStageContoller : MonoBehaviour
         {
             RandomGaunqias[i].GetComponent<RandomTiaozhanControlls>().Guanqia = UIClass.RanomGuanQia[i];
             RandomGaunqias[i].GetComponent<RandomTiaozhanControlls>().Bind();
+            UIEventListener.Get(RandomGaunqias[i].gameObject).onClick = showrandomstageinfo;
         }
+    }
+
+    /// <summary>A random slot's stage opens in the stage panel with the slot's rand_id and the tries left of the day.</summary>
+    void showrandomstageinfo(GameObject go)
+    {
+        PlayerStruct.RandomGuanqia guanqia = go.GetComponent<RandomTiaozhanControlls>().Guanqia;
+        GameObject actstageinfo = NGUITools.AddChild(gameObject, NetworkResources.GetInstance().UIBundle.LoadAsset("UIActStagePanel") as GameObject);
+        actstageinfo.GetComponent<UIActStagePanel>().stageID = guanqia.Stage_id;
+        actstageinfo.GetComponent<UIActStagePanel>().randID = guanqia.rand_id;
+        actstageinfo.GetComponent<UIActStagePanel>().ResetTimes = Mathf.Max(SystemConfig.ConfigInfo.daily_rand_task_times - int.Parse(UIClass.RestTimes), 0).ToString();
     }
 
     void BindBoss()

@@ -5,9 +5,11 @@ using Boomlagoon.JSON;
 
 /// <summary>
 /// The stage panel of an activity map (bundle asset UIActStagePanel, opened by
-/// ActStageContoller.showactstageinfo): the stage's name, text, energy and rewards, and the tries
-/// left today (ResetTimes, empty when the map has no limit). The fight button enters the stage,
-/// a fight of map type "5" as a boss fight, as LoginController.EntryStage does.
+/// ActStageContoller.showactstageinfo or showrandomstageinfo): the stage's name, text, energy and
+/// rewards, and the tries left today (ResetTimes, empty when the map has no limit). The fight
+/// button enters the stage, a fight of map type "5" as a boss fight, as LoginController.EntryStage
+/// does; a random challenge's stage (randID, its slot's rand_id) as the boss challenge enters its
+/// boss, and the day's count is then asked for again.
 /// </summary>
 public class UIActStagePanel : MonoBehaviour
 {
@@ -21,6 +23,7 @@ public class UIActStagePanel : MonoBehaviour
 	public string stageID;
 	public string ActivityWorldType;
 	public string ResetTimes;
+	public string randID;
 
 	void Start()
 	{
@@ -77,6 +80,11 @@ public class UIActStagePanel : MonoBehaviour
 		UIClass.CurrentMapID = int.Parse(((SystemStruct.Stage)SystemConfig.StageList[stageID]).map_id);
 		UIClass.GameMethod = ActivityWorldType == "5" ? SystemStruct.GameMethod.Boss : SystemStruct.GameMethod.Stage;
 		string postString = "userid=" + PlayerConfig.UserID + "&stageid=" + stageID;
+		if (!string.IsNullOrEmpty(randID)) {
+			UIClass.GameMethod = SystemStruct.GameMethod.BossAndRandom;
+			UIClass.NewActFresh = true;
+			postString += "&battle_type=rand&battle_id=" + randID;
+		}
 		string[] httpString = HttpClass.FilterPostString(BasicConfig.ClientStageApi + "/entry", postString);
 		string requestString = string.Empty;
 		yield return StartCoroutine(WebAsync.CheckForMissingURL(httpString[0], (value) => requestString = value, httpString[1], true));

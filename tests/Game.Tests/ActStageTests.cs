@@ -223,6 +223,28 @@ public class ActStageTests : GameTest
         Assert.Empty(Host.Errors);
     }
 
+    [Fact]
+    public void ARandomSlotsStageIsEnteredWithItsRandIdAndFoughtAndTheDaysCountFollows()
+    {
+        UIClass.TimeScale = 4f;
+        OpenMap("1090");
+        Until(() => Shows("Random_Times") && Text("Random_Times") != "");
+        Host.Click("random1");
+        Until(() => Shows("lblStageName") && Text("lblStageName") != "");
+        Assert.Equal("Fish Market", Text("lblStageName"));
+        Assert.Equal("Attempts today: 4", Text("lblTimes"));
+        Host.Click("Btn_Fight");
+        LoadsTheFight();
+        GameServer.Request entry = Posted("/stage/entry").Single();
+        Assert.Equal(new[] { "1288", "rand", "2" }, new[] { entry["stageid"], entry["battle_type"], entry["battle_id"] });
+        Assert.Equal(SystemStruct.GameMethod.BossAndRandom, UIClass.GameMethod);
+        Answer("newact/randtask.json", File.ReadAllText(Path.Combine(Data, "newact/randtask.json")).Replace("\"daily_times\":\"1\"", "\"daily_times\":\"2\""));
+        WinsAndContinuesToTheMaps();
+        Until(() => Shows("1090"));
+        Host.Click("1090");
+        Until(() => Shows("Random_Times") && Text("Random_Times") == "Attempts today: 2/5");
+    }
+
     const string HuntOver = "{\"error\":\"0\",\"status\":\"1\",\"times\":\"2\",\"time_remain\":\"0\","
         + "\"events\":[[\"Found a chest. \",\"50011\",\"1\"],[\"Calm seas. \",\"0\",\"0\"]],"
         + "\"battle\":[[\"7\",\"1288\",\"0\"],[\"8\",\"1375\",\"1\"]],\"may_drop\":[\"50011\"],\"treasure_pets\":[\"100006\"]}";
