@@ -36,11 +36,16 @@ public class GameUIController : MonoBehaviour
 		showAutoFight();
 	}
 
-	/// <summary>Auto-fight on or off: the AI moves the player's pets from the next move phase on.</summary>
+	/// <summary>Auto-fight on or off: the AI moves the player's pets; turned on in the player's move phase, it takes that move.</summary>
 	void switchAutoFight(GameObject go)
 	{
-		GameController.instance.enableAutoFight = !GameController.instance.enableAutoFight;
+		GameController game = GameController.instance;
+		game.enableAutoFight = !game.enableAutoFight;
 		showAutoFight();
+		if (game.enableAutoFight && game.controlPower && game.isPetControl) {
+			game.controlPower = false;
+			game.gameManager.petManager.transitToMovePhase();
+		}
 	}
 
 	void showAutoFight()
@@ -53,10 +58,14 @@ public class GameUIController : MonoBehaviour
 		lblRound.text = "Round " + round;
 	}
 
-	/// <summary>A dead monster's coins go to the battle's coins, its experience to the battle's.</summary>
+	/// <summary>A dead monster's coins go to the battle's coins, its experience to the battle's; a beaten pet of the other side gives its pet row's experience.</summary>
 	public void changeCoinNum(Pet pet)
 	{
-		if (pet.mAttribute.PetType != (int)EPetType.monster || !pet.mAttribute.staticAttribute.isMonster) return;
+		if (pet.mAttribute.PetType != (int)EPetType.monster) return;
+		if (!pet.mAttribute.staticAttribute.isMonster) {
+			exp += int.Parse(pet.mAttribute.staticAttribute.petTable.exp_value);
+			return;
+		}
 		coins += int.Parse(pet.mAttribute.staticAttribute.monsterTable.coins_value);
 		exp += int.Parse(pet.mAttribute.staticAttribute.monsterTable.exp_value);
 		lblCoin.text = coins.ToString();

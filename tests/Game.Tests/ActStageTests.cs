@@ -142,6 +142,8 @@ public class ActStageTests : GameTest
         Assert.Equal(new[] { "1801", "boss", "1", null }, new[] { entry["stageid"], entry["battle_type"], entry["battle_id"], entry["tickets"] });
         Assert.Equal(SystemStruct.GameMethod.BossAndRandom, UIClass.GameMethod);
         Assert.Equal(new[] { "100004", "100007" }, PlayerConfig.FightList.Select(f => f.autoPetID).OrderBy(s => s));
+        // the entry's answer is not taken for system data
+        Assert.Empty(InitSystemData.DataList);
         WinsAndContinuesToTheMaps();
     }
 
@@ -219,6 +221,28 @@ public class ActStageTests : GameTest
         Assert.Equal(new[] { "Harbor Gate", "Fish Market", "Old Lighthouse" }, Labels("RandomTiaozhanObj", "StageName"));
         Assert.Single(Posted("/newact/randtask"));
         Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
+    public void ARandomSlotsStageIsEnteredWithItsRandIdAndFoughtAndTheDaysCountFollows()
+    {
+        UIClass.TimeScale = 4f;
+        OpenMap("1090");
+        Until(() => Shows("Random_Times") && Text("Random_Times") != "");
+        Host.Click("random1");
+        Until(() => Shows("lblStageName") && Text("lblStageName") != "");
+        Assert.Equal("Fish Market", Text("lblStageName"));
+        Assert.Equal("Attempts today: 4", Text("lblTimes"));
+        Host.Click("Btn_Fight");
+        LoadsTheFight();
+        GameServer.Request entry = Posted("/stage/entry").Single();
+        Assert.Equal(new[] { "1288", "rand", "2" }, new[] { entry["stageid"], entry["battle_type"], entry["battle_id"] });
+        Assert.Equal(SystemStruct.GameMethod.BossAndRandom, UIClass.GameMethod);
+        Answer("newact/randtask.json", File.ReadAllText(Path.Combine(Data, "newact/randtask.json")).Replace("\"daily_times\":\"1\"", "\"daily_times\":\"2\""));
+        WinsAndContinuesToTheMaps();
+        Until(() => Shows("1090"));
+        Host.Click("1090");
+        Until(() => Shows("Random_Times") && Text("Random_Times") == "Attempts today: 2/5");
     }
 
     const string HuntOver = "{\"error\":\"0\",\"status\":\"1\",\"times\":\"2\",\"time_remain\":\"0\","
