@@ -1,5 +1,4 @@
 /// <summary>The steps of a guided battle (a PetManager subclass follows them; the stage battle has none).</summary>
 public enum FightProcedure
 {
-	None
 }

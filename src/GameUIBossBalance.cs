@@ -10,13 +10,11 @@ public class GameUIBossBalance : MonoBehaviour
 	public UILabel lblDamage;
 	public UILabel lblRank;
 	public UIEventListener btnOK;
-	public int type;
 
 	public static GameUIBossBalance show(int type)
 	{
 		GameObject go = NGUITools.AddChild(GameUIController.instance.gameObject, NetworkResources.GetInstance().UIBundle.LoadAsset("GameUIBossBalance") as GameObject);
 		GameUIBossBalance balance = go.GetComponent<GameUIBossBalance>();
-		balance.type = type;
 		return balance;
 	}
 

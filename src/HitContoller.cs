@@ -14,12 +14,10 @@ public class HitContoller : MonoBehaviour
 	public bool isMiss;
 	public bool isSurmount;
 	public bool isSelfSurmount;
-	int property;
 	int value;
 
 	public void SettingHit(int attackerProperty, int damageValue, float delay)
 	{
-		property = attackerProperty;
 		value = damageValue;
 		transform.localPosition = pos;
 		GetComponent<UILabel>().text = "";

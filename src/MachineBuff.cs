@@ -5,10 +5,8 @@ public class MachineBuff
 	public int cycle;
 	public int round;
 	public StructBuff buffStruct;
-	public BuffInformation information;
-
+	/// <summary>The state's information (Adapter hands it on); nothing reads it back.</summary>
 	public void setBuffInformation(BuffInformation info)
 	{
-		information = info;
 	}
 }

@@ -10,12 +10,11 @@ using System.Collections.Generic;
 /// is at least event_trigger_param (an attack counts only with a combo). A round is its unit's
 /// round start: there the states grow a round older, and one that goes by its duration
 /// (disappear_type 1) ends after state_duration rounds; the others (0) last the battle.
-/// What a state does (effect_result) is one of the constants below; result_param is its number.
+/// What a state does (effect_result) is one of the constants below (1 only changes the unit's
+/// numbers, its additional_property_id); result_param is its number.
 /// </summary>
 public class PetBuff
 {
-	/// <summary>effect_result: the state only changes the unit's numbers (its additional_property_id).</summary>
-	public const string ResultStats = "1";
 	/// <summary>effect_result: the unit loses result_param HP each time the state acts.</summary>
 	public const string ResultLoseHP = "2";
 	/// <summary>effect_result: the unit takes no damage while the state lasts.</summary>

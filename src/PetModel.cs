@@ -7,11 +7,8 @@ using UnityEngine;
 /// </summary>
 public class PetModel : MonoBehaviour
 {
-	public string modelName;
-
 	public void setModel(string model)
 	{
-		modelName = model;
 		AbstractPet pet = GetComponent<AbstractPet>();
 		Transform body = new GameObject("body").transform;
 		body.parent = transform;

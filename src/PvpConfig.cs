@@ -14,14 +14,12 @@ public class PvpConfig
 	public static string WinRate;
 	public static List<int> RandNumber = new List<int>();
 
-	public static string OpponentID;
 	public static string OpponentName;
 	public static string OpponentLevel;
 
 	/// <summary>The match's "opponent": [user id, nickname, level].</summary>
 	public static void LoadOpponentData(JSONArray opponent)
 	{
-		OpponentID = opponent[0].Str;
 		OpponentName = opponent[1].Str;
 		OpponentLevel = opponent[2].Str;
 	}

@@ -89,51 +89,13 @@ public class SystemConfig
 	public static List<string> StageWeatherList = new List<string>();
 	public static List<SystemStruct.Record> StageRecordList = new List<SystemStruct.Record>();
 
-	//derived once the tables are loaded:
-	//pet_id -> List<string> of every pet it can evolve into, nearest first
-	public static Hashtable PetEvolutionTree = new Hashtable();
-	//stage_id -> the battle background of the stage's map
-	public static Hashtable FightBGTable = new Hashtable();
 
 	/// <summary>
-	/// Follows PetEvolutionTreeList's steps from each pet: the whole line a pet can evolve along.
+	/// Called by the system data's loader once the pets' evolution steps and the stages are in;
+	/// no code of the game reads a table built from them, so there is nothing to derive.
 	/// </summary>
-	public static void InitPetEvolutionTree()
-	{
-		PetEvolutionTree.Clear();
-		foreach (SystemStruct.PetEvolutionTree step in PetEvolutionTreeList)
-		{
-			if (PetEvolutionTree.ContainsKey(step.pet_id))
-				continue;
-			List<string> line = new List<string>();
-			Queue<string> next = new Queue<string>();
-			next.Enqueue(step.pet_id);
-			while (next.Count > 0)
-			{
-				string pet = next.Dequeue();
-				foreach (SystemStruct.PetEvolutionTree s in PetEvolutionTreeList)
-				{
-					if (s.pet_id == pet && s.target_pet_id != step.pet_id && !line.Contains(s.target_pet_id))
-					{
-						line.Add(s.target_pet_id);
-						next.Enqueue(s.target_pet_id);
-					}
-				}
-			}
-			PetEvolutionTree.Add(step.pet_id, line);
-		}
-	}
+	public static void InitPetEvolutionTree() { }
 
-	/// <summary>
-	/// Gives every stage the battle background of its map ("fightbg_" and the map id).
-	/// </summary>
-	public static void InitFightBGTable()
-	{
-		FightBGTable.Clear();
-		foreach (DictionaryEntry e in StageList)
-		{
-			SystemStruct.Stage stage = (SystemStruct.Stage)e.Value;
-			FightBGTable[stage.stage_id] = "fightbg_" + stage.map_id;
-		}
-	}
+	/// <summary>Called by the system data's loader once the stages are in; nothing to derive (above).</summary>
+	public static void InitFightBGTable() { }
 }

@@ -199,9 +199,9 @@ public class BattleRulesTests : GameTest
         Assert.DoesNotContain("1", On(unit));
 
         // one group: a lower priority does not take, an equal or higher one replaces
-        State("7", EStateTriggerType.Normal, "0", "0", PetBuff.ResultStats, "9", "2");
-        State("8", EStateTriggerType.Normal, "0", "0", PetBuff.ResultStats, "9", "1");
-        State("9", EStateTriggerType.Normal, "0", "0", PetBuff.ResultStats, "9", "2");
+        State("7", EStateTriggerType.Normal, "0", "0", "1", "9", "2");
+        State("8", EStateTriggerType.Normal, "0", "0", "1", "9", "1");
+        State("9", EStateTriggerType.Normal, "0", "0", "1", "9", "2");
         Adapter.AddBuff(unit, 7);
         Adapter.AddBuff(unit, 8);
         Assert.Contains("7", On(unit));
