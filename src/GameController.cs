@@ -1,3 +1,4 @@
+using System;
 using System.Collections;
 using UnityEngine;
 
@@ -158,27 +159,16 @@ public class GameController : MonoBehaviour
 		yield return StartCoroutine(endCheck());
 	}
 
-	IEnumerator weatherPhase()
-	{
-		while (!manager.isWeatherEmpty()) {
-			manager.weatherMoveNext();
-			while (!manager.IsCurrentWeatherFinish()) yield return null;
-		}
-	}
+	IEnumerator weatherPhase() { return queuePhase(manager.isWeatherEmpty, manager.weatherMoveNext, manager.IsCurrentWeatherFinish); }
+	IEnumerator buffPhase() { return queuePhase(manager.isBuffEmpty, manager.buffMoveNext, manager.IsCurrentBuffFinish); }
+	IEnumerator eventPhase() { return queuePhase(manager.isEventEmpty, manager.eventMoveNext, manager.IsCurrentEventFinish); }
 
-	IEnumerator buffPhase()
+	/// <summary>The queue's items in turn, each played out before the next.</summary>
+	IEnumerator queuePhase(Func<bool> isEmpty, Action moveNext, Func<bool> isFinish)
 	{
-		while (!manager.isBuffEmpty()) {
-			manager.buffMoveNext();
-			while (!manager.IsCurrentBuffFinish()) yield return null;
-		}
-	}
-
-	IEnumerator eventPhase()
-	{
-		while (!manager.isEventEmpty()) {
-			manager.eventMoveNext();
-			while (!manager.IsCurrentEventFinish()) yield return null;
+		while (!isEmpty()) {
+			moveNext();
+			while (!isFinish()) yield return null;
 		}
 	}
 
