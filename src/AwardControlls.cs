@@ -23,6 +23,9 @@ public class AwardControlls : MonoBehaviour
 	{
 		Instance = this;
 		StartCoroutine("LoadAward");
+		// Opened by the tutorial's hand, it ends the OpenAward part.
+		if (NewbieController.Instance != null)
+			NewbieController.Instance.Callback();
 	}
 
 	IEnumerator LoadAward()
@@ -92,5 +95,9 @@ public class AwardControlls : MonoBehaviour
 		gift.transform.localPosition = new Vector3(0, 0, -1500);
 		gift.GetComponent<GiftAlert>().Bind(getBouns);
 		BindAward(json);
+		// The task's story plays; in the tutorial its end hands on, as does the newbie task's
+		// claim without one (CloseAward).
+		if (!StoryController.Instance.CheckStory(4, getAward.task_id) && getAward.task_id == "1001" && NewbieController.Instance != null)
+			NewbieController.Instance.Callback();
 	}
 }

@@ -115,6 +115,10 @@ public class GameController : MonoBehaviour
 		gameManager.weatherController.updateWeather();
 		manager.admissionAnimation();
 		while (!manager.isAdmissionFinish()) yield return null;
+		// The screen's story (type 1) plays before its rounds; the battle goes on in its callback.
+		bool storyEnd = false;
+		if (StoryController.Instance.CheckStory(1, "-1", () => storyEnd = true))
+			while (!storyEnd) yield return null;
 	}
 
 	IEnumerator sideRound(bool player)

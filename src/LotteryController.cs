@@ -888,6 +888,7 @@ public class LotteryController : MonoBehaviour {
 		if (tutorialShow)
 		{
 			tutorialShow = false;
+			NewbieController.Instance.Callback();
 		}
 	}
 

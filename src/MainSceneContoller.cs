@@ -1585,7 +1585,7 @@ public class MainSceneContoller : MonoBehaviour
         foreach (GameObject go in allYXSDButtons)
         {
             // Every main button is disabled, so only the tutorial hand target works. Only OpenMap
-            // turns them back on.
+            // and the last hand, BuyEnery, turn them back on (OpenAct the return button).
             go.GetComponent<BoxCollider>().enabled = false;
         }
 
@@ -1595,6 +1595,8 @@ public class MainSceneContoller : MonoBehaviour
             case SystemStruct.NewbieState.OpenAct:
                 Debug.LogError("OpenACT");
                 actcanopen = true;
+                // The activity maps close with btnReturn, whose MainReturn ends this part.
+                btnReturn.GetComponent<BoxCollider>().enabled = true;
                 AlertController.NewbieHand(actfubenobj.transform.position - new Vector3(0, 0.05f, 0), false, false, null, showActFuben);
                 break;
             case SystemStruct.NewbieState.OpenMap:
@@ -1626,6 +1628,11 @@ public class MainSceneContoller : MonoBehaviour
                 break;
             case SystemStruct.NewbieState.BuyEnery:
                 AlertController.NewbieHand(btnAddStamina.gameObject.transform.position, false, false, gameObject, AddStamina);
+                // The last hand ends the tutorial: the city's buttons work again.
+                foreach (GameObject go in allYXSDButtons)
+                {
+                    go.GetComponent<BoxCollider>().enabled = true;
+                }
                 break;
         }
     }

@@ -25,5 +25,6 @@ public class UIUpdateLv : MonoBehaviour
 	{
 		MusicCtrl.PlayEffect("button");
 		Destroy(gameObject);
+		StoryController.Instance.CheckStory(3);
 	}
 }

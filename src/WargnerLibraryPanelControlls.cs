@@ -45,5 +45,9 @@ public class WargnerLibraryPanelControlls : MonoBehaviour
 		Btn_back.onClick = BackToMainControlls;
 		if(PetListPanel.gameObject.activeSelf)
 			PetListPanel.Reset();
+		// The tutorial's parts that open the hangar (OpenGenaku) and turn to its first tab
+		// (ChangePageToPetTeam) end here.
+		if(NewbieController.Instance != null)
+			NewbieController.Instance.Callback();
 	}
 }

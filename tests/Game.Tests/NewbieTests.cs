@@ -109,37 +109,76 @@ public class NewbieTests : GameTest
 		Assert.Empty(Host.Errors);
 	}
 
-	[Fact]
-	public void InTheMainCityTheTutorialsHandDisablesTheOtherButtonsAndLeadsToItsScreen()
+	/// <summary>Follows the tutorial's hand that comes next.</summary>
+	static void Hand()
 	{
-		Player(10, "2");
-		StartGame();
-		Until(() => Application.loadedLevelName == "Main" && Shows("NewbieClick(Clone)"), 30);
-		MainSceneContoller main = MainSceneContoller.Instance;
-		Assert.False(main.btnMail.GetComponent<BoxCollider>().enabled);
-		Assert.False(main.btnNiudan.GetComponent<BoxCollider>().enabled);
-
-		Host.Click("HandPos");
-		Until(() => Shows("UILotteryPanel(Clone)"));
-		Assert.Equal("UILotteryPanel(Clone)", main.currentPanel.name);
-		// the lottery's own hand points at the single diamond draw
 		Until(() => Shows("NewbieClick(Clone)"));
-		Assert.Equal(1, NewbieController.Instance.localStep);
-		// once the pools' state is in (the single diamond draw is free), the hand draws it
-		Until(() => Text("CoinDaoJiShi").Length > 0);
 		Host.Click("HandPos");
-		Until(() => Posted("/lottery/drop").Length > 0);
+	}
+
+	[Fact]
+	public void InTheMainCityTheTutorialsHandsLeadEachScreenToTheTutorialsEnd()
+	{
+		Player(6, "2");
+		string tasks = System.IO.File.ReadAllText(System.IO.Path.Combine(Data, "task/list.json"));
+		Answer("task/list.json", tasks.Replace("\"Clear the first stage\",\"1\"", "\"Clear the first stage\",\"0\""));
+		StartGame();
+		// step 6: the harbor's hand opens the world map, the return ends it
+		Until(() => Application.loadedLevelName == "Main" && Shows("NewbieClick(Clone)"), 30);
+		Hand();
+		Until(() => Shows("WorldMapPanelTest(Clone)"));
+		Host.Click("btnReturn");
+
+		// step 7: a story, then the tasks' hand; claiming the newbie task plays its story, whose end
+		// brings the return's hand
+		Until(() => Shows("UIStory(Clone)"));
+		Host.Click("btnSkip");
+		Hand();
+		Until(() => Shows("btnGet"));
+		Assert.False(MainSceneContoller.Instance.btnMail.GetComponent<BoxCollider>().enabled);
+		Host.Click("btnGet#1");
+		Until(() => Shows("UIStory(Clone)"));
+		Assert.Equal("1", Posted("/task/bonus").Single()["id"]);
+		Host.Click("btnSkip");
+		Hand();
+
+		// step 8: the hangar, a pet's details, its first tab, the return
+		Until(() => Reported().Length == 2);
+		Hand();
+		Until(() => Shows("WagnerLibraryPanel(Clone)"));
+		Hand();
+		Until(() => Shows("PetPropertyPanel(Clone)"));
+		Hand();
+		Hand();
+		Until(() => !Shows("WagnerLibraryPanel(Clone)"));
+
+		// step 10: the lottery, its single diamond draw (once the pools' state is in)
+		Hand();
+		Until(() => Text("CoinDaoJiShi").Length > 0);
+		Hand();
+		Until(() => Reported().Length == 4);
 		GameServer.Request draw = Posted("/lottery/drop").Single();
 		Assert.Equal(new[] { "1", "1" }, new[] { draw["type"], draw["times"] });
+
+		// step 11: the activity maps, left with the return; step 15: the last hand ends the tutorial
+		Hand();
+		Until(() => Shows("UIGuanQiaPanelAct(Clone)"));
+		Host.Click("btnReturn");
+		Until(() => Reported().Length == 5 && Shows("NewbieClick(Clone)"));
+		Assert.Equal(new[] { "7", "8", "10", "11", "15" }, Reported());
+		Assert.Null(NewbieController.Instance);
+		Assert.True(MainSceneContoller.Instance.btnMail.GetComponent<BoxCollider>().enabled);
+		Host.Click("HandPos");
+		Until(() => Shows("two_btn(Clone)"));
 		Assert.Empty(Host.Errors);
 	}
 
-	/// <summary>Into stage 1187's battle as LoginController.EntryStage enters a stage.</summary>
-	void EnterStage1187()
+	/// <summary>Into stage 1301's battle as LoginController.EntryStage enters a stage.</summary>
+	void EnterStage1301()
 	{
 		EnterMain();
 		UIClass.CurrentMapID = 1001;
-		UIClass.CurrentStageID = 1187;
+		UIClass.CurrentStageID = 1301;
 		MainSceneContoller.Instance.StartCoroutine(Entry());
 		Until(() => Application.loadedLevelName == "Fight" && Shows("btnAutoFight") && StoryController.Instance != null);
 	}
@@ -156,11 +195,9 @@ public class NewbieTests : GameTest
 	}
 
 	[Fact]
-	public void AStageStoryPlaysItsDialogueTypesFastForwardsAndRunsItsCallbackAtTheEnd()
+	public void AStageStoryPlaysOnceAtItsScreenAndTheBattleGoesOnAfterIt()
 	{
-		EnterStage1187();
-		bool ended = false;
-		Assert.True(StoryController.Instance.CheckStory(1, "-1", () => ended = true));
+		EnterStage1301();
 		Until(() => Shows("UIStory(Clone)") && Text("lblbody").Length > 0);
 
 		Assert.Equal("Engineer Brandt", Text("lblRoleName"));
@@ -172,20 +209,16 @@ public class NewbieTests : GameTest
 		Host.Click("btnFast");
 		Assert.Equal("Mira", Text("lblRoleName"));
 		Until(() => Text("lblbody") == "Understood.");
-		Assert.False(ended);
+		// the battle waits for the story's end
+		Host.Run(0.5f);
+		Assert.False(GameController.instance.controlPower);
 		Host.Click("bgSkip");
 		Until(() => !Shows("UIStory(Clone)"));
-		Assert.True(ended);
+		Until(() => GameController.instance.controlPower);
 
-		// played once for this player; skip ends a story at once
+		// played once for this player
 		Assert.Equal(1, PlayerPrefs.GetInt("sotry10110001"));
-		Assert.False(StoryController.Instance.CheckStory(1, "-1", () => ended = false));
-		Assert.True(ended);
-		bool skipped = false;
-		Assert.True(StoryController.Instance.CheckStory(4, "1001", () => skipped = true));
-		Host.Click("btnSkip");
-		Until(() => !Shows("UIStory(Clone)"));
-		Assert.True(skipped);
+		Assert.False(StoryController.Instance.CheckStory(1));
 		Assert.Empty(Host.Errors);
 	}
 

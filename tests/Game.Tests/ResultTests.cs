@@ -83,6 +83,9 @@ public class ResultTests : GameTest
         Until(() => Shows("UIUpdateLV(Clone)"));
         Assert.Equal("13", Text("lblLevel"));
         Assert.Equal("76", Text("lblMaxEnergy"));
+        // closed, it plays the new level's story
+        Host.Click("btnClose");
+        Until(() => Shows("UIStory(Clone)"));
         Assert.Empty(Host.Errors);
     }
 
