@@ -114,6 +114,8 @@ public class ActStageTests : GameTest
     [Fact]
     public void TheBossChallengeCountsTriesSwitchesTeamsAndEnters()
     {
+        // guards of half their HP, so that team 2's two pets win the fight whatever the dice
+        Answer("stage/entry.json", File.ReadAllText(Path.Combine(Data, "stage/entry.json")).Replace("\"150\",\"700\"", "\"150\",\"350\""));
         UIClass.TimeScale = 4f;
         OpenMap("1091");
         Until(() => Shows("FightTimes") && Text("FightTimes") != "");
