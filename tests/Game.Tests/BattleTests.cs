@@ -1,6 +1,4 @@
-using System.Collections;
 using System.Linq;
-using Boomlagoon.JSON;
 using UnityEngine;
 using Xunit;
 
@@ -8,31 +6,21 @@ using Xunit;
 public class BattleTests : GameTest
 {
     /// <summary>
-    /// From the Main city into stage 1187 with team 1. The first commit's Main city reaches a
-    /// stage's entry only through its world map (MapContoller, not joined yet), so the entry runs
-    /// as LoginController.EntryStage runs it: /stage/entry, LoadStageEntry, the team, UILoadingClose.
+    /// From the Main city's world map into stage 1187 with team 1, as a player enters it; no screen
+    /// of the game starts a warship fight (FightET), so a test names that method after the touch.
     /// </summary>
-    void EnterStage(bool autoFight, bool inMain = false)
+    void EnterStage(bool autoFight, bool inMain = false, SystemStruct.GameMethod method = SystemStruct.GameMethod.Stage)
     {
         if (!inMain) EnterMain();
         UIClass.TimeScale = 4f;
-        UIClass.CurrentMapID = 1001;
-        UIClass.CurrentStageID = 1187;
-        MainSceneContoller.Instance.StartCoroutine(Entry());
+        Host.Click("fubenobj");
+        Until(() => Shows("1187"));
+        Host.Click("1187");
+        Until(() => Shows("UIActStagePanel(Clone)"));
+        Host.Click("Btn_Fight");
+        UIClass.GameMethod = method;
         Until(() => Application.loadedLevelName == "Fight" && Shows("btnAutoFight"));
         if (autoFight) Host.Click("btnAutoFight");
-    }
-
-    static IEnumerator Entry()
-    {
-        MonoBehaviour owner = MainSceneContoller.Instance;
-        string[] http = HttpClass.FilterPostString(BasicConfig.ClientStageApi + "/entry", "userid=" + PlayerConfig.UserID + "&stageid=" + UIClass.CurrentStageID);
-        string answer = null;
-        yield return owner.StartCoroutine(WebAsync.CheckForMissingURL(http[0], v => answer = v, http[1]));
-        JSONObject json = HttpClass.WebReturnDelegate(answer, owner, "Entry");
-        LoadData.LoadStageEntry(json, false);
-        LoadData.InitFightTeamPropertyList(1);
-        UIClass.LoadingClose(2);
     }
 
     static PetManager Manager { get { return ApplicationBase.GetPetManager(); } }
@@ -219,9 +207,8 @@ public class BattleTests : GameTest
         OneScreen("0", "\"\"", Monster("31005", "Iron Crab", "1", "0", "0", "5000", "[\"80003\",\"80002\"]") + "," + Monster("31004", "Powder Keg", "1", "0", "0", "100", "[\"80007\"]"),
             Stand("31005", 0) + "," + Stand("31004", 6));
         EnterMain();
-        UIClass.GameMethod = SystemStruct.GameMethod.FightET;
         PlayerConfig.WarshipInfo.state_list = new System.Collections.Generic.List<string> { "80004" };
-        EnterStage(true, true);
+        EnterStage(true, true, SystemStruct.GameMethod.FightET);
         Until(() => Manager.isAdmissionFinish());
 
         // the states go to the pets whose main property shares a bit with the state's effect_target (1): not to Blaze (4)
