@@ -261,7 +261,8 @@ public class MainCityTests : GameTest
         Host.Run(0.3f);
         Assert.Empty(Posted("/activity/bonus"));
         // the wait goes on and the reward stays to be claimed
-        Assert.Matches("^00:[0-5][0-9]$", Text("lblonlineDJS"));
+        Assert.Matches("^[0-9][0-9]:[0-5][0-9]$", Text("lblonlineDJS"));
+        Assert.NotEqual("00:00", Text("lblonlineDJS"));
         Assert.True(Shows("btnGet") && Shows("OnlineAwardPanel(Clone)"));
     }
 
