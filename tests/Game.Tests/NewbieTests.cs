@@ -1,6 +1,4 @@
-using System.Collections;
 using System.Linq;
-using Boomlagoon.JSON;
 using UnityEngine;
 using Xunit;
 
@@ -173,25 +171,16 @@ public class NewbieTests : GameTest
 		Assert.Empty(Host.Errors);
 	}
 
-	/// <summary>Into stage 1301's battle as LoginController.EntryStage enters a stage.</summary>
+	/// <summary>Into stage 1301's battle from the world map, as a player enters it.</summary>
 	void EnterStage1301()
 	{
 		EnterMain();
-		UIClass.CurrentMapID = 1001;
-		UIClass.CurrentStageID = 1301;
-		MainSceneContoller.Instance.StartCoroutine(Entry());
+		Host.Click("fubenobj");
+		Until(() => Shows("1301"));
+		Host.Click("1301");
+		Until(() => Shows("UIActStagePanel(Clone)"));
+		Host.Click("Btn_Fight");
 		Until(() => Application.loadedLevelName == "Fight" && Shows("btnAutoFight") && StoryController.Instance != null);
-	}
-
-	static IEnumerator Entry()
-	{
-		MonoBehaviour owner = MainSceneContoller.Instance;
-		string[] http = HttpClass.FilterPostString(BasicConfig.ClientStageApi + "/entry", "userid=" + PlayerConfig.UserID + "&stageid=" + UIClass.CurrentStageID);
-		string answer = null;
-		yield return owner.StartCoroutine(WebAsync.CheckForMissingURL(http[0], v => answer = v, http[1]));
-		LoadData.LoadStageEntry(HttpClass.WebReturnDelegate(answer, owner, "Entry"), false);
-		LoadData.InitFightTeamPropertyList(1);
-		UIClass.LoadingClose(2);
 	}
 
 	[Fact]
