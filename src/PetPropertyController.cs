@@ -76,7 +76,8 @@ public class PetPropertyController : MonoBehaviour
 	void Close(GameObject go)
 	{
 		MusicCtrl.PlayEffect("button");
-		if (CallBackFN != null)
+		// the warehouse lays its grid out again, if it is still open (the tutorial closes it first)
+		if (CallBackFN != null && (Object)CallBackFN.Target != null)
 			CallBackFN();
 		if (MainCallBack)
 			MainSceneContoller.Instance.ShowRootUI();

@@ -168,6 +168,9 @@ public class NewbieTests : GameTest
 		Assert.True(MainSceneContoller.Instance.btnMail.GetComponent<BoxCollider>().enabled);
 		Host.Click("HandPos");
 		Until(() => Shows("two_btn(Clone)"));
+		// the pet's panel, left open over the closed hangar, closes
+		Host.Click("btnClose");
+		Assert.False(Shows("PetPropertyPanel(Clone)"));
 		Assert.Empty(Host.Errors);
 	}
 
