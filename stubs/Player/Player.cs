@@ -3,7 +3,7 @@
 //   show                 the active objects that show text: path and text
 //   click NAME           a touch on the object of that name (the newest where several share it;
 //                        NAME#N is the N-th of them, oldest first, in every command that names one)
-//   type NAME TEXT       typed into the input field NAME
+//   type NAME TEXT       typed into the input field NAME (no TEXT clears it)
 //   press NAME           a touch held down (until the next command that touches)
 //   drag NAME DX DY      a drag by DX, DY screen pixels
 //   key KEYCODE          a key (Escape is the back key)
