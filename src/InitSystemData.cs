@@ -1345,7 +1345,8 @@ public class InitSystemData : MonoBehaviour {
             for (int i = 0; i < _verArr1.Length; i++)
             {
                 _ver1 += _verArr1[i];
-                _ver2 += _verArr2[i];
+                // A part that the client's version lacks counts as 0.
+                _ver2 += i < _verArr2.Length ? _verArr2[i] : "0";
             }
             Debug.Log(int.Parse(_ver1) + " <<<>>> " + int.Parse(_ver2));
             // A newer server version means this client is outdated: an alert is shown and the

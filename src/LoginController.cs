@@ -235,7 +235,8 @@ public class LoginController : MonoBehaviour {
             }
             PlayerConfig.UserID = getBackJson["userid"].Str;
             PlayerPrefs.SetString("UserName", uiloginScript.txtUserName.value);
-            PlayerPrefs.SetString("UserPassWord", uiloginScript.txtPassword.value);
+            // The password is kept only for a login that the player asks to be remembered.
+            PlayerPrefs.SetString("UserPassWord", uiloginScript.isSaveLoginInfo.value ? uiloginScript.txtPassword.value : string.Empty);
             PlayerConfig.UserName = uiloginScript.txtUserName.value;
             PlayerConfig.PassWord = uiloginScript.txtPassword.value;
             if (uiloginScript.isSaveLoginInfo.value)
@@ -1385,7 +1386,10 @@ public class LoginController : MonoBehaviour {
 
         JSONObject getBackJson = HttpClass.WebReturnDelegate(requestString, this, "RushRegister");
         if (getBackJson == null)
+        {
+            NGUITools.SetActive(UILogin, true);
             yield break;
+        }
         if (int.Parse(getBackJson["error"].Str) == 0)
         {
             PlayerConfig.UserBasic.newbie_state = 0;
@@ -1401,8 +1405,8 @@ public class LoginController : MonoBehaviour {
             LoadData.LoadServerList(getBackJson["server_list"].Array);
             ShowWelCome();
         }
-
-        
+        else
+            NGUITools.SetActive(UILogin, true);
     }
 
     public void PlayController(SystemStruct.NewbieState state,int pid = 0)

@@ -1228,7 +1228,7 @@ public class MainSceneContoller : MonoBehaviour
         }
         else
         {
-            NGUITools.SetActive(RightTopRed, false);
+            NGUITools.SetActive(RightTopRed, true);
         }
     }
     void CheckLeftButton()

@@ -69,6 +69,10 @@ public class MusicController : MonoBehaviour {
 	void Event(Spine.AnimationState state, int trackIndex, Spine.Event e) {
 	}
 
+	void AnimationEnd(Spine.AnimationState state, int trackIndex) {
+		isPlay = false;
+	}
+
 	void Update(){
 		if(Input.GetMouseButtonDown(0))
 		{
@@ -91,12 +95,12 @@ public class MusicController : MonoBehaviour {
 				skeletonAnimation.gameObject.transform.position = animationCamera.ScreenToWorldPoint(Input.mousePosition);
 				skeletonAnimation.state.SetAnimation(0, "animation", false);
 				
-				// Both handlers are added on every press that starts a new animation. Each press
-				// therefore adds one more delegate to the same AnimationState.
+				// Each press that starts a new animation takes the handlers off before adding
+				// them, so the AnimationState holds each of them once.
+				skeletonAnimation.state.Event -= Event;
 				skeletonAnimation.state.Event += Event;
-				skeletonAnimation.state.End += delegate (Spine.AnimationState state, int trackIndex) {
-					isPlay = false;
-				};
+				skeletonAnimation.state.End -= AnimationEnd;
+				skeletonAnimation.state.End += AnimationEnd;
 				
 			}
 			
@@ -245,12 +249,10 @@ public class MusicController : MonoBehaviour {
 		Play("main");
 	}
 	
-	public void OnApplicationPause() {
+	public void OnApplicationPause(bool paused) {
 		
-		// Unity calls this with a pause flag, but this overload takes none and flips pauseStatus
-		// on each call instead. It therefore relies on pause and resume arriving strictly in turn;
-		// one missed call swaps the two branches for the rest of the session.
-		pauseStatus=!pauseStatus;
+		// Unity calls this with the pause flag: true going to the background, false coming back.
+		pauseStatus=paused;
 
 		int playSecond=SystemTools.GetSystemTime();
 
@@ -378,17 +380,15 @@ public class MusicController : MonoBehaviour {
 		try{
 			txt=DateTime.Now.ToString()+" "+txt;
 			string FileName = Application.persistentDataPath + "/debuglog_"+PlayerConfig.ClientKey+".dlv";
-			// When the file does not exist yet, it is only created and the current line is not
-			// written, so each new log file loses its first message. Nothing is written while
-			// ClientKey is empty, that is, before login.
+			// When the file does not exist yet, it is created first, then the line is written.
+			// Nothing is written while ClientKey is empty, that is, before login.
 			if (!System.IO.File.Exists(FileName)){
 				System.IO.FileStream fs = new System.IO.FileStream(FileName, System.IO.FileMode.Create,System.IO.FileAccess.Write);
 				fs.Close();
-			}else{
-				System.IO.StreamWriter sw=new System.IO.StreamWriter(FileName,true);
-				sw.WriteLine(txt);
-				sw.Close();
 			}
+			System.IO.StreamWriter sw=new System.IO.StreamWriter(FileName,true);
+			sw.WriteLine(txt);
+			sw.Close();
 		}catch(System.IO.IOException e){
 			Debug.Log(e.StackTrace);
 		}
@@ -738,10 +738,9 @@ public class MusicController : MonoBehaviour {
 		string Pvptime=kk+":"+ii+":"+jj;
 		if(int.Parse(Day)>0)
 		{
-			// Only reached when Day > 0, and the hours are rebuilt as (Day-1)*24+Hour, so one
-			// whole day is dropped from the total: 1 day 3 h 5 min 9 s shows "3:05:09", 2 days 3 h
-			// shows "27:..". The hour part here is not zero-padded.
-			Pvptime=((int.Parse(Day)-1)*24+int.Parse(Hour))+":"+ii+":"+jj;
+			// The whole days are counted into the hours: 1 day 3 h 5 min 9 s shows "27:05:09".
+			// The hour part here is not zero-padded.
+			Pvptime=(int.Parse(Day)*24+int.Parse(Hour))+":"+ii+":"+jj;
 		}
 		return Pvptime;
 	}

@@ -299,7 +299,8 @@ public class UIClass : MonoBehaviour
 		
 		CurrentStageClearID = string.Empty;
 		
-		CurrentMapID = 1001;
+		// The map goes back to the one a fresh launch starts on (CurrentMapID's initializer).
+		CurrentMapID = 1054;
 		
 		// The stage goes back to the first newbie stage. This is the same value as
 		// CurrentStageID's initializer.

@@ -35,6 +35,8 @@ public class LoginTests : GameTest
         Assert.Equal("Harbor", Text("serverName"));
         Assert.Equal("10001", PlayerConfig.UserID);
         Assert.Equal("k10001", PlayerConfig.ClientKey);
+        // not remembered: the password is not kept
+        Assert.Equal("", PlayerPrefs.GetString("UserPassWord"));
         Assert.Empty(Host.Errors);
     }
 
@@ -74,6 +76,7 @@ public class LoginTests : GameTest
         Until(() => Shows("UIWelcome(Clone)"));
         Assert.Equal(2, Posted("/user/login").Length);
         Assert.Equal("alice", Posted("/user/login")[1]["uname"]);
+        Assert.Equal("secret1", Posted("/user/login")[1]["pwd"]);
     }
 
     [Fact]
@@ -149,6 +152,30 @@ public class LoginTests : GameTest
         Assert.Equal("p10002", PlayerPrefs.GetString("UserPassWord"));
         Assert.Equal(1, PlayerPrefs.GetInt("RememberLoginState"));
         Assert.Equal("guest10002", Text("lblusername"));
+    }
+
+    [Fact]
+    public void AFailedQuickRegisterShowsTheLoginPanelAgainAndItsRetryRegisters()
+    {
+        string answer = System.IO.File.ReadAllText(System.IO.Path.Combine(Data, "user/register.json"));
+        Answer("user/register.json", "{\"error\":\"1\"}");
+        StartLogin("test");
+        Host.Click("btnRushLogin");
+        Until(() => Posted("/user/register").Length == 1);
+        Host.Run(0.2f);
+        Assert.True(Shows("btnRushLogin"));
+
+        Answer("user/register.json", answer);
+        StopServer();
+        Host.Click("btnRushLogin");
+        Until(() => Shows("UIIntermitUnkown(Clone)"));
+        Assert.True(Shows("btnRushLogin"));
+        StartServer();
+        Host.Click("spBtn0");
+        Until(() => Shows("UIWelcome(Clone)"));
+        Assert.Single(Posted("/user/register"));
+        Assert.Equal("guest10002", Text("lblusername"));
+        Assert.Empty(Host.Errors);
     }
 
     [Fact]

@@ -47,6 +47,16 @@ public class MainCityTests : GameTest
     }
 
     [Fact]
+    public void AnEnergyTimerOfMoreThanADayCountsTheDayInItsHours()
+    {
+        Serversel("\"60\",\"180\"", "\"60\",\"90000\"");
+        EnterCity();
+        Host.Press("Btn_showTili");
+        Assert.StartsWith("24:59:", Text("lblNext"));
+        Host.Release();
+    }
+
+    [Fact]
     public void BuyingCoinsAndEnergyPostsAndTheTopBarShowsTheNewBasic()
     {
         EnterCity();
@@ -373,6 +383,8 @@ public class MainCityTests : GameTest
         Answer("user/basic.json", File.ReadAllText(Path.Combine(Data, "user/basic.json")).Replace("\"56000\"", "\"57000\""));
         EnterCity();
         int before = Posted("/user/basic").Length;
+        // a pause sent twice is still one pause, and its resume no refresh
+        Host.Pause(true);
         Host.Pause(true);
         Host.Pause(false);
         Host.Run(0.3f);
