@@ -1536,8 +1536,9 @@ public class InitSystemData : MonoBehaviour {
                 compose.frag_id = d[1].Str;
                 compose.frag_amount = d[2].Str;
 
-                // Add throws on a repeated frag_id, unlike the bulk handler, which skips it.
-                SystemConfig.ComposeTable.Add(compose.frag_id, compose);
+                // A repeated frag_id is skipped, as the bulk handler does.
+                if (!SystemConfig.ComposeTable.ContainsKey(compose.frag_id))
+                    SystemConfig.ComposeTable.Add(compose.frag_id, compose);
             }
         }
 
