@@ -34,7 +34,7 @@ public class JoinClubApplyItems : MonoBehaviour {
         peticon.Pet.Level = ApplyPeople.LeaderPetLevel;
         peticon.SetPetInfo();
         NickNamel.text = ApplyPeople.Name;
-        level.text = ApplyPeople.VipLevel;
+        level.text = ApplyPeople.Level;
         Zhandouli.text = ApplyPeople.ZhandouLi;
 
     }

@@ -279,6 +279,10 @@ public class GuildTests : GameTest
         OpenManagement(LeaderInfo());
         Host.Click("Btn_ApplyGaunli");
         Until(() => Host.Find("ApplyGuanliList").GetComponentsInChildren<JoinClubApplyItems>().Length == 2);
+        JoinClubApplyItems[] applicants = Host.Find("ApplyGuanliList").GetComponentsInChildren<JoinClubApplyItems>();
+        Until(() => applicants.All(r => r.NickNamel.text != ""));
+        // each row shows the applicant's player level, not the VIP level
+        Assert.Equal(new[] { "Pell 11", "Quill 13" }, applicants.Select(r => r.NickNamel.text + " " + r.level.text).OrderBy(s => s).ToArray());
 
         // accept the newest applicant: the answer lists the new member; refuse the other
         Host.Click("Btn_AgreeApply");
