@@ -22,10 +22,9 @@ public class ChangeAllowControlls : MonoBehaviour {
     }
     IEnumerator ChangeAllows()
     {
-        // The notice text is appended without escaping, so '&' or '=' inside it would change the
-        // form fields.
+        // The notice text is escaped, so '&' or '=' inside it stays part of the news field.
         var postString = "userid=" + PlayerConfig.UserID +
-            "&news=" + ChangeAllow.value;
+            "&news=" + System.Uri.EscapeDataString(ChangeAllow.value);
         var HttpParame = HttpClass.FilterPostString(BasicConfig.GongHuiApi+"/updatenews", postString, false);
         var requsetText = string.Empty;
 

@@ -26,10 +26,10 @@ public class ChangeLevelLimitControlls : MonoBehaviour {
     IEnumerator ChangeLimit()
     {
         // The current auto-join flag is sent unchanged, so this request changes only level_limit.
-        // The value is sent raw without a numeric check.
+        // The value is sent escaped, without a numeric check.
         var postString = "userid=" + PlayerConfig.UserID +
             "&auto=" + UIClass.MyGongHui.member_auto_join+
-            "&level_limit=" + LimitLevel.value;
+            "&level_limit=" + System.Uri.EscapeDataString(LimitLevel.value);
         var HttpParame = HttpClass.FilterPostString(BasicConfig.GongHuiApi + "/joinedit", postString, false);
         var requsetText = string.Empty;
         yield return StartCoroutine(WebAsync.CheckForMissingURL(HttpParame[0], (value) =>

@@ -299,7 +299,7 @@ public class GongHuiMainControlls : MonoBehaviour {
 		// piece, so for "huizhang007" the pieces are "huizhan" and "007" and the badge posted is
 		// 7. Any sprite name with a different count of 'g' before the digits breaks the parse.
 		string[] items = CreatClubIcon.spriteName.Split('g');
-		string postString = "userid="+PlayerConfig.UserID +"&name="+Lbl_ClunName.value+"&badge="+int.Parse(items[1]).ToString();
+		string postString = "userid="+PlayerConfig.UserID +"&name="+Uri.EscapeDataString(Lbl_ClunName.value)+"&badge="+int.Parse(items[1]).ToString();
 		
 		string[] HttpParame = HttpClass.FilterPostString(BasicConfig.GongHuiApi +"/create",postString,false); 
 		
@@ -324,7 +324,7 @@ public class GongHuiMainControlls : MonoBehaviour {
 
 	IEnumerator FindClubMesage () {
 		
-		string postString = "userid="+PlayerConfig.UserID +"&name="+Lbl_FindClunName.value;
+		string postString = "userid="+PlayerConfig.UserID +"&name="+Uri.EscapeDataString(Lbl_FindClunName.value);
 		
 		string[] HttpParame = HttpClass.FilterPostString(BasicConfig.GongHuiApi +"/search",postString,false); 
 		
