@@ -126,8 +126,7 @@ public class ClubScienceControlls : MonoBehaviour {
 				return need1.CompareTo(need2);
 			}
 			else{
-				// Levels compare as strings, so "10" sorts before "9".
-				return level1.CompareTo(level2);
+				return int.Parse(level1).CompareTo(int.Parse(level2));
 			}
 		});
 		for (int i = 0; i <SystemConfig.GonghuiAllScienceId.Count; i ++) {
