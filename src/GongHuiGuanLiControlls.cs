@@ -442,7 +442,9 @@ public class GongHuiGuanLiControlls : MonoBehaviour {
 
     IEnumerator RemoveMember()
     {
-        string postString = "userid=" + PlayerConfig.UserID + "&mid=" + ChoosePeople.GongHuiMember.Id;
+        // The chosen member is kept here, as switching tabs clears the selection before the answer.
+        string mid = ChoosePeople.GongHuiMember.Id;
+        string postString = "userid=" + PlayerConfig.UserID + "&mid=" + mid;
         string[] HttpParame = HttpClass.FilterPostString(BasicConfig.GongHuiApi + "/remove", postString);
         string requsetText = string.Empty;
         yield return StartCoroutine(WebAsync.CheckForMissingURL(HttpParame[0], value => { requsetText = value; }, HttpParame[1]));
@@ -457,7 +459,7 @@ public class GongHuiGuanLiControlls : MonoBehaviour {
             // Every list entry whose Id matches the selected member is removed.
             for(int i=0;i<UIClass.GongHuiMem.Count;i++)
             {
-                if(UIClass.GongHuiMem[i].Id==ChoosePeople.GongHuiMember.Id)
+                if(UIClass.GongHuiMem[i].Id==mid)
                 {
                     UIClass.GongHuiMem.RemoveAt(i);
 
