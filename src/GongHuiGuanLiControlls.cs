@@ -437,6 +437,13 @@ public class GongHuiGuanLiControlls : MonoBehaviour {
         {
             yield break;
         }
+        if (getBackJson["error"].Number != 0)
+        {
+            // Not saved: the setting and the toggle go back; the counter at 0 keeps that change unsent.
+            UIClass.MyGongHui.member_auto_join = UIClass.MyGongHui.member_auto_join == "1" ? "0" : "1";
+            limitChange = 0;
+            IsZidong.value = UIClass.MyGongHui.member_auto_join == "1";
+        }
            
     }
 
