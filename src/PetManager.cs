@@ -176,6 +176,10 @@ public class PetManager
 		string stateId = state_id;
 		if (stateId == string.Empty) {
 			Pet leader = GetLeader (petType);
+			// A side without a leader has no leader skill.
+			if (leader == null) {
+				return;
+			}
 			stateId = leader.mAttribute.staticAttribute.petTable.passive_skill;
 			
 			// A passive_skill of "0" means the leader has no leader skill. int.Parse throws if the

@@ -86,6 +86,16 @@ public class BattleTests : GameTest
     }
 
     [Fact]
+    public void ATeamWithoutALeaderEntersWithNoLeaderSkill()
+    {
+        Answer("user/pet.json", System.IO.File.ReadAllText(System.IO.Path.Combine(Data, "user", "pet.json")).Replace("[\"1\",\"100001\",\"1\",\"1\"]", "[\"1\",\"100001\",\"1\",\"0\"]"));
+        EnterStage(false);
+        Until(() => Manager != null && Manager.getAll().Count == 6 && Manager.isAdmissionFinish());
+        Assert.All(Manager.getPets(), p => Assert.Equal(0, p.effectedLeaderSkill));
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
     public void ManualPlayMovesAPetByClickOrDragAndItsAttacksFollow()
     {
         EnterStage(false);
