@@ -1528,7 +1528,7 @@ public class LoadData{
                         petIdList.Add(temp.fate_fri4);
                     }
                     //遍历两种出击编队
-                    bool haveFriend2 = false;//是否开启羁绊
+                    bool haveFriend2 = petIdList.Count > 0;//是否开启羁绊
                     for (int j = 0; j < petIdList.Count; j++)
                     {
                         if (petIdList[j].Contains(";") == false)
@@ -1557,12 +1557,7 @@ public class LoadData{
                                 }
                             }
                             
-                            if (ss > 0)
-                            {
-                              
-                                haveFriend2 = true;
-                            }
-                            else
+                            if (ss == 0)
                             {
                               
                                 haveFriend2 = false;
@@ -1599,11 +1594,7 @@ public class LoadData{
                                     }
                                 }
                             }
-                            if (dd > 0)
-                            {                                
-                                haveFriend2 = true;//一组声效部分满足条件
-                            }
-                            else
+                            if (dd == 0)
                             {                                
                                 haveFriend2 = false;
                             }

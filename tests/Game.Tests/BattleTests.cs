@@ -210,6 +210,18 @@ public class BattleTests : GameTest
     }
 
     [Fact]
+    public void ABondOfTheSecondKindNeedsEveryPartnerInTheTeam()
+    {
+        // Cloud's bond asks for Lindy (in team 2) and Harlo+; Blaze's for Rook and Harlo+
+        Sys("\"10270\",\"10272;10277\",\"0\"", "\"10270\",\"10271\",\"10277\"");
+        Sys("\"1\",\"Blaze and Rook in one team: attack +50.\",\"10273\",\"10274\",\"0\"", "\"2\",\"Blaze and Rook in one team: attack +50.\",\"10273\",\"10274\",\"10277\"");
+        EnterStage(false);
+        Assert.Empty(PlayerConfig.FightList.Single(f => f.petID == "10270").Petfriend);
+        Assert.Equal(new[] { "80004" }, PlayerConfig.FightList.Single(f => f.petID == "10273").Petfriend);
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
     public void LeaderAndWarshipStatesApplyAndStatesActAtTheirTimesAndGo()
     {
         // a warship fight: the warship's Sworn Bond joins the leader's Captain's Roar; a shielded
