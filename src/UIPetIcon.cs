@@ -150,9 +150,10 @@ public class UIPetIcon : MonoBehaviour
 			if(OpenClick && !DisablePressAction)
 			{
 				cot = true;
-				PressEventHandle.onClick = onClickEventHandle;
+				if(PressEventHandle != null)
+					PressEventHandle.onClick = onClickEventHandle;
 			}
-			else
+			else if(PressEventHandle != null)
 				PressEventHandle.onClick = null;
 			
 			if(!DisablePressAction || NeedColider)
@@ -345,6 +346,8 @@ public class UIPetIcon : MonoBehaviour
 	
 	private void _setFreeStation()
 	{
+		// A free pet shows no state; the icon may have shown another pet before.
+		State.SetActive(false);
 		if(PlayerConfig.allFindPet.Contains(Pet.AutoPetID))
 		{
 			State.SetActive(true);

@@ -233,6 +233,20 @@ public class GuildWarTests : GameTest
     }
 
     [Fact]
+    public void AMemberReplacedByAPetInNoTeamLosesItsTeamMark()
+    {
+        OpenShip();
+        Assert.True(Card("100002").GetComponent<UIMemberDetails>().PetIcon.State.activeSelf);
+        Tap(Card("100002"));
+        Until(() => Choices().Any(c => c.CurrentActionMember.AutoPetID == "100006"));
+        Tap(Choice("100006"));
+        Host.Run(0.6f);
+        Assert.Equal(new[] { "100001", "100006" }, Team());
+        Assert.False(Card("100006").GetComponent<UIMemberDetails>().PetIcon.State.activeSelf);
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
     public void AClosedShipTeamForgetsItsChangesAndTeamsAreSetOnlyInThePreparation()
     {
         OpenShip();
