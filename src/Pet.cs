@@ -1023,12 +1023,13 @@ public class Pet : AbstractPet
 	}
 	
 	public void restoreBuffShowing(List<int> states) {
-		var buffs = GameBase.sim.fuzzySearch(cacheTransform, "buff");
-		// Every child matching "buff" is released before the listed states are shown again, so
+		var buffs = petStateManager.GetStates();
+		// Every state object shown is released before the listed states are shown again, so
 		// none is shown twice.
 		while (buffs.Count != 0) {
 			var item = buffs[0];
 			buffs.RemoveAt(0);
+			petStateManager.remove(item);
 			GameBase.sim.release(item);
 		}
 		
