@@ -646,6 +646,8 @@ public class LoadData{
 			
 			fight.refitParts=new List<PlayerStruct.RefitPart>();
 		
+			fight.petFight=int.Parse(pp.Fight);
+			
 			fight.atkAdd=int.Parse(pp.AtkAdded);
 
             fight.hpAdd=int.Parse(pp.HpAdded);
@@ -655,7 +657,7 @@ public class LoadData{
             fight.GHuiScien = new List<PlayerStruct.GongHuiScience>();
 			
 			if(PlayerConfig.Player2RefitTable.ContainsKey(pp.AutoPetID)){
-				fight.refitParts=(List<PlayerStruct.RefitPart>)PlayerConfig.Player2RefitTable[pp.AutoPetID];
+				fight.refitParts.AddRange((List<PlayerStruct.RefitPart>)PlayerConfig.Player2RefitTable[pp.AutoPetID]);
 			}
 			if(warshipRefitList!=null){
 				foreach(JSONValue jv in warshipRefitList){

@@ -1626,7 +1626,7 @@ public class PetManager
 						SystemStruct.Damage dmg2 = Adapter.showDamage (atackerPet, 
 						                                             beAttacker,
 						                                             atkValue.i_AtkEnemy_2,
-						                                             atackerPet.mAttribute.staticAttribute.main_property,
+						                                             atackerPet.mAttribute.staticAttribute.secondary_property,
 						                                             isSupperssed,
 						                                             isRestrained,
 						                                             isCri);
@@ -1719,7 +1719,7 @@ public class PetManager
 					SystemStruct.Damage dmg2 = Adapter.showDamage (atackerPet, 
 					                                             beAttacker,
 					                                             atkValue.i_AtkEnemy_2,
-					                                             atackerPet.mAttribute.staticAttribute.main_property,
+					                                             atackerPet.mAttribute.staticAttribute.secondary_property,
 					                                             isSupperssed,
 					                                             isRestrained,
 					                                             isCri);

@@ -73,6 +73,7 @@ public class TipItem : MonoBehaviour {
         {
             NGUITools.SetActive(spIcon.gameObject, false);
             NGUITools.SetActive(TipObj, false);
+            NGUITools.SetActive(Icon.gameObject, true);
             lblcount.text = string.Empty;
             Icon.SetPetInfo(itemID);
             TipIcon.SetPetInfo(itemID);
@@ -89,11 +90,14 @@ public class TipItem : MonoBehaviour {
             if (RT.Type=="9")
             {
                 NGUITools.SetActive(SuiPianTitle, true);
-                // Type 9 gets a 70x70 icon and the SuiPianTitle badge. Neither is undone when the
-                // object is bound again with another type.
+                // Type 9 gets a 70x70 icon and the SuiPianTitle badge. Another type hides the
+                // badge again; the size is not undone.
                 spIcon.width = 70;
                 spIcon.height = 70;
             }
+            else
+                NGUITools.SetActive(SuiPianTitle, false);
+            NGUITools.SetActive(spIcon.gameObject, true);
             NGUITools.SetActive(Icon.gameObject, false);
             NGUITools.SetActive(PetTipObj, false);
             lblName.text = RT.Name;

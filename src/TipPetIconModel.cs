@@ -47,11 +47,14 @@ public class TipPetIconModel : MonoBehaviour {
             NGUITools.SetActive(TuPoBorder.gameObject, false);
             NGUITools.SetActive(TuPoLevel.gameObject, false);
         }
-        // peiyu is only ever switched on here. A pooled icon rebound to another pet keeps it
-        // visible.
+        // peiyu shows only for a pet of max level 1.
         if (pet.max_level == "1")
         {
             NGUITools.SetActive(peiyu, true);
+        }
+        else
+        {
+            NGUITools.SetActive(peiyu, false);
         }
         spStar.spriteName = "004_star" + pet.pet_star;
         spStar.MakePixelPerfect();
