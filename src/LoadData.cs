@@ -646,6 +646,8 @@ public class LoadData{
 			
 			fight.refitParts=new List<PlayerStruct.RefitPart>();
 		
+			fight.petFight=int.Parse(pp.Fight);
+			
 			fight.atkAdd=int.Parse(pp.AtkAdded);
 
             fight.hpAdd=int.Parse(pp.HpAdded);
@@ -655,7 +657,7 @@ public class LoadData{
             fight.GHuiScien = new List<PlayerStruct.GongHuiScience>();
 			
 			if(PlayerConfig.Player2RefitTable.ContainsKey(pp.AutoPetID)){
-				fight.refitParts=(List<PlayerStruct.RefitPart>)PlayerConfig.Player2RefitTable[pp.AutoPetID];
+				fight.refitParts.AddRange((List<PlayerStruct.RefitPart>)PlayerConfig.Player2RefitTable[pp.AutoPetID]);
 			}
 			if(warshipRefitList!=null){
 				foreach(JSONValue jv in warshipRefitList){
@@ -1528,7 +1530,7 @@ public class LoadData{
                         petIdList.Add(temp.fate_fri4);
                     }
                     //遍历两种出击编队
-                    bool haveFriend2 = false;//是否开启羁绊
+                    bool haveFriend2 = petIdList.Count > 0;//是否开启羁绊
                     for (int j = 0; j < petIdList.Count; j++)
                     {
                         if (petIdList[j].Contains(";") == false)
@@ -1557,12 +1559,7 @@ public class LoadData{
                                 }
                             }
                             
-                            if (ss > 0)
-                            {
-                              
-                                haveFriend2 = true;
-                            }
-                            else
+                            if (ss == 0)
                             {
                               
                                 haveFriend2 = false;
@@ -1599,11 +1596,7 @@ public class LoadData{
                                     }
                                 }
                             }
-                            if (dd > 0)
-                            {                                
-                                haveFriend2 = true;//一组声效部分满足条件
-                            }
-                            else
+                            if (dd == 0)
                             {                                
                                 haveFriend2 = false;
                             }

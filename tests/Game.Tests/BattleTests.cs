@@ -86,6 +86,16 @@ public class BattleTests : GameTest
     }
 
     [Fact]
+    public void ATeamWithoutALeaderEntersWithNoLeaderSkill()
+    {
+        Answer("user/pet.json", System.IO.File.ReadAllText(System.IO.Path.Combine(Data, "user", "pet.json")).Replace("[\"1\",\"100001\",\"1\",\"1\"]", "[\"1\",\"100001\",\"1\",\"0\"]"));
+        EnterStage(false);
+        Until(() => Manager != null && Manager.getAll().Count == 6 && Manager.isAdmissionFinish());
+        Assert.All(Manager.getPets(), p => Assert.Equal(0, p.effectedLeaderSkill));
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
     public void ManualPlayMovesAPetByClickOrDragAndItsAttacksFollow()
     {
         EnterStage(false);
@@ -196,6 +206,18 @@ public class BattleTests : GameTest
         // the pets' ready skills went off by themselves, each starting its cooldown again
         Until(() => Video.instance.commands.Any(c => c.side == 1 && c.type == "skill"), 30);
         Assert.Equal(1, Unit("pet10270_7").mAttribute.SkillCD);
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
+    public void ABondOfTheSecondKindNeedsEveryPartnerInTheTeam()
+    {
+        // Cloud's bond asks for Lindy (in team 2) and Harlo+; Blaze's for Rook and Harlo+
+        Sys("\"10270\",\"10272;10277\",\"0\"", "\"10270\",\"10271\",\"10277\"");
+        Sys("\"1\",\"Blaze and Rook in one team: attack +50.\",\"10273\",\"10274\",\"0\"", "\"2\",\"Blaze and Rook in one team: attack +50.\",\"10273\",\"10274\",\"10277\"");
+        EnterStage(false);
+        Assert.Empty(PlayerConfig.FightList.Single(f => f.petID == "10270").Petfriend);
+        Assert.Equal(new[] { "80004" }, PlayerConfig.FightList.Single(f => f.petID == "10273").Petfriend);
         Assert.Empty(Host.Errors);
     }
 
