@@ -103,9 +103,9 @@ public class ShipSetting : MonoBehaviour {
 	public void FirstShow(int nums) {
 		LeaderSkillName.text = string.Empty;
 		LeaderSkillSec.text = string.Empty;
+		Ever_team.Clear();
 		if (PlayerConfig.FightPetTeamList.ContainsKey(warship_id)) {
 			List<PlayerStruct.PetTeam> teams = (List<PlayerStruct.PetTeam>)PlayerConfig.FightPetTeamList [warship_id];
-			Ever_team.Clear();
 			for (int j = 0; j < teams.Count; j++) {
 				Ever_team.Add(teams [j]);
 			}
@@ -623,7 +623,7 @@ public class ShipSetting : MonoBehaviour {
 				fightMembers.AutoPetID = tmpMember.GetComponent<UIMemberDetails>().CurrentActionMember.AutoPetID;
 				fightMembers.TeamID = warship_id;
 				fightMembers.Leader = tmpMember.GetComponent<UIMemberDetails>().CurrentActionMember.IsLeader;
-				fightMembers.AtkOrder = tmpMember.GetComponent<UIMemberDetails>().CurrentActionMember.AtkValue;
+				fightMembers.AtkOrder = tmpMember.GetComponent<UIMemberDetails>().CurrentActionMember.TeamOrder;
 				FightTeam.Add(fightMembers);
 				Destroy(IsChoosePet);
 
@@ -664,8 +664,7 @@ public class ShipSetting : MonoBehaviour {
 				go.GetComponent<UIMemberDetails>().CurrentOrder = int.Parse(IsChoosePet.GetComponent<UIMemberDetails>().CurrentActionMember.TeamOrder);
 				List<UIMemberDetails> TeamMembers = (List<UIMemberDetails>)PetTeamAutoIds [PetsTeamNum.ToString()];
 				List<PlayerStruct.PetTeam> FightTeam = (List<PlayerStruct.PetTeam>)PlayerConfig.FightPetTeamList [warship_id];
-				// Matches by AutoPetID and writes the same index into FightTeam, which assumes
-				// both lists hold the members in the same order.
+				// Matches by AutoPetID in each list, as a drag reorders only TeamMembers.
 				for (int i = 0; i < TeamMembers.Count; i++) {
 					Debug.Log(TeamMembers [i].CurrentActionMember.AutoPetID);
 					if (TeamMembers [i].CurrentActionMember.AutoPetID == IsChoosePet.GetComponent<UIMemberDetails>().CurrentActionMember.AutoPetID) {
@@ -674,8 +673,8 @@ public class ShipSetting : MonoBehaviour {
 						fightMembers.AutoPetID = go.GetComponent<UIMemberDetails>().CurrentActionMember.AutoPetID;
 						fightMembers.TeamID = warship_id;
 						fightMembers.Leader = go.GetComponent<UIMemberDetails>().CurrentActionMember.IsLeader;
-						fightMembers.AtkOrder = go.GetComponent<UIMemberDetails>().CurrentActionMember.AtkValue;
-						FightTeam [i] = fightMembers;
+						fightMembers.AtkOrder = go.GetComponent<UIMemberDetails>().CurrentActionMember.TeamOrder;
+						FightTeam [FightTeam.FindIndex(p => p.AutoPetID == IsChoosePet.GetComponent<UIMemberDetails>().CurrentActionMember.AutoPetID)] = fightMembers;
 					}
 				}
 				PlayerConfig.FightPetTeamList [warship_id] = FightTeam;
@@ -1094,6 +1093,9 @@ public class ShipSetting : MonoBehaviour {
 		int teamCount = 0;
 		string PosString = string.Empty, AutoString = string.Empty;
 		foreach (string key in PetTeamAutoIds.Keys) {
+			// Every squad is built from this warship's one team: only the shown squad is posted.
+			if (key != PetsTeamNum.ToString())
+				continue;
 			List<UIMemberDetails> members = (List<UIMemberDetails>)PetTeamAutoIds [key];
 			JSONArray memberArray = new JSONArray();
 			foreach (UIMemberDetails mem in members) {
@@ -1116,11 +1118,10 @@ public class ShipSetting : MonoBehaviour {
 			teamCount++;
 		}
 		postString = teamArray.ToString();
-		// The pipe-joined strings drop their trailing "|"; with no members across all squads the
-		// length is 0 and Substring(0, -1) throws, so at least one member is required.
-		AutoString = AutoString.Substring(0, AutoString.Length - 1);
-		PosString = PosString.Substring(0, PosString.Length - 1);
-		// Members of every loaded squad go into one list. Example: pets 11 (order 1) and 12 (order
+		// The pipe-joined strings drop their trailing "|"; an empty team posts empty strings.
+		AutoString = AutoString.TrimEnd('|');
+		PosString = PosString.TrimEnd('|');
+		// Members of the shown squad go into one list. Example: pets 11 (order 1) and 12 (order
 		// 8) give "&warshipid=W&team=11|12&pos=1|8". teamArray is built but this string is what is
 		// returned.
 		postString = "&warshipid=" + warship_id + "&team=" + AutoString + "&pos=" + PosString;

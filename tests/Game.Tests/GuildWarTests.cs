@@ -259,6 +259,56 @@ public class GuildWarTests : GameTest
     }
 
     [Fact]
+    public void ASaveSendsTheTeamOnceWhateverSquadsWereViewed()
+    {
+        OpenShip();
+        Host.Click("EmptyMember(Clone)");
+        Until(() => Choices().Length == 5);
+        Tap(Choice("100003"));
+        Until(() => Cards().Length == 3);
+        string order = Card("100003").GetComponent<UIMemberDetails>().CurrentActionMember.TeamOrder;
+        // the second squad shows the same team, the new pet at its order
+        Host.Click("Team2");
+        Host.Run(0.2f);
+        Assert.Equal(new[] { "100001", "100002", "100003" }, Team());
+        Assert.Equal(order, Card("100003").GetComponent<UIMemberDetails>().CurrentActionMember.TeamOrder);
+        Host.Click("SaveTeamChange");
+        Until(() => Posted("/guildwar/team").Length == 1);
+        Assert.Equal("100001|100002|100003", Posted("/guildwar/team")[0]["team"]);
+        Assert.Equal("1|2|" + order, Posted("/guildwar/team")[0]["pos"]);
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
+    public void AShipWithoutATeamKeepsNoneAfterAnotherShipWasOpenedAndSavesEmpty()
+    {
+        Edit("user/basic.json", "\"880\",\"56000\",\"420\",\"5\",\"1\"", "\"880\",\"56000\",\"420\",\"5\",\"2\"");
+        OpenShip();
+        Host.Click("Btn_Close");
+        Host.Run(0.1f);
+        Host.Click("btn_1002");
+        Host.Run(0.2f);
+        Assert.Empty(Team());
+        Host.Click("Btn_Close");
+        Host.Run(0.1f);
+        Assert.Empty((System.Collections.Generic.List<PlayerStruct.PetTeam>)PlayerConfig.FightPetTeamList["1002"]);
+
+        // the formation's cancel offers the save, which sends the empty team
+        Host.Click("btn_1002");
+        Host.Run(0.2f);
+        Assert.Empty(Team());
+        Host.Click("Btn_ZhanWei");
+        Host.Run(0.3f);
+        Host.Click("cancle_btn");
+        Host.Run(0.1f);
+        Host.Click("SaveTeamChange");
+        Until(() => Posted("/guildwar/team").Length == 1);
+        Assert.Equal("1002", Posted("/guildwar/team")[0]["warshipid"]);
+        Assert.Equal("", Posted("/guildwar/team")[0]["team"]);
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
     public void ATeamsLeadershipStaysWithinThePlayersLimit()
     {
         // level 3: a leadership of 42
@@ -331,6 +381,28 @@ public class GuildWarTests : GameTest
         Until(() => Posted("/guildwar/team").Length == 1);
         Assert.Equal("100002|100001", Posted("/guildwar/team")[0]["team"]);
         Assert.Equal("2|1", Posted("/guildwar/team")[0]["pos"]);
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
+    public void ReplacingAMovedCardReplacesThatPet()
+    {
+        OpenShip();
+        Host.Press("MemberDetail(Clone)");
+        Host.Run(1.5f);
+        Input.mousePosition = new Vector3(400, 450, 0);
+        Card("100002").SendMessage("OnDrag", new Vector2(-10, 10));
+        Host.Release();
+        Host.Run(0.1f);
+        Assert.Equal(new[] { "100002", "100001" }, Team());
+        Tap(Card("100002"));
+        Until(() => Choices().Length == 5);
+        Tap(Choice("100004"));
+        Host.Run(0.6f);
+        Assert.Equal(new[] { "100004", "100001" }, Team());
+        // the ship's team holds the pet kept and the new one, so the old one is free again
+        Tap(Host.Find("EmptyMember(Clone)"));
+        Assert.Equal(new[] { "100002", "100003", "100005", "100006", "100007" }, Choices().Select(c => c.CurrentActionMember.AutoPetID).OrderBy(id => id));
         Assert.Empty(Host.Errors);
     }
 
