@@ -154,10 +154,10 @@ public class UIPetListPanelControlls : MonoBehaviour {
                 if(PageNum >= 2) {
                     int PetCounts = 0;
                     // The new page is PageNum+1 and covers indices PageNum*18 up to
-                    // (PageNum+1)*18, clamped to the pet count. For example, PageNum 2 covers
-                    // indices 36 to 53.
+                    // (PageNum+1)*18, clamped to the pet count but not below the page's start.
+                    // For example, PageNum 2 covers indices 36 to 53.
                     if(NowPetList.Count < (PageNum + 1) * 18) {
-                        PetCounts = NowPetList.Count;
+                        PetCounts = Mathf.Max(NowPetList.Count, PageNum * 18);
                     } else {
                         PetCounts = (PageNum + 1) * 18;
                     }
@@ -236,7 +236,7 @@ public class UIPetListPanelControlls : MonoBehaviour {
                 if(PageNum >= 2) {
                     int PetCounts = 0;
                     if(NowPetList.Count < (PageNum - 1) * 18) {
-                        PetCounts = NowPetList.Count;
+                        PetCounts = Mathf.Max(NowPetList.Count, (PageNum - 2) * 18);
                     } else {
                         PetCounts = (PageNum - 1) * 18;
                     }
@@ -360,6 +360,8 @@ public class UIPetListPanelControlls : MonoBehaviour {
             ssss.transform.FindChild("Sprite").gameObject.SetActive(true);
         }
         QuickChaiJieTemp = 0;
+        isQuickChai = false;
+        PetNameList.Clear();
         ShowPetInList();
         PetListPlace.transform.parent.gameObject.GetComponent<UIScrollView>().ResetPosition();
     }
@@ -948,8 +950,12 @@ public class UIPetListPanelControlls : MonoBehaviour {
         // When there are fewer pets than the old capacity, the five new slots are all empty.
         if(allpet.Count <= NowBagPackConut) {
             for(int i = NowBagPackConut; i < NowBagPackConut + 5; i++) {
+                // A new slot joins its page's list; a page not built yet gets it when paging builds it.
+                List<UnityEngine.GameObject> SlotPage = (List<UnityEngine.GameObject>)AllPetMessga[(i / 18 + 1).ToString()];
+                if(SlotPage == null) continue;
                 GameObject NoPet = UIClass.GenerateCurrentObj("EmptyGrid_newtest", PetListPlace.transform);
                 NoPet.transform.localPosition = new Vector3(-352 + 143 * (i % 6), 50 - 132 * (i / 6), 0);
+                SlotPage.Add(NoPet);
             }
             UnLock.transform.localPosition = new Vector3(-352 + 143 * ((NowBagPackConut + 5) % 6), 50 - 132 * ((NowBagPackConut + 5) / 6), 0);
         } else {
@@ -962,14 +968,16 @@ public class UIPetListPanelControlls : MonoBehaviour {
                         TempPet.IsHave.SetActive(false);
                     }
                 }
-                // A Hashtable gives null for a missing key, so page 0 on the first page is
-                // skipped.
-                List<UnityEngine.GameObject> AddingPets1 = (List<UnityEngine.GameObject>)AllPetMessga[(PageNum - 1).ToString()];
-                if(AddingPets1 != null) {
-                    foreach(UnityEngine.GameObject ss in AddingPets1) {
-                        PetListItems TempPet = ss.GetComponent<PetListItems>();
-                        if(TempPet != null && TempPet.NowInListNum <= NowBagPackConut + 5) {
-                            TempPet.IsHave.SetActive(false);
+                // The live pages on either side too. A Hashtable gives null for a missing key, so
+                // page 0 on the first page is skipped.
+                foreach(int Near in new int[] { PageNum - 1, PageNum + 1 }) {
+                    List<UnityEngine.GameObject> AddingPets1 = (List<UnityEngine.GameObject>)AllPetMessga[Near.ToString()];
+                    if(AddingPets1 != null) {
+                        foreach(UnityEngine.GameObject ss in AddingPets1) {
+                            PetListItems TempPet = ss.GetComponent<PetListItems>();
+                            if(TempPet != null && TempPet.NowInListNum <= NowBagPackConut + 5) {
+                                TempPet.IsHave.SetActive(false);
+                            }
                         }
                     }
                 }
@@ -986,21 +994,26 @@ public class UIPetListPanelControlls : MonoBehaviour {
                         Debug.Log(HasPlus);
                     }
                 }
-                List<UnityEngine.GameObject> AddingPets1 = (List<UnityEngine.GameObject>)AllPetMessga[(PageNum - 1).ToString()];
-                if(AddingPets1 != null) {
-                    foreach(UnityEngine.GameObject ss in AddingPets1) {
-                        PetListItems TempPet = ss.GetComponent<PetListItems>();
-                        if(TempPet != null && TempPet.NowInListNum < NowBagPackConut + 5 && TempPet.NowInListNum > NowBagPackConut) {
-                            TempPet.IsHave.SetActive(false);
-                            HasPlus++;
-                            Debug.Log(HasPlus);
+                foreach(int Near in new int[] { PageNum - 1, PageNum + 1 }) {
+                    List<UnityEngine.GameObject> AddingPets1 = (List<UnityEngine.GameObject>)AllPetMessga[Near.ToString()];
+                    if(AddingPets1 != null) {
+                        foreach(UnityEngine.GameObject ss in AddingPets1) {
+                            PetListItems TempPet = ss.GetComponent<PetListItems>();
+                            if(TempPet != null && TempPet.NowInListNum < NowBagPackConut + 5 && TempPet.NowInListNum > NowBagPackConut) {
+                                TempPet.IsHave.SetActive(false);
+                                HasPlus++;
+                                Debug.Log(HasPlus);
+                            }
                         }
                     }
                 }
                 Debug.Log(HasPlus);
                 for(int i = HasPlus; i < NowBagPackConut + 5; i++) {
+                    List<UnityEngine.GameObject> SlotPage = (List<UnityEngine.GameObject>)AllPetMessga[(i / 18 + 1).ToString()];
+                    if(SlotPage == null) continue;
                     GameObject NoPet = UIClass.GenerateCurrentObj("EmptyGrid_newtest", PetListPlace.transform);
                     NoPet.transform.localPosition = new Vector3(-352 + 143 * (i % 6), 50 - 132 * (i / 6), 0);
+                    SlotPage.Add(NoPet);
                     Debug.Log(i);
                 }
                 UnLock.transform.localPosition = new Vector3(-352 + 143 * ((NowBagPackConut + 5) % 6), 50 - 132 * ((NowBagPackConut + 5) / 6), 0);

@@ -81,6 +81,21 @@ public class PetWarehouseTests : GameTest
     }
 
     [Fact]
+    public void PagingABagOfFewPetsShowsEachSlotOnce()
+    {
+        // 7 pets in a bag of 55: three pages on and two back, the live pages 1 to 3 again
+        OpenWarehouse();
+        Page(100);
+        Assert.Equal(Enumerable.Range(0, 54), Grid().Select(Slot).OrderBy(s => s));
+        ToPageFour();
+        Page(-100);
+        Page(-100);
+        Assert.Equal(Enumerable.Range(0, 54), Grid().Select(Slot).OrderBy(s => s));
+        Assert.Equal(7, Pets().Count(p => p.WagnerPet.AutoPetID != null));
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
     public void TheSortPanelOrdersTheGridByAttack()
     {
         OpenWarehouse();
@@ -122,6 +137,24 @@ public class PetWarehouseTests : GameTest
         Until(() => !Shows("GetItemIcons(Clone)") && Text("lblcoin") == "56300", 5);
         Host.Run(0.5f);
         Assert.Equal("56300", PlayerConfig.UserBasic.user_coins);
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
+    public void QuickChosenPetsAreDroppedWhenTheBreakDownIsLeft()
+    {
+        OpenWarehouse();
+        Tap("Btn_ChaiJie");
+        Tap("Btn_ChaiJie_QuitChoose");
+        Assert.Equal("100006", Host.Find("ChaiJie_KuangPet0").transform.Find("PetIcon").GetComponent<UIPetIcon>().Pet.AutoPetID);
+        Tap("Btn_back");
+        Tap("Btn_ChaiJie");
+        Assert.False(Host.Find("ChaiJie_KuangPet0").transform.Find("PetIcon").gameObject.activeSelf);
+        Tap("Btn_ChaiJie_ChaiJie");
+        Assert.Equal(ChineseConfig.Chaijie[1][9], Text("lblInfo"));
+        Host.Run(0.5f);
+        Assert.Empty(Posted("/bag/decompose"));
+        Assert.True(PlayerConfig.UserPetList.ContainsKey("100006"));
         Assert.Empty(Host.Errors);
     }
 
