@@ -208,17 +208,17 @@ public class LotteryController : MonoBehaviour {
 		Btn_Change[currentShowPanelIndex].gameObject.transform.GetChild(0).GetChild(0).GetComponent<UISprite>().spriteName="007_wenzi2"+(currentShowPanelIndex+1);
 		Btn_Change[currentShowPanelIndex].gameObject.transform.GetChild(0).GetChild(0).GetComponent<UISprite>().MakePixelPerfect();
 		LotteryPanel[currentShowPanelIndex].SetActive(true);
+		currentShowPanel = LotteryPanel[currentShowPanelIndex];
 	}
 	
 	// 左右滑动切换页面
 	private void ScrollPanelEventFunction(GameObject pt) {
 		MusicCtrl.PlayEffect ("button");
-		// The swipe collider stays off until CallFinifh turns it back on, so a second swipe cannot
+		// A swipe is ignored during the tutorial, a draw or with two or more touches. Otherwise the
+		// swipe collider stays off until CallFinifh turns it back on, so a second swipe cannot
 		// start while the two-step tween is running.
-		ScrollPanelEvent.gameObject.GetComponent<Collider>().enabled=false;
-		// A swipe is ignored during the tutorial or with two or more touches. The collider stays
-		// disabled in that case too.
 		if (actionEvent && (Input.touchCount < 2) && !tutorialShow) {
+			ScrollPanelEvent.gameObject.GetComponent<Collider>().enabled=false;
 			// Pages wrap from 0 to maxPage. With maxPage 2 the order is 0, 1, 2, 0.
 			currentShowPanelIndex++;
 			if (currentShowPanelIndex > maxPage) {
@@ -347,10 +347,10 @@ public class LotteryController : MonoBehaviour {
 					useTicket=false;
 					NeedThing=int.Parse(LotteryPrices[6].text);
 				}
-				// During the tutorial, a ten-draw tap stops here with no request, and actionEvent
-				// stays false.
+				// During the tutorial, a ten-draw tap stops here with no request and frees the lock.
 				if (tutorialShow)
 				{
+					actionEvent = true;
 					return;
 				}
 			}
@@ -431,6 +431,7 @@ public class LotteryController : MonoBehaviour {
 		// Paging is disabled while the newbie controller exists.
 		if (NewbieController.Instance!=null)
 		{
+			ScrollPanelEvent.gameObject.GetComponent<Collider>().enabled=true;
 			return;
 		}
 		for (int i = 0; i < LotteryBranch.Count; i++)
@@ -455,6 +456,8 @@ public class LotteryController : MonoBehaviour {
 	
 	void MoveChange(){
 		Debug.Log("move");
+		// A tab leaves only its own page shown, so the page swiped to is shown again here.
+		LotteryPanel[currentShowPanelIndex].SetActive(true);
 		if (currentShowPanelIndex==this.maxPage)
 		{
 			// The highest depth, 19, is drawn in front. The page at currentShowPanelIndex gets 19,

@@ -75,6 +75,33 @@ public class LotteryTests : GameTest
 		Assert.Empty(Host.Errors);
 	}
 
+	static bool CanSwipe() { return Host.Find("ScrollPanelEvent").GetComponent<Collider>().enabled; }
+
+	[Fact]
+	public void AfterATabASwipeMovesTheTabsPageAndShowsTheNextOne()
+	{
+		OpenLottery();
+		Host.Click("Btn_Gold");
+		Host.Click("ScrollPanelEvent");
+		Until(() => CanSwipe());
+		Assert.True(Shows("PageDiamond"));
+		Assert.Equal(19, Host.Find("PageDiamond").GetComponent<UIPanel>().depth);
+		Assert.Equal(145f, Host.Find("PageCoin").transform.localPosition.x);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void ASwipeDuringADrawIsIgnoredAndTheNextSwipePages()
+	{
+		OpenLottery();
+		Host.Click("1w");
+		Host.Click("ScrollPanelEvent");
+		CloseResultsAfterGift();
+		Assert.NotEqual(19, Host.Find("PageDiamond").GetComponent<UIPanel>().depth);
+		Host.Click("ScrollPanelEvent");
+		Until(() => CanSwipe() && Host.Find("PageDiamond").GetComponent<UIPanel>().depth == 19);
+	}
+
 	[Fact]
 	public void ACoinDrawPostsTypeAndTimesAndWithTooFewCoinsOffersToBuyCoins()
 	{
@@ -128,6 +155,22 @@ public class LotteryTests : GameTest
 		Until(() => Shows("Shop(Clone)"));
 		Assert.False(Shows("UILotteryPanel(Clone)"));
 		Assert.Single(Posted("/lottery/drop"));
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void TheTutorialsDiamondDrawStillRunsAfterATapOnTheTenDraw()
+	{
+		Answer("user/serversel.json", File.ReadAllText(Path.Combine(Data, "user/serversel.json")).Replace("\"newbie\":\"15\"", "\"newbie\":\"10\""));
+		Answer("user/item.json", File.ReadAllText(Path.Combine(Data, "user/item.json")).Replace("[\"50009\",\"1\"]", "[\"50009\",\"0\"]"));
+		EnterMain();
+		Until(() => Shows("NewbieClick(Clone)"));
+		Host.Click("HandPos");
+		Until(() => LotteryController.Instance != null && Text("CoinDaoJiShi").Length > 0 && Shows("NewbieClick(Clone)"));
+		Host.Click("10dimond");
+		Host.Click("HandPos");
+		Until(() => Posted("/lottery/drop").Length == 1);
+		Assert.Equal(new[] { "1", "1" }, new[] { Posted("/lottery/drop")[0]["type"], Posted("/lottery/drop")[0]["times"] });
 		Assert.Empty(Host.Errors);
 	}
 
