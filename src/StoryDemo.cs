@@ -264,13 +264,11 @@ public class StoryDemo : MonoBehaviour
 			    LastGo = RoleKaiwen;
 			    break;
 				case "6":
-			    // Cases 5 and 6 share the RoleKaiwen object, so whichever loads first keeps its
-			    // sprite.
-			    if (RoleKaiwen== null)
+			    if (RoleKaiwenBlack== null)
 			    {
-                    RoleKaiwen = NGUITools.AddChild(this.gameObject, roleobj); 
+                    RoleKaiwenBlack = NGUITools.AddChild(this.gameObject, roleobj); 
 			    }
-			    LastGo = RoleKaiwen;
+			    LastGo = RoleKaiwenBlack;
 			    break;
 				case "7":
 			    if (RoleDr == null)
@@ -369,6 +367,7 @@ public class StoryDemo : MonoBehaviour
 
 	private GameObject RoleBlackMan;
 	private GameObject RoleKaiwen;
+	private GameObject RoleKaiwenBlack;
 
 	private GameObject RoleDr;
     private GameObject RoleAI;

@@ -237,4 +237,22 @@ public class NewbieTests : GameTest
 		Assert.True(story.CheckStory(3));
 		Assert.Empty(Host.Errors);
 	}
+
+	static float Shown(string portrait) { return Host.Find(portrait).GetComponent<UISprite>().color.a; }
+
+	[Fact]
+	public void EachSpeakerOfAStoryShowsItsOwnPortrait()
+	{
+		EnterMain();
+		PlayerConfig.UserBasic.user_level = "13";
+		Assert.True(StoryController.Instance.CheckStory(3));
+		Host.Click("btnFast");
+		Until(() => Text("lblRoleName") == "Engineer Brandt");
+		Assert.Equal(1f, Shown("RoleKaiwen(Clone)"));
+		Host.Click("btnFast");
+		Until(() => Text("lblRoleName") == "The Black Flag");
+		Assert.Equal(0f, Shown("RoleKaiwen(Clone)"));
+		Assert.Equal(1f, Shown("RoleKaiwenBlack(Clone)"));
+		Assert.Empty(Host.Errors);
+	}
 }
