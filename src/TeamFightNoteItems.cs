@@ -99,11 +99,10 @@ public class TeamFightNoteItems : MonoBehaviour
 
         if (FightResult)
         {
-            Award.SetActive(false);
+            Award.SetActive(true);
             FightResultSp.spriteName = "009_qizhi2";
             Note_title.text = string.Format(ChineseConfig.GongHuiLbl[UIClass.LanguangType][49], a, Gonghuibang.NoteFightGonghiuName, Gonghuibang.NoteFightGonghiuLevel);
-            // Two reward icons are placed 133 units apart at x = 90 and x = 223 under Award, while
-            // Award itself stays hidden.
+            // Two reward icons are placed 133 units apart at x = 90 and x = 223 under Award.
             for (int j = 0; j < 2; j++)
             {
                 GameObject item_obj = NetworkResources.GetInstance().UIBundle.LoadAsset("Bonus") as GameObject;

@@ -81,6 +81,9 @@ public class GuildWarTests : GameTest
         Assert.Equal(new[] { "1天 ago we defeated the level 4 guild [Storm Riders]", "3天 ago we were defeated by the level 2 guild [Coral Knights]" },
             Notes().Select(n => n.Note_title.text).ToArray());
         Assert.Equal(new[] { "009_qizhi2", "009_qizhi1" }, Notes().Select(n => n.FightResultSp.spriteName).ToArray());
+        // the won fight shows its two rewards
+        Assert.Equal(new[] { true, false }, Notes().Select(n => n.Award.activeSelf).ToArray());
+        Assert.Equal(2, Notes()[0].Award.transform.childCount);
 
         // VIP 2 opens ships 1001 and 1002; a saved team shows its ship, its power and its button lower
         Assert.True(Shows("btn_1001") && Shows("btn_1002") && Shows("btn_1003"));
