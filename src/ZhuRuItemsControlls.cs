@@ -87,11 +87,13 @@ public class ZhuRuItemsControlls : MonoBehaviour
 
     /// <summary>
     /// Zero is never posted; the button has no effect until at least one item has been picked.
+    /// The button takes no touch while the donation is sent, so it is posted once.
     /// </summary>
     void SureSetIn(GameObject go)
     {
         if (ChooseAmount > 0)
         {
+            Btn_ok.GetComponent<Collider>().enabled = false;
             StartCoroutine("SureToSet");
         }
     }

@@ -439,7 +439,11 @@ public class GuildTests : GameTest
         Host.Click("Btn_Max");
         Host.Click("Btn_add");
         Assert.Equal("120/120", Text("ItemsAmount"));
+        // a second tap before the answer sends nothing more
+        string answer = Hold("union/uptec.json");
         Host.Click("Btn_ok");
+        Host.Click("Btn_ok");
+        Answer("union/uptec.json", answer);
         Until(() => !Shows("ZhuRuItemPanel(Clone)"));
 
         GameServer.Request up = Posted("/union/uptec").Single();

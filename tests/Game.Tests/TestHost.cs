@@ -75,6 +75,20 @@ public abstract class GameTest : HostTest
 
     protected GameServer.Request[] Posted(string path) { return Server.Requests.Where(r => r.Path == path).ToArray(); }
 
+    [System.Runtime.InteropServices.DllImport("libc")]
+    static extern int mkfifo(string path, uint mode);
+
+    /// <summary>Holds the server's answer of this file until Answer writes it (the file becomes a
+    /// pipe whose read waits for it); gives the answer's text.</summary>
+    protected string Hold(string file)
+    {
+        string path = Path.Combine(Data, file);
+        string text = File.ReadAllText(path);
+        File.Delete(path);
+        Assert.Equal(0, mkfifo(path, 438));
+        return text;
+    }
+
     public override void Dispose()
     {
         base.Dispose();
