@@ -141,9 +141,11 @@ public class BossTiaoZhanControlls : MonoBehaviour {
 		int index = 0;
 		int TeamPetZhanli = 0;
 		List<PlayerStruct.PetTeam> _petteamlist = PlayerConfig.UserPetTeamList[_teamNO] as List<PlayerStruct.PetTeam>;
-		// An empty team leaves the leader skill labels showing the previous team's text, and the
-		// power shows 0.
-		if(_petteamlist.Count > 0)
+		// A team without a leader, or without members (no list), shows no leader skill, and an
+		// empty team's power shows 0.
+		LadderSkillName.text = string.Empty;
+		LadderSkillDes.text = string.Empty;
+		if(_petteamlist != null && _petteamlist.Count > 0)
 		{
 			foreach(PlayerStruct.PetTeam petteam in _petteamlist)
 			{
@@ -228,6 +230,8 @@ public class BossTiaoZhanControlls : MonoBehaviour {
 	/*开始挑战*/
 	IEnumerator BossTiaozhan()
 	{ /*stageid:Boss扫荡关卡id*/
+		// The button takes no touch while the request is sent, so the entry is posted once.
+		Btn_Tiaozhan.GetComponent<Collider>().enabled = false;
 		string postString = string.Empty;
 		if(UseTickets)
 		{

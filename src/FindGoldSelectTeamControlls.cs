@@ -121,8 +121,10 @@ public class FindGoldSelectTeamControlls : MonoBehaviour {
 		int index = 0;
 		int TeamPetZhanli = 0;
 		List<PlayerStruct.PetTeam> _petteamlist = PlayerConfig.UserPetTeamList[_teamNO] as List<PlayerStruct.PetTeam>;
-		// An empty team leaves the previous leader skill text showing.
-		if(_petteamlist.Count > 0)
+		// A team without a leader, or without members (no list), shows no leader skill.
+		LadderSkillName.text = string.Empty;
+		LadderSkillDes.text = string.Empty;
+		if(_petteamlist != null && _petteamlist.Count > 0)
 		{
 			foreach(PlayerStruct.PetTeam petteam in _petteamlist)
 			{
@@ -163,7 +165,9 @@ public class FindGoldSelectTeamControlls : MonoBehaviour {
 	
 	void PadunTianzhan(GameObject go)
 	{
-		// There is no attempt or ticket check here. Every tap starts a new request.
+		// There is no attempt or ticket check here. The button takes no touch while the request
+		// is sent.
+		Btn_Tiaozhan.GetComponent<Collider>().enabled = false;
 		StartCoroutine("StartToFinght");
 	}
 	

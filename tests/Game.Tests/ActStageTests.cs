@@ -132,6 +132,10 @@ public class ActStageTests : GameTest
         Assert.Equal(new[] { "Rook Fragment" }, Labels("AwardObj", "lblName"));
         Assert.False(Host.Find("BossTiaozhanPanel(Clone)").GetComponent<BossTiaoZhanControlls>().JiesuoObj.activeSelf);
 
+        // team 3 has no ships
+        Host.Click("3");
+        Assert.Equal("0", Text("Zhandouli"));
+        Assert.Empty(Labels("TeamPanel", "PetLevel"));
         Host.Click("2");
         Assert.Equal("1815", Text("Zhandouli"));
         Assert.Equal("", Text("LadderSkillName"));
@@ -319,7 +323,11 @@ public class ActStageTests : GameTest
         Until(() => Shows("FindGoldSelectTeam(Clone)"));
         Assert.Equal("stage_icon_2", Host.Find("MapIcon").GetComponent<UISprite>().spriteName);
         Assert.Equal("9059", Text("Zhandouli"));
+        // a second tap before the answer sends nothing more
+        string answer = Hold("stage/entry.json");
         Host.Click("Btn_Tiaozhan");
+        Host.Click("Btn_Tiaozhan");
+        Answer("stage/entry.json", answer);
         LoadsTheFight();
         GameServer.Request entry = Posted("/stage/entry").Single();
         Assert.Equal(new[] { "1288", "treasure", "7" }, new[] { entry["stageid"], entry["battle_type"], entry["battle_id"] });
