@@ -589,6 +589,7 @@ public class ActStageContoller : MonoBehaviour
     void SureFind(GameObject go)
     {
         Destroy(TkObj);
+        btn_StartFind.GetComponent<Collider>().enabled = false;
         StartCoroutine("StartToFind");
     }
 
