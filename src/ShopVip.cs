@@ -67,7 +67,8 @@ public class ShopVip : MonoBehaviour
             GuangGaoTu.transform.GetChild(0).GetComponent<UISprite>().spriteName = "VIP" + level.ToString();
         }
 		// Items shown for the previous level go back to the pool before the perk lists are
-		// rebuilt, so no old row stays visible.
+		// rebuilt, so no old row stays visible; a list still being added stops first.
+		StopAllCoroutines();
 		releaseToPool();
 		vipInfoList.Clear();
 		VipIconName.Clear();

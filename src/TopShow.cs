@@ -163,6 +163,9 @@ public class TopShowItem:MonoBehaviour
     /// </summary>
     void GetNoSpName(int mingci)
     {
+        NGUITools.SetActive(number.gameObject, true);
+        NGUITools.SetActive(number1.gameObject, false);
+        NGUITools.SetActive(number2.gameObject, false);
         if (mingci == 1)
         {
             number.spriteName = "009_wenzi18";
