@@ -205,8 +205,8 @@ public class ActStageContoller : MonoBehaviour
     /// </summary>
     void ShowStartFind()
     {
-        Ship.gameObject.SetActive(true);
-        Gloab.gameObject.SetActive(false);
+        Ship.SetActive(true);
+        Gloab.SetActive(false);
         startFindObj.SetActive(true);
 
         findingsObj.SetActive(false);
@@ -253,8 +253,8 @@ public class ActStageContoller : MonoBehaviour
     /// </summary>
     void ShowFinding()
     {
-        Ship.gameObject.SetActive(false);
-        Gloab.gameObject.SetActive(false);
+        Ship.SetActive(false);
+        Gloab.SetActive(false);
         startFindObj.SetActive(false);
 
         findingsObj.SetActive(true);
@@ -282,25 +282,25 @@ public class ActStageContoller : MonoBehaviour
         // The label shows hours, then minutes and seconds padded to two digits. For 3661 seconds
         // the hours are 1, the minutes 61 - 60 = 1 and the seconds 3661 - 3600 - 60 = 1, which
         // gives "1:01:01". Hours are never padded.
-        int time_remain_time = time_remain / 3600;
+        int hours = time_remain / 3600;
 
-        int time2 = time_remain / 60 - time_remain_time * 60;//分
-        int time3 = time_remain - time_remain_time * 3600 - time2 * 60;
+        int minutes = time_remain / 60 - hours * 60;//分
+        int seconds = time_remain - hours * 3600 - minutes * 60;
 
-        string tempsss1 = time_remain_time.ToString() + ":";
-        string tempsss2 = time2.ToString() + ":";
-        string tempsss3 = time3.ToString();
-        if (time2 < 10)
+        string hoursText = hours.ToString() + ":";
+        string minutesText = minutes.ToString() + ":";
+        string secondsText = seconds.ToString();
+        if (minutes < 10)
         {
-            tempsss2 = "0" + time2.ToString() + ":";
+            minutesText = "0" + minutes.ToString() + ":";
         }
-        if (time3 < 10)
+        if (seconds < 10)
         {
-            tempsss3 = "0" + tempsss3.ToString();
+            secondsText = "0" + secondsText;
         }
-        string tempsss = tempsss1 + tempsss2 + tempsss3;
+        string restTime = hoursText + minutesText + secondsText;
 
-        restTimeLbl.text = string.Format(ChineseConfig.FindGold[UIClass.LanguangType][3], tempsss);
+        restTimeLbl.text = string.Format(ChineseConfig.FindGold[UIClass.LanguangType][3], restTime);
     }
 
     /// <summary>
@@ -308,8 +308,8 @@ public class ActStageContoller : MonoBehaviour
     /// </summary>
     void ShowFindOver()
     {
-        Ship.gameObject.SetActive(false);
-        Gloab.gameObject.SetActive(true);
+        Ship.SetActive(false);
+        Gloab.SetActive(true);
         startFindObj.SetActive(false);
 
         findingsObj.SetActive(false);

@@ -72,7 +72,7 @@ public class BossTiaoZhanControlls : MonoBehaviour {
 		if((Bossmassage.Unlock_Type == "1"&& int.Parse(Bossmassage.Unlick_param)>int.Parse(PlayerConfig.UserBasic.user_level))||(Bossmassage.Unlock_Type == "2"&&!a))
 		{
 			JiesuoObj.SetActive(true);
-			AwardObj.gameObject.SetActive(false);
+			AwardObj.SetActive(false);
 			Btn_Tiaozhan.GetComponent<Collider>().enabled = false;
 			Btn_Tiaozhan.GetComponent<UISprite>().spriteName = "004_anniu26";
 			tiaojianLbl.text = Bossmassage.StageDes;
@@ -80,7 +80,7 @@ public class BossTiaoZhanControlls : MonoBehaviour {
 		}else
 		{
 			JiesuoObj.SetActive(false);
-			AwardObj.gameObject.SetActive(true);
+			AwardObj.SetActive(true);
 			AddAward();
 		}
 	}
@@ -101,7 +101,7 @@ public class BossTiaoZhanControlls : MonoBehaviour {
 			}
 			for(int i =0;i<count;i++)
 			{
-				GameObject _item = (NGUITools.AddChild(AwardObj,NetworkResources.GetInstance().UIBundle.LoadAsset("GetItem") as GameObject));
+				GameObject _item = NGUITools.AddChild(AwardObj,NetworkResources.GetInstance().UIBundle.LoadAsset("GetItem") as GameObject);
 				_item.GetComponent<TipItem>().BindIcon(ItemList[i],0);
 				// Rewards sit 4 per row, 60 units apart. Item 5 (i=4) starts a second row at
 				// (-80,-45), and the cap of 6 keeps it to two rows.

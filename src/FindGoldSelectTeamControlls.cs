@@ -61,7 +61,7 @@ public class FindGoldSelectTeamControlls : MonoBehaviour {
 		// Team 1 is selected by default. This is the same as the boss view.
 		ChangeTeam(TeamId[0].gameObject);
 
-		AwardObj.gameObject.SetActive(true);
+		AwardObj.SetActive(true);
 		AddAward();
 	}
 	/*加载奖励物品*/
@@ -82,7 +82,7 @@ public class FindGoldSelectTeamControlls : MonoBehaviour {
 			
 			for(int i =0;i<count;i++)
 			{
-				GameObject _item = (NGUITools.AddChild(AwardObj,NetworkResources.GetInstance().UIBundle.LoadAsset("GetItem") as GameObject));
+				GameObject _item = NGUITools.AddChild(AwardObj,NetworkResources.GetInstance().UIBundle.LoadAsset("GetItem") as GameObject);
 				_item.GetComponent<TipItem>().BindIcon(ItemList[i],0);
 				// The layout matches the boss view: 4 per row, 60 apart, with at most 6 shown.
 				_item.transform.localPosition = new Vector3(-80+i%4*60,15-i/4*60,0);

@@ -41,14 +41,6 @@ public class GongHuiFightControlls : MonoBehaviour {
     //说明文字
     public UILabel[] ChangeLanguageLbl;
 
-    static Dictionary<string, int> ln;
-
-    static Dictionary<string, int> lo;
-
-    static Dictionary<string, int> lp;
-
-    static Dictionary<string, int> lq;
-
 
     #region function  
     /// <summary>
@@ -409,30 +401,30 @@ public class GongHuiFightControlls : MonoBehaviour {
 
     /// <summary>
     /// Reads unlock levels for ships 1001 to 1003 from the warship config. A ship missing from the
-    /// config keeps a threshold of 0. The player's VIP level then selects a band. At or above zz1
-    /// opens one slot, at or above zz2 opens two, at or above zz3 opens all three. Below zz1, no
-    /// band matches and every slot stays hidden.
+    /// config keeps a threshold of 0. The player's VIP level then selects a band. At or above
+    /// firstShipVip opens one slot, at or above secondShipVip opens two, at or above thirdShipVip
+    /// opens all three. Below firstShipVip, no band matches and every slot stays hidden.
     /// </summary>
     public void CheckVip()
     {
         int VipNum = int.Parse(PlayerConfig.UserBasic.vip_level);
-        List<string> iildorder = new List<string>();
-        int zz1 = 0;
-        int zz2 = 0;
-        int zz3 = 0;
+        List<string> teamKeys = new List<string>();
+        int firstShipVip = 0;
+        int secondShipVip = 0;
+        int thirdShipVip = 0;
 
         foreach (var warship in SystemConfig.WarshipList)
         {
             switch (warship.warship_id)
             {
                 case "1001":
-                    zz1 = int.Parse(warship.open_vip_level);
+                    firstShipVip = int.Parse(warship.open_vip_level);
                     break;
                 case "1002":
-                    zz2 = int.Parse(warship.open_vip_level);
+                    secondShipVip = int.Parse(warship.open_vip_level);
                     break;
                 case "1003":
-                    zz3 = int.Parse(warship.open_vip_level);
+                    thirdShipVip = int.Parse(warship.open_vip_level);
                     break;
             }
         }
@@ -442,7 +434,7 @@ public class GongHuiFightControlls : MonoBehaviour {
         {
             foreach (string key in PlayerConfig.FightPetTeamList.Keys)
             {
-                iildorder.Add(key);
+                teamKeys.Add(key);
             }
         }
         // Hides everything and resets button positions to y = 0 first. This way a repeated call,
@@ -462,14 +454,14 @@ public class GongHuiFightControlls : MonoBehaviour {
         Btn_Fight[4].transform.localPosition = new Vector3(101, 0, 0);
 
         // The VipZheZhao overlays cover the slots the current VIP band does not unlock.
-        if (VipNum < zz2 && VipNum >= zz1)
+        if (VipNum < secondShipVip && VipNum >= firstShipVip)
         {
             VipZheZhao[0].SetActive(true);
             VipZheZhao[1].SetActive(true);
             Btn_Fight[2].gameObject.SetActive(true);
             CheckVipShip();
         }
-        else if (VipNum >= zz2 && VipNum < zz3)
+        else if (VipNum >= secondShipVip && VipNum < thirdShipVip)
         {
             Btn_Fight[2].gameObject.SetActive(true);
             Btn_Fight[3].gameObject.SetActive(true);
@@ -477,7 +469,7 @@ public class GongHuiFightControlls : MonoBehaviour {
             VipZheZhao[1].SetActive(true);
             CheckVipShip();
         }
-        else if (VipNum >= zz3)
+        else if (VipNum >= thirdShipVip)
         {
             VipZheZhao[0].SetActive(false);
             VipZheZhao[1].SetActive(false);
@@ -598,13 +590,13 @@ public class GongHuiFightControlls : MonoBehaviour {
         teampetcountlist.Clear();
         foreach (string key in PlayerConfig.FightPetTeamList.Keys)
         {
-            List<PlayerStruct.PetTeam> iildlist = (List<PlayerStruct.PetTeam>)PlayerConfig.FightPetTeamList[key];
-            teampetcountlist.Add(iildlist);
+            List<PlayerStruct.PetTeam> team = (List<PlayerStruct.PetTeam>)PlayerConfig.FightPetTeamList[key];
+            teampetcountlist.Add(team);
             icount++;
         }
-        int _iildcountnum = 0;
+        int cardIndex = 0;
         List<PlayerStruct.PetTeam> list1 = (List<PlayerStruct.PetTeam>)PlayerConfig.FightPetTeamList[(TeamNum + 1001).ToString()];
-        int iildzhandoul = 0;
+        int teamPower = 0;
         foreach (var pet in list1)
         {
 
@@ -613,18 +605,18 @@ public class GongHuiFightControlls : MonoBehaviour {
             UIPetIcon uiPet = newCard.GetComponent<UIPetIcon>();
             // _enemyshipPos holds four positions, so a team can show at most four pets. A fifth
             // would index past the array.
-            newCard.transform.localPosition = _enemyshipPos[_iildcountnum];
+            newCard.transform.localPosition = _enemyshipPos[cardIndex];
             newCard.transform.localScale = new Vector3(0.4f, 0.4f, 0.4f);
             // Each pet must exist in UserPetList. Its Fight value must parse as an int, since it
             // is added to the team's power total. For example, pets of 1200 and 800 show 2000.
             PlayerStruct.Pet tpet = (PlayerStruct.Pet)PlayerConfig.UserPetList[pet.AutoPetID];
-            iildzhandoul += int.Parse(tpet.Fight);
+            teamPower += int.Parse(tpet.Fight);
             uiPet.Pet = tpet;
             uiPet.DisablePressAction = true;
             uiPet.ClearStateAndLock = true;
             uiPet.SetPetInfo();
-            TeamZhandouli[Pos].text = iildzhandoul.ToString();
-            _iildcountnum++;
+            TeamZhandouli[Pos].text = teamPower.ToString();
+            cardIndex++;
         }
     }
     public void CloseEvent(GameObject go)

@@ -62,8 +62,6 @@ public class GongHuiMainControlls : MonoBehaviour {
 		StartCoroutine("BindMessage");
 	}
 
-	static Comparison<PlayerStruct.GongHui> lz;
-
 	public void ReSetClub() {
 		StartCoroutine("BindMessage");
 	}
@@ -89,29 +87,29 @@ public class GongHuiMainControlls : MonoBehaviour {
 		GiveItemList.Clear();
 		// The list is rebuilt on every tap so that the confirm dialog and the later request match
 		// the inventory at this moment.
-		foreach (PlayerStruct.Item hehe in PlayerConfig.UserItemList.Values){
-			string ItemId = hehe.ItemID;
-			string amount = hehe.Amount;
+		foreach (PlayerStruct.Item item in PlayerConfig.UserItemList.Values){
+			string ItemId = item.ItemID;
+			string amount = item.Amount;
 			// Only these three item IDs can be donated. Each is offered in its full owned amount,
 			// and zero stacks are skipped.
 			if (ItemId == "50003" || ItemId == "50004" || ItemId == "50005") {
 				if (int.Parse(amount) >0) {
-					string[] jiujiu = new string[2];
-					jiujiu[0] = ItemId;
-					jiujiu[1] = amount;
-					GiveItemList.Add(jiujiu);
+					string[] donation = new string[2];
+					donation[0] = ItemId;
+					donation[1] = amount;
+					GiveItemList.Add(donation);
 				}
 			}
 		}
 
 		if (GiveItemList.Count >0) {
-			string muaph = string.Empty;
+			string itemNames = string.Empty;
 			for (int i =0;i<GiveItemList.Count;i++) {
 				SystemStruct.ResourceType IdType = (SystemStruct.ResourceType)SystemConfig.ResTable[GiveItemList[i][0]];
-				muaph +=IdType.Name+"x"+GiveItemList[i][1]+"\n";
+				itemNames +=IdType.Name+"x"+GiveItemList[i][1]+"\n";
 			}
-			string jiujiu = ChineseConfig.GongHuiLbl[UIClass.LanguangType][33]+muaph;
-			UIClass.AlertObj = AlertController.ErrorTwoBtn(jiujiu,SureZGive,null,null,null);
+			string confirmText = ChineseConfig.GongHuiLbl[UIClass.LanguangType][33]+itemNames;
+			UIClass.AlertObj = AlertController.ErrorTwoBtn(confirmText,SureZGive,null,null,null);
 		}else {
 			AlertController.ErrorBtn(ChineseConfig.GongHuiLbl[UIClass.LanguangType][20],null);
 		}

@@ -457,13 +457,13 @@ public class ShipSetting : MonoBehaviour {
 		} else if (LadderMatchController.Instance != null) {
 			// After the first close has stored the squad, the ladder close button is rebound to
 			// destroy the ladder controller.
-			LadderMatchController.Instance.Btn_close.onClick = Dst;
+			LadderMatchController.Instance.Btn_close.onClick = DestroyLadder;
 			PlayerPrefs.SetInt(mineID2, PetsTeamNum - 1);
 		}
 		gameObject.transform.parent.gameObject.SetActive(false);
 	}
 
-	private void Dst(GameObject go) {
+	private void DestroyLadder(GameObject go) {
 		Destroy(LadderMatchController.Instance.gameObject);
 	}
 
