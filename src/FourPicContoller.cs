@@ -26,7 +26,7 @@ public class FourPicContoller : MonoBehaviour {
             Debug.Log(NetworkResources.GetInstance());
             Debug.Log(NetworkResources.GetInstance().UIBundle);
             Debug.Log(NetworkResources.GetInstance().UIBundle.LoadAsset("UIFourPic", typeof(GameObject)));
-            var obj = (NGUITools.AddChild(UIParent, NetworkResources.GetInstance().UIBundle.LoadAsset("UIFourPic", typeof(GameObject)) as GameObject));
+            var obj = NGUITools.AddChild(UIParent, NetworkResources.GetInstance().UIBundle.LoadAsset("UIFourPic", typeof(GameObject)) as GameObject);
             // A state outside the three Play4Pic values still creates the screen, but no animation
             // starts and the name is left unchanged.
             switch (state)

@@ -57,10 +57,10 @@ public class Frienditemcontrolls : MonoBehaviour {
 		}
 		if(IsHolder)
 		{
-			IsHve.gameObject.SetActive(true);
+			IsHve.SetActive(true);
 		}else
 		{
-			IsHve.gameObject.SetActive(false);
+			IsHve.SetActive(false);
 		}
 	}
 }

@@ -777,9 +777,8 @@ public class MainSceneContoller : MonoBehaviour
         }
         else
         {
-            // Both sides are cast to float so the ratio is not cut to 0 by integer division.
-            // Example: 45/100 gives 0.45.
-            float p = (float)current / (float)max;
+            // max is a float, so the ratio is not cut to 0 by integer division: 45/100 gives 0.45.
+            float p = current / max;
             spcurrentstamina.fillAmount = p;
         }
 

@@ -711,9 +711,9 @@ public class MusicController : MonoBehaviour {
 		// can still give a span of zero; any NeedTime at or before the first read returns "0"
 		// rather than a time string.
 		TimeSpan PVP_Span=NeedTime-DateTime.Now;
-		string ii;
-		string jj;
-		string kk;
+		string minuteText;
+		string secondText;
+		string hourText;
 		
 		string Day=PVP_Span.Days.ToString();
 		string Hour=PVP_Span.Hours.ToString();
@@ -722,25 +722,25 @@ public class MusicController : MonoBehaviour {
 
 		if(int.Parse(Minute)<10)
 		{
-			ii="0"+Minute;
+			minuteText="0"+Minute;
 		}else
-			ii=Minute;
+			minuteText=Minute;
 		if(int.Parse(Second)<10)
 		{
-			jj="0"+Second;
+			secondText="0"+Second;
 		}else
-			jj=Second;
+			secondText=Second;
 		if(int.Parse(Hour)<10)
 		{
-			kk="0"+Hour;
+			hourText="0"+Hour;
 		}else
-			kk=Hour;
-		string Pvptime=kk+":"+ii+":"+jj;
+			hourText=Hour;
+		string Pvptime=hourText+":"+minuteText+":"+secondText;
 		if(int.Parse(Day)>0)
 		{
 			// The whole days are counted into the hours: 1 day 3 h 5 min 9 s shows "27:05:09".
 			// The hour part here is not zero-padded.
-			Pvptime=(int.Parse(Day)*24+int.Parse(Hour))+":"+ii+":"+jj;
+			Pvptime=(int.Parse(Day)*24+int.Parse(Hour))+":"+minuteText+":"+secondText;
 		}
 		return Pvptime;
 	}

@@ -42,7 +42,7 @@ public class StoryController : MonoBehaviour
 	/// </summary>
 	public bool CheckStory(int type,string taskid = "-1",voidDelegate callback = null)
 	{
-	    bool sss = false;
+	    bool played = false;
 	    tempcallback = callback;
 
 		List<SystemStruct.StoryConfig> configList = SortList(type);
@@ -55,7 +55,7 @@ public class StoryController : MonoBehaviour
 				if (int.Parse(config.parma1) == UIClass.CurrentStageID && int.Parse(config.parma2) == Cloud.instance.currentScreen + 1)
 				{
 					string key = "sotry" + config.id;
-					sss = PlayerStoryByType(key, int.Parse(config.id));
+					played = PlayerStoryByType(key, int.Parse(config.id));
 				}
 			}
 		}
@@ -66,7 +66,7 @@ public class StoryController : MonoBehaviour
 				if (config.parma1 == PlayerConfig.UserBasic.user_level)
 				{
 					string key = "sotry" + config.id;
-					sss = PlayerStoryByType(key, int.Parse(config.id));
+					played = PlayerStoryByType(key, int.Parse(config.id));
 				}
 			}
 		}
@@ -77,14 +77,14 @@ public class StoryController : MonoBehaviour
 				if (config.parma1 == taskid)
 				{
 					string key = "sotry" + config.id;
-				    sss =	PlayerStoryByType(key, int.Parse(config.id));
+				    played = PlayerStoryByType(key, int.Parse(config.id));
 				}
 			}
 		}
 		else if (type == 5)
 		{}
 
-        return sss;
+        return played;
 	}
 
 	/// <summary>

@@ -231,8 +231,6 @@ public class TopShowPlayerMassage : MonoBehaviour
     public UISprite mingci2;
     public UIPetIcon playericon;
 	void Start () {
-        // The icon is on this same object, so GetComponent returns the playericon field's own
-        // component.
-        playericon.GetComponent<UIPetIcon>().ClearStateAndLock = true;
+        playericon.ClearStateAndLock = true;
 	}
 }

@@ -630,7 +630,7 @@ public class UIClass : MonoBehaviour
 							result[1] += Mathf.Floor(Hp * (float.Parse(addition.param_value_1) * 0.001f));
 							break;
 						case "10":
-							result[3] = (float)int.Parse(addition.param_value_1);
+							result[3] = int.Parse(addition.param_value_1);
 							break;
 						}
 					}
@@ -879,9 +879,6 @@ public class UIClass : MonoBehaviour
 	public static bool LadderPPStationDone = false;
 	
 	public static int LadderPPCountValue = 5;
-	
-	
-	private static Dictionary<string, int> mt = null;
 	
 }
 

@@ -278,7 +278,7 @@ public class UIMailPanel : MonoBehaviour {
 				itembouns[1] = List[1].Str;
 				Item_get.Add(itembouns);
 			}
-			GameObject Giftpanel = (GameObject)NGUITools.AddChild(GameObject.FindWithTag("UIParent"), 
+			GameObject Giftpanel = NGUITools.AddChild(GameObject.FindWithTag("UIParent"), 
                                                         NetworkResources.GetInstance().UIBundle.LoadAsset("MailAllGetPanel") as GameObject);
 			Giftpanel.GetComponent<GetAllBounsControlls>().ShowGet = Item_get;
 		} 
