@@ -166,12 +166,12 @@ public class Converter
 	public int mirrorGrid(int gridnum){
 		// Mirrors the column on a 4-wide board and keeps the row; for example, grid 5 (row 1,
 		// column 1) becomes 6.
-		int a = gridnum % 4;
-		int b = gridnum / 4;
+		int a = gridnum % Defines.BoardColumns;
+		int b = gridnum / Defines.BoardColumns;
 		
-		a=3-a;
+		a=Defines.BoardColumns-1-a;
 		
-		int result = b*4+a;
+		int result = b*Defines.BoardColumns+a;
 		return result;
 	}
 	/// <summary>

@@ -35,9 +35,9 @@ public class HItMainContoller : MonoBehaviour
         {
             SystemStruct.Damage item = list[i];
             GameObject hitobj = NGUITools.AddChild(GameUIController.instance.UIHint, NetworkResources.GetInstance().UIBundle.LoadAsset("HitObj", typeof(GameObject)) as GameObject);
-            int ser1 = offsets[rd.Next(0, 13)];
-            int ser2 = offsets[rd.Next(0, 13)];
-            Vector3 addpos = new Vector3(item.pos.x + ser1, item.pos.y + ser2, item.pos.z);
+            int offsetX = offsets[rd.Next(0, 13)];
+            int offsetY = offsets[rd.Next(0, 13)];
+            Vector3 addpos = new Vector3(item.pos.x + offsetX, item.pos.y + offsetY, item.pos.z);
             HitContoller hc = hitobj.GetComponent<HitContoller>();
             hc.isCrit = item.isCrit;
             hc.pos = addpos;

@@ -9,7 +9,6 @@ public class LoadData{
 
 	
 	
-	private static Dictionary<string,int> ms;
 	public LoadData(){
 		
 	}
@@ -1568,7 +1567,7 @@ public class LoadData{
                         else
                         {
                             string[] str = petIdList[j].Split(new char[] { ';' });
-                            int dd = 0;
+                            int matches = 0;
                             if (team!=null)
                             {
                                 for (int gg = 0; gg < str.Length; gg++)
@@ -1578,7 +1577,7 @@ public class LoadData{
                                         PlayerStruct.Pet pet = (PlayerStruct.Pet)PlayerConfig.UserPetList[pt.AutoPetID];
                                         if (pet.PetID == str[gg])
                                         {
-                                            dd++;
+                                            matches++;
                                         }
                                     }
                                 }
@@ -1591,12 +1590,12 @@ public class LoadData{
                                     {
                                         if (Player2Pet[ss].PetID == str[gg])
                                         {
-                                            dd++;
+                                            matches++;
                                         }
                                     }
                                 }
                             }
-                            if (dd == 0)
+                            if (matches == 0)
                             {                                
                                 haveFriend2 = false;
                             }
@@ -1708,7 +1707,7 @@ public class LoadData{
                             else
                             {
                                 string[] str = petIdList[j].Split(new char[] { ';' });
-                                int dd = 0;
+                                int matches = 0;
                                 
                                 if (team!=null)
                                 {
@@ -1719,7 +1718,7 @@ public class LoadData{
                                             PlayerStruct.Pet pet = (PlayerStruct.Pet)PlayerConfig.UserPetList[pt.AutoPetID];
                                             if (pet.PetID == str[gg])
                                             {
-                                                dd++;
+                                                matches++;
                                             }
                                         }
                                     }
@@ -1732,12 +1731,12 @@ public class LoadData{
                                         {
                                             if (Player2Pet[ss].PetID == str[gg])
                                             {
-                                                dd++;
+                                                matches++;
                                             }
                                         }
                                     }
                                 }
-                                if (dd == 0)
+                                if (matches == 0)
                                 {                                    
                                     haveFriend2 = false;
                                 }

@@ -162,9 +162,9 @@ public class Pet : AbstractPet
 	}
 	
 	public void SetHP(float newHP) {
-		// Both HP values are truncated to int before subtracting. For example, 100.7 to 40.2 gives
+		// The new HP is truncated to int before subtracting. For example, 100 to 40.2 gives
 		// 100 - 40 = 60 damage.
-		int damageValue = (int)mAttribute.HP - (int)newHP;
+		int damageValue = mAttribute.HP - (int)newHP;
 		HpAnim(damageValue);
 		mAttribute.HP = (int)newHP;
 	}
