@@ -734,7 +734,7 @@ public class LoginController : MonoBehaviour {
             PlayerConfig.EveryMongthQiandaoAward.Clear();
             XiaoBiao = 0;
 
-            AddHastble( getBackJson["count_bonus"].Array);
+            AddHashtable( getBackJson["count_bonus"].Array);
            
         }
 
@@ -771,7 +771,7 @@ public class LoginController : MonoBehaviour {
         
     }
 
-    void AddHastble(JSONArray jsonarr)
+    void AddHashtable(JSONArray jsonarr)
     {
         XiaoBiao += 1;
         List<string[]> items = new List<string[]>();
@@ -789,7 +789,7 @@ public class LoginController : MonoBehaviour {
         if(items.Count!=0)
         {
             PlayerConfig.EveryMongthQiandaoAward.Add(XiaoBiao.ToString(),items);
-            AddHastble(jsonarr);
+            AddHashtable(jsonarr);
         }
         
 
