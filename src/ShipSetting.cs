@@ -1086,7 +1086,7 @@ public class ShipSetting : MonoBehaviour {
 	///<summary>
 	///创建新的格式化后的字符串
 	///</summary>
-	private string CreatNewJason() {
+	private string CreatNewJson() {
 		string postString = string.Empty;
 		string jsonString = string.Empty;
 		JSONArray teamArray = new JSONArray();
@@ -1141,10 +1141,10 @@ public class ShipSetting : MonoBehaviour {
 	/// 上传战舰队伍的比变更
 	/// </summary>
 	public IEnumerator TeamUpDate() {
-		// CreatNewJason is called twice, once for the log and once for the post; each call
+		// CreatNewJson is called twice, once for the log and once for the post; each call
 		// rebuilds the string from current state.
-		Debug.Log("mingyu>>>>>>>>" + CreatNewJason());
-		string postString = "userid=" + PlayerConfig.UserID + CreatNewJason();
+		Debug.Log("mingyu>>>>>>>>" + CreatNewJson());
+		string postString = "userid=" + PlayerConfig.UserID + CreatNewJson();
 		string[] HttpParame = HttpClass.FilterPostString(BasicConfig.GongHuiFightApi + "/team", postString, false);
 		string requsetText = string.Empty;
 		yield return StartCoroutine(WebAsync.CheckForMissingURL(HttpParame [0], (string value) => requsetText = value, HttpParame [1]));

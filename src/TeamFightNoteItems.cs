@@ -66,24 +66,24 @@ public class TeamFightNoteItems : MonoBehaviour
 	/// </summary>
 	public void ChangeNote(PlayerStruct.GongHuiFightNote Gonghuibang)
 	{
-        int dj = int.Parse(Gonghuibang.NoteFightTime);
-        string a = "";
-        int day = dj / 86400;
-        string dayString = (day >= 10) ? day.ToString() : day.ToString();
-        int hour = (dj - (day * 86400)) / 3600;
-        string hourString = (hour >= 10) ? hour.ToString() : hour.ToString();
+        int seconds = int.Parse(Gonghuibang.NoteFightTime);
+        string timeText = "";
+        int day = seconds / 86400;
+        string dayString = day.ToString();
+        int hour = (seconds - (day * 86400)) / 3600;
+        string hourString = hour.ToString();
         // Minutes are counted from the full total, not the remainder, but this value is only
         // reached when day and hour are both zero.
-        int round = (dj / 60);
-        string roundString = (round >= 10) ? round.ToString() : round.ToString();
-        if (day > 0) { a = dayString + "天"; }
+        int minutes = (seconds / 60);
+        string minutesString = minutes.ToString();
+        if (day > 0) { timeText = dayString + "天"; }
         else
         {
-            if (hour > 0) { a = hourString + "小时"; }
+            if (hour > 0) { timeText = hourString + "小时"; }
             else
             {
-                if (round > 0) { a = roundString + "分钟"; }
-                else { a = "1分钟"; }
+                if (minutes > 0) { timeText = minutesString + "分钟"; }
+                else { timeText = "1分钟"; }
             }
         }
 		// A result code below 2 counts as a win and any other value as a loss; a non-numeric
@@ -101,7 +101,7 @@ public class TeamFightNoteItems : MonoBehaviour
         {
             Award.SetActive(true);
             FightResultSp.spriteName = "009_qizhi2";
-            Note_title.text = string.Format(ChineseConfig.GongHuiLbl[UIClass.LanguangType][49], a, Gonghuibang.NoteFightGonghiuName, Gonghuibang.NoteFightGonghiuLevel);
+            Note_title.text = string.Format(ChineseConfig.GongHuiLbl[UIClass.LanguangType][49], timeText, Gonghuibang.NoteFightGonghiuName, Gonghuibang.NoteFightGonghiuLevel);
             // Two reward icons are placed 133 units apart at x = 90 and x = 223 under Award.
             for (int j = 0; j < 2; j++)
             {
@@ -116,7 +116,7 @@ public class TeamFightNoteItems : MonoBehaviour
         else
         {
 			Award.SetActive(false);
-			Note_title.text = string.Format(ChineseConfig.GongHuiLbl[UIClass.LanguangType][50], a, Gonghuibang.NoteFightGonghiuName, Gonghuibang.NoteFightGonghiuLevel);
+			Note_title.text = string.Format(ChineseConfig.GongHuiLbl[UIClass.LanguangType][50], timeText, Gonghuibang.NoteFightGonghiuName, Gonghuibang.NoteFightGonghiuLevel);
             FightResultSp.spriteName = "009_qizhi1";
         }
 	}
