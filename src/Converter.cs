@@ -166,12 +166,12 @@ public class Converter
 	public int mirrorGrid(int gridnum){
 		// Mirrors the column on a 4-wide board and keeps the row; for example, grid 5 (row 1,
 		// column 1) becomes 6.
-		int a = gridnum % Defines.BoardColumns;
-		int b = gridnum / Defines.BoardColumns;
+		int column = gridnum % Defines.BoardColumns;
+		int row = gridnum / Defines.BoardColumns;
 		
-		a=Defines.BoardColumns-1-a;
+		column=Defines.BoardColumns-1-column;
 		
-		int result = b*Defines.BoardColumns+a;
+		int result = row*Defines.BoardColumns+column;
 		return result;
 	}
 	/// <summary>

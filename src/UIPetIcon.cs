@@ -146,10 +146,10 @@ public class UIPetIcon : MonoBehaviour
 			
 			// The collider stays enabled whenever press handling is active or NeedColider asks for
 			// it, even if no click handler is attached.
-			bool cot = false;	//如果没有任何事件触发，但是需要整个null框碰撞的话，就要开
+			bool needCollider = false;	//如果没有任何事件触发，但是需要整个null框碰撞的话，就要开
 			if(OpenClick && !DisablePressAction)
 			{
-				cot = true;
+				needCollider = true;
 				if(PressEventHandle != null)
 					PressEventHandle.onClick = onClickEventHandle;
 			}
@@ -157,9 +157,9 @@ public class UIPetIcon : MonoBehaviour
 				PressEventHandle.onClick = null;
 			
 			if(!DisablePressAction || NeedColider)
-				cot = true;
+				needCollider = true;
 			
-			if(cot)
+			if(needCollider)
 				gameObject.GetComponent<Collider>().enabled = true;
 			else
 				gameObject.GetComponent<Collider>().enabled = false;
