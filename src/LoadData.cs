@@ -1027,7 +1027,7 @@ public class LoadData{
 				
 				fight.petID=ss;
 				
-				fight.petLevel="1";
+				fight.petLevel=UIClass.NewbieStagePlayer1PetLevel;
 
 				fight.refitParts=new List<PlayerStruct.RefitPart>();
 
